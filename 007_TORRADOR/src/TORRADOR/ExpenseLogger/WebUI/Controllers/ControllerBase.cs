@@ -1,0 +1,25 @@
+using System.Web.Mvc;
+using TORRADOR.ExpenseLogger.DomainModel.Abstract;
+
+namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
+    public class ControllerBase : Controller {
+        protected ISqlRepository repo;
+
+        public ControllerBase() {}
+
+        public ControllerBase(ISqlRepository repository) {
+            repo = repository;
+        }
+
+        /// <summary>
+        /// Fills the repository user once per request from the signed-in identity; a user already
+        /// set is kept.
+        /// </summary>
+        protected override void OnActionExecuting(ActionExecutingContext filterContext) {
+            base.OnActionExecuting(filterContext);
+            if (repo.User == null) {
+                repo.User = HttpContext.User.Identity.Name;
+            }
+        }
+    }
+}

@@ -1,0 +1,97 @@
+namespace TORRADOR.ExpenseLogger.WebUI.Controllers
+{
+    [System.Diagnostics.DebuggerNonUserCode()]
+    [System.CodeDom.Compiler.GeneratedCode("T4MVC", "2.0")]
+    public class T4MVC_RemindersController: TORRADOR.ExpenseLogger.WebUI.Controllers.RemindersController
+    {
+        public T4MVC_RemindersController() : base(TORRADOR.ExpenseLogger.WebUI.T4MVC.Dummy.Instance) { }
+    
+        public override System.Web.Mvc.ActionResult Index()
+        {
+            var callInfo = new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Index);
+            return callInfo;
+        }
+    
+        public override System.Web.Mvc.ActionResult Home(System.Nullable<long> ticks, System.Nullable<int> mode)
+        {
+            var callInfo = new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Home);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "ticks", ticks);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "mode", mode);
+            return callInfo;
+        }
+    
+        public override System.Web.Mvc.ActionResult Home(TORRADOR.ExpenseLogger.WebUI.Models.Reminders.HomeViewModel model)
+        {
+            var callInfo = new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Home);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "model", model);
+            return callInfo;
+        }
+    
+        public override System.Web.Mvc.ActionResult Add()
+        {
+            var callInfo = new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Add);
+            return callInfo;
+        }
+    
+        public override System.Web.Mvc.ActionResult Add(TORRADOR.ExpenseLogger.WebUI.Models.Reminders.ReminderViewModel model)
+        {
+            var callInfo = new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Add);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "model", model);
+            return callInfo;
+        }
+    
+        public override System.Web.Mvc.ContentResult ConfirmDelete(int id)
+        {
+            var callInfo = new T4MVC_System_Web_Mvc_ContentResult(Area, Name, ActionNames.ConfirmDelete);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "id", id);
+            return callInfo;
+        }
+    
+        public override System.Web.Mvc.JsonResult Delete(int id)
+        {
+            var callInfo = new T4MVC_System_Web_Mvc_JsonResult(Area, Name, ActionNames.Delete);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "id", id);
+            return callInfo;
+        }
+    
+        public override System.Web.Mvc.ActionResult Edit(int id, string sModelId)
+        {
+            var callInfo = new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Edit);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "id", id);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "sModelId", sModelId);
+            return callInfo;
+        }
+    
+        public override System.Web.Mvc.ActionResult Edit(TORRADOR.ExpenseLogger.WebUI.Models.Reminders.ReminderViewModel viewModel)
+        {
+            var callInfo = new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Edit);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "viewModel", viewModel);
+            return callInfo;
+        }
+    
+        public override System.Web.Mvc.ActionResult SendReminderEmail(int id)
+        {
+            var callInfo = new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.SendReminderEmail);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "id", id);
+            return callInfo;
+        }
+    
+        public override System.Web.Mvc.ActionResult Search()
+        {
+            var callInfo = new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Search);
+            return callInfo;
+        }
+    
+        public override System.Web.Mvc.JsonResult GetSearchResults(WebExtras.JQDataTables.DatatableFilters filters, string fromDate, string toDate, string description)
+        {
+            var callInfo = new T4MVC_System_Web_Mvc_JsonResult(Area, Name, ActionNames.GetSearchResults);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "filters", filters);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "fromDate", fromDate);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "toDate", toDate);
+            System.Web.Mvc.ModelUnbinderHelpers.AddRouteValues(callInfo.RouteValueDictionary, "description", description);
+            return callInfo;
+        }
+    }
+}
+
+#pragma warning restore 1591
