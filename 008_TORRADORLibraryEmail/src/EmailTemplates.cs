@@ -7,6 +7,7 @@ namespace TORRADOR.Library.Email
     public enum EmailTemplates
     {
         VERIFY_USER,
-        RESET_PASSWORD
+        RESET_PASSWORD,
+        REMINDER
     }
 }

@@ -24,6 +24,10 @@ namespace TORRADOR.Library.Email
 
         }
 
+        public string EmailTemplatesLocation { get { return m_settings.TemplatesLocation; } }
+
+        public string SystemEmailAddress { get { return m_settings.SystemEmail; } }
+
         [Ticket(Id = 2, Summary = "Add comprehensive logging for all TORRADOR.* assemblies")]
         public bool SendMail(string toAddress, string subject, string message)
         {

@@ -13,6 +13,7 @@ namespace TORRADOR.Library.Test.Attributes
     public class TicketAttribute : System.Attribute
     {
         public int ID { get; set; }
+        public int Id { get; set; }
         public string Summary { get; set; }
     }
 }

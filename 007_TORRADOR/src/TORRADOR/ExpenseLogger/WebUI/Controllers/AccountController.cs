@@ -151,7 +151,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 Verified = false
             };         
 
-            string strEmailBody = m_emailer.GetTemplate(EmailTemplates.Registration);
+            string strEmailBody = m_emailer.GetTemplate(EmailTemplates.VERIFY_USER);
             string url = HttpContext.Request.Url.AbsoluteUri.Replace("/Register", "/Verify?");
             url += string.Format("code={0}", user.VerifyGuid);
 
@@ -253,7 +253,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             user.Password = randomPassword;
             m_repo.SaveUser(user);
 
-            string strEmailBody = m_emailer.GetTemplate(EmailTemplates.PasswordReset);
+            string strEmailBody = m_emailer.GetTemplate(EmailTemplates.RESET_PASSWORD);
 
             m_emailer.SendMail(user.Email, "ExpenseLogger Password Recovery",
                 string.Format(strEmailBody, user.Name, randomPassword));

@@ -217,7 +217,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             if (reminder != null)
             {
                 User user = m_repo.GetUser((int)reminder.UserId);
-                string template = m_emailer.GetTemplate(EmailTemplates.Reminder);
+                string template = m_emailer.GetTemplate(EmailTemplates.REMINDER);
 
                 string body = string.Format(template, user.Name, reminder.Description);
 
