@@ -11,13 +11,6 @@ namespace TORRADOR.Tests
 {
     public class LibraryEmailTests
     {
-        private static string TempDir()
-        {
-            var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         private class RecordingEmailer : IEmailer
         {
             public readonly List<string> Sent = new List<string>();
@@ -50,8 +43,8 @@ namespace TORRADOR.Tests
         [Fact]
         public void FileEmailerWritesTheMessageAndReadsTemplates()
         {
-            var logDir = TempDir();
-            var templates = TempDir();
+            var logDir = Repo.TempDir();
+            var templates = Repo.TempDir();
             File.WriteAllText(Path.Combine(templates, "verify_user.format"), "Hello {0}");
             var emailer = new FileEmailer(logDir, templates + "\\", "system@localhost");
 
@@ -68,7 +61,7 @@ namespace TORRADOR.Tests
         public void EmailerSendsThroughSmtp()
         {
             var sink = new SmtpSink();
-            var emailer = new Emailer(Settings(TempDir(), sink.Port));
+            var emailer = new Emailer(Settings(Repo.TempDir(), sink.Port));
 
             Assert.True(emailer.SendMail("user@localhost", "Greetings", "<b>Hi</b>"));
 
@@ -86,7 +79,7 @@ namespace TORRADOR.Tests
             var port = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
             closed.Stop();
 
-            var emailer = new Emailer(Settings(TempDir(), port));
+            var emailer = new Emailer(Settings(Repo.TempDir(), port));
 
             Assert.Throws<Exception>(() => emailer.SendMail("user@localhost", "s", "m"));
         }
@@ -113,7 +106,7 @@ namespace TORRADOR.Tests
             container.Kernel.AddHandlerSelector(new EmailerHandlerSelector());
             container.Register(
                 Component.For<IEmailer>().ImplementedBy<FileEmailer>()
-                    .DependsOn(Dependency.OnValue("logDirectory", TempDir()), Dependency.OnValue("emailTemplatesLoc", TempDir()), Dependency.OnValue("sysEmail", "s@localhost")),
+                    .DependsOn(Dependency.OnValue("logDirectory", Repo.TempDir()), Dependency.OnValue("emailTemplatesLoc", Repo.TempDir()), Dependency.OnValue("sysEmail", "s@localhost")),
                 Component.For<IEmailer>().ImplementedBy<HubEmailer>()
                     .DependsOn(Dependency.OnValue("emailers", new IEmailer[] { new RecordingEmailer() })));
 

@@ -8,12 +8,6 @@ namespace TORRADOR.Tests
 {
     public class LibraryIOTests
     {
-        private static string TempFile(string name)
-        {
-            var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            return Path.Combine(dir, name);
-        }
-
         [Fact]
         public void IniFileRoundTripsClassicAndDataSections()
         {
@@ -22,7 +16,7 @@ namespace TORRADOR.Tests
             ini["Server", "url"] = "a=b";
             ini.AddSection(new DataIniSection("Named", new[] { "id", "name" }, new[] { new[] { "1", "one" }, new[] { "2", "two" } }));
             ini.AddSection(new DataIniSection("Plain", new[] { new[] { "x", "y", "z" } }));
-            var path = TempFile("round.ini");
+            var path = Path.Combine(Repo.TempDir(), "round.ini");
 
             IniWriter.Write(path, ini);
             var read = IniReader.Read(path);
@@ -54,7 +48,7 @@ namespace TORRADOR.Tests
         [Fact]
         public void CsvRoundTripAndInconsistentColumns()
         {
-            var path = TempFile("data.csv");
+            var path = Path.Combine(Repo.TempDir(), "data.csv");
             var rows = new[] { new[] { "date", "amount" }, new[] { "2012-01-02", "12.50" } };
 
             CsvWriter.Write(path, rows);
@@ -67,8 +61,8 @@ namespace TORRADOR.Tests
         [Fact]
         public void ReadingAMissingFileThrows()
         {
-            Assert.Throws<FileNotFoundException>(() => CsvReader.Read(TempFile("none.csv")));
-            Assert.Throws<FileNotFoundException>(() => IniReader.Read(TempFile("none.ini")));
+            Assert.Throws<FileNotFoundException>(() => CsvReader.Read(Path.Combine(Repo.TempDir(), "none.csv")));
+            Assert.Throws<FileNotFoundException>(() => IniReader.Read(Path.Combine(Repo.TempDir(), "none.ini")));
         }
     }
 }

@@ -35,8 +35,7 @@ namespace TORRADOR.Tests
         [Fact]
         public void IOResourceHelperWritesAResourceAndDeletesItWithItsEmptyFolders()
         {
-            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(root);
+            var root = Repo.TempDir();
             File.WriteAllText(Path.Combine(root, "keep.txt"), "");
             var folder = Path.Combine(root, "a", "b");
 

@@ -83,9 +83,9 @@ namespace TORRADOR.Library.IISAppSetup
             m_iisVersion = m_iisHandler.IsIISInstalled();
             Thread.Sleep(m_sleepTimer);
 
-            // A version of 0 means IIS was not found; nothing is printed in this case, unlike the
-            // other checks.
-            if (m_iisVersion == 0)
+            // IsIISInstalled answers -1 when IIS was not found; nothing is printed in this case,
+            // unlike the other checks.
+            if (m_iisVersion <= 0)
             {
                 m_exitCode = ExitCodes.IIS_NOT_FOUND;
                 return false;
