@@ -6,6 +6,12 @@ cd "$(dirname "$0")"
 ./install.sh
 dotnet build TORRADOR.slnx -nologo -v q -clp:ErrorsOnly
 packages=$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: *//')
+# the SQL Server stand-in on 127.0.0.1:1433, on an empty data folder of its own
+sqldata=$(mktemp -d)
+python3 stubs/sqlserver/sqlserver.py --data "$sqldata" --log "$sqldata/requests.log" >/dev/null &
+sqlserver=$!
+trap 'kill $sqlserver 2>/dev/null; rm -rf "$sqldata"' EXIT
+for i in $(seq 50); do (echo >/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.2; done
 export MONO_IOMAP=all
 set +e
 mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/TORRADOR.Tests.dll | tee test-output.log
