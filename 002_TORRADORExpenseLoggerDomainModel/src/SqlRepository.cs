@@ -7,6 +7,7 @@ using System.Linq.Expressions;
 using System.Security.Cryptography;
 using log4net;
 using TORRADOR.ExpenseLogger.DomainModel.Abstract;
+using TORRADOR.ExpenseLogger.DomainModel.Concrete.RecurTypes;
 using TORRADOR.ExpenseLogger.DomainModel.Entities;
 using TORRADOR.Library.Test.Attributes;
 
@@ -23,6 +24,8 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
       private Table<Expense> expensesTable;
       private Table<Category> categoriesTable;
       private Table<UsersCategory> usersCategoriesTable;
+      private Table<Reminder> remindersTable;
+      private Table<RecurringExpense> recurringExpensesTable;
 
       #endregion
 
@@ -56,6 +59,8 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
          expensesTable = ctx.GetTable<Expense>();
          categoriesTable = ctx.GetTable<Category>();
          usersCategoriesTable = ctx.GetTable<UsersCategory>();
+         remindersTable = ctx.GetTable<Reminder>();
+         recurringExpensesTable = ctx.GetTable<RecurringExpense>();
       }
 
       #endregion
@@ -522,7 +527,100 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
       [TicketAttribute(ID = 9, Summary = "Implement the Options section's delete category functionality")]
       public bool DoesCategoryHaveExpenses(Category category) {
          int count = expensesTable.Where(e => e.CategoryID == category.Id).Count();
-         return (count == 0);
+         return (count > 0);
+      }
+
+      #endregion
+
+      #region IReminderRepository
+
+      public IEnumerable<Reminder> GetReminders(DateTime date) {
+         return GetReminders(date, date);
+      }
+
+      /// <summary>
+      /// The repository user's reminders from the start of fromDate to the end of toDate, by date.
+      /// </summary>
+      public IEnumerable<Reminder> GetReminders(DateTime fromDate, DateTime toDate) {
+         DateTime from = fromDate.Date;
+         DateTime to = toDate.Date.AddDays(1);
+         return remindersTable.Where(r => r.UserId == m_user.Id && r.Date >= from && r.Date < to).OrderBy(r => r.Date).ToList();
+      }
+
+      public Reminder GetReminder(int id) {
+         return remindersTable.Where(r => r.Id == id).FirstOrDefault();
+      }
+
+      public ProcessResult SaveReminder(Reminder reminder) {
+         try {
+            if (reminder.Id == 0) {
+               remindersTable.InsertOnSubmit(reminder);
+            }
+            remindersTable.Context.SubmitChanges();
+         } catch (Exception ex) {
+            log.Error("TORRADOR.ExpenseLogger.DomainModel.Concrete.SqlRepository.SaveReminder: Unable to save reminder.", ex);
+            return new ProcessResult(ProcessResult.ECode.SaveError, ex);
+         }
+         return new ProcessResult(ProcessResult.ECode.Success, "", "");
+      }
+
+      public ProcessResult DeleteReminder(Reminder reminder) {
+         try {
+            remindersTable.DeleteOnSubmit(reminder);
+            remindersTable.Context.SubmitChanges();
+         } catch (Exception ex) {
+            log.Error("TORRADOR.ExpenseLogger.DomainModel.Concrete.SqlRepository.DeleteReminder: Unable to delete reminder.", ex);
+            return new ProcessResult(ProcessResult.ECode.SaveError, ex);
+         }
+         return new ProcessResult(ProcessResult.ECode.Success, "", "");
+      }
+
+      #endregion
+
+      #region IRecurringExpenseRepository
+
+      public IEnumerable<RecurringExpense> GetRecurringExpenses(User user, ERecurType recurType) {
+         return recurringExpensesTable.Where(r => r.UserId == user.Id && (recurType == ERecurType.Never || r.RecurType == (byte)recurType)).ToList();
+      }
+
+      /// <summary>
+      /// Recurring expenses dated from the start of fromDate to the end of toDate; a null user
+      /// means the repository user.
+      /// </summary>
+      public IEnumerable<RecurringExpense> GetRecurringExpenses(DateTime fromDate, DateTime toDate, User user, ERecurType recurType) {
+         int userId = (user ?? m_user).Id;
+         DateTime from = fromDate.Date;
+         DateTime to = toDate.Date.AddDays(1);
+         return recurringExpensesTable.Where(r => r.UserId == userId && r.ExpenseDate >= from && r.ExpenseDate < to
+            && (recurType == ERecurType.Never || r.RecurType == (byte)recurType)).ToList();
+      }
+
+      public RecurringExpense GetRecurringExpense(int id) {
+         return recurringExpensesTable.Where(r => r.Id == id).FirstOrDefault();
+      }
+
+      public ProcessResult SaveRecurringExpense(RecurringExpense recurringExpense) {
+         try {
+            if (recurringExpense.Id == 0) {
+               recurringExpensesTable.InsertOnSubmit(recurringExpense);
+            }
+            recurringExpensesTable.Context.SubmitChanges();
+         } catch (Exception ex) {
+            log.Error("TORRADOR.ExpenseLogger.DomainModel.Concrete.SqlRepository.SaveRecurringExpense: Unable to save recurring expense.", ex);
+            return new ProcessResult(ProcessResult.ECode.SaveError, ex);
+         }
+         return new ProcessResult(ProcessResult.ECode.Success, "", "");
+      }
+
+      public ProcessResult DeleteRecurringExpense(RecurringExpense recurringExpense) {
+         try {
+            recurringExpensesTable.DeleteOnSubmit(recurringExpense);
+            recurringExpensesTable.Context.SubmitChanges();
+         } catch (Exception ex) {
+            log.Error("TORRADOR.ExpenseLogger.DomainModel.Concrete.SqlRepository.DeleteRecurringExpense: Unable to delete recurring expense.", ex);
+            return new ProcessResult(ProcessResult.ECode.SaveError, ex);
+         }
+         return new ProcessResult(ProcessResult.ECode.Success, "", "");
       }
 
       #endregion

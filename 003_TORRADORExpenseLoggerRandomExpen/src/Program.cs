@@ -19,6 +19,7 @@ namespace TORRADOR.ExpenseLogger.RandomExpenseInserter
             DateTime entryPointExecutionDate = DateTime.Now;
 
             string connectionString = Properties.Settings.Default.DbConnectionString;
+            AppConstants.ConnectionString = connectionString;
 
             try
             {                

@@ -10,6 +10,7 @@ the schema scripts, database statements (CREATE/DROP DATABASE, USE, DB_ID, OBJEC
 CREATE PROCEDURE / EXEC, whose body is kept in the database and run with its parameters bound.
 
 Usage: python3 stubs/sqlserver/sqlserver.py [--port N] [--data DIR] [--log FILE]
+       python3 stubs/sqlserver/sqlserver.py [--data DIR] --run SCRIPT... (as sqlcmd -i would)
 """
 import argparse, datetime, json, os, re, socketserver, sqlite3, struct, sys, threading
 
@@ -667,7 +668,10 @@ class Session(object):
         m = re.match(r'(?is)^(CREATE|ALTER)\s+PROC(EDURE)?\s+(\S+)\s*(.*?)\bAS\b\s*(.*)$', st)
         name = unquote(m.group(3)).lower()
         params = []
-        for p in split_args(m.group(4).strip().strip('()')) if m.group(4).strip() else []:
+        declared = m.group(4).strip()
+        if declared.startswith('(') and declared.endswith(')'):
+            declared = declared[1:-1]
+        for p in split_args(declared) if declared else []:
             pm = re.match(r'(?is)^@(\w+)\s+[\w\[\]]+(\s*\([^)]*\))?\s*(=\s*(.+?))?\s*(OUT|OUTPUT)?$', p.strip())
             default = pm.group(4)
             if default is not None:
@@ -871,11 +875,21 @@ def main():
     parser.add_argument('--port', type=int, default=1433)
     parser.add_argument('--data', default=os.environ.get('SQLSERVER_DATA') or os.path.join(here, '..', '..', '.sqlserver-data'))
     parser.add_argument('--log')
+    parser.add_argument('--run', nargs='+', metavar='SCRIPT', help='run T-SQL scripts (- for standard input), batches split on GO lines, then exit')
     options = parser.parse_args()
     DATA = os.path.abspath(options.data)
     os.makedirs(DATA, exist_ok=True)
     if not os.path.exists(database_path('master')):
         sqlite3.connect(database_path('master')).close()
+    if options.run:
+        for script in options.run:
+            session = Session('master')
+            text = sys.stdin.read() if script == '-' else open(script, encoding='utf-8-sig').read()
+            for batch in re.split(r'(?im)^[ \t]*GO[ \t]*$', text):
+                if batch.strip():
+                    session.execute(batch, {})
+            print('ran ' + script)
+        return
     LOG = open(options.log, 'a') if options.log else None
     socketserver.ThreadingTCPServer.allow_reuse_address = True
     server = socketserver.ThreadingTCPServer(('127.0.0.1', options.port), Handler)

@@ -1,0 +1,2 @@
+-- User-defined functions: the Expenses database has none.
+USE [Expenses];

@@ -1,0 +1,2 @@
+-- ELMAH's errors are recorded through log4net here: no tables are needed.
+USE [Expenses];
