@@ -10,8 +10,11 @@ packages=$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: *//')
 sqldata=$(mktemp -d)
 python3 stubs/sqlserver/sqlserver.py --data "$sqldata" --log "$sqldata/requests.log" >/dev/null &
 sqlserver=$!
-trap 'kill $sqlserver 2>/dev/null; rm -rf "$sqldata"' EXIT
 for i in $(seq 50); do (echo >/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.2; done
+# the web app on 127.0.0.1:8080, unconfigured: its Web.config, which setup writes, is put back after
+cp 007_TORRADOR/Web.config "$sqldata/Web.config"
+trap './web.sh stop >/dev/null; cp "$sqldata/Web.config" 007_TORRADOR/Web.config; kill $sqlserver 2>/dev/null; rm -rf "$sqldata"' EXIT
+./web.sh start
 export MONO_IOMAP=all
 set +e
 mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/TORRADOR.Tests.dll | tee test-output.log

@@ -9,6 +9,7 @@ using Xunit;
 
 namespace TORRADOR.Tests
 {
+    [Collection("Expenses database")]
     public class DomainModelTests
     {
         private static readonly DateTime Now = DateTime.Now;

@@ -5,6 +5,20 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
     public class ControllerBase : Controller {
         protected ISqlRepository repo;
 
+        /// <summary>
+        /// Prefix of the TempData keys under which a search page keeps its criteria.
+        /// </summary>
+        protected const string SEARCHMODELPREFIX = "SearchModel_";
+
+        protected const int SEARCHTABLEDISPLAYLENGTH = 10;
+
+        /// <summary>
+        /// The repository, as the newer controllers name it.
+        /// </summary>
+        protected ISqlRepository m_repo {
+            get { return repo; }
+        }
+
         public ControllerBase() {}
 
         public ControllerBase(ISqlRepository repository) {

@@ -39,7 +39,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
             var viewModel = new GraphicalStatisticsViewModel {
                 YearToDisplay = (int)year,
                 AvailableYears = (from y in availableYears select y).ToList(),
-                Categories = from c in repo.AllCategories.OrderBy(c => c.Description) select new CheckBox { Id = c.Id.ToString(), Text = c.Description, Checked = (c.Description.Equals(AppConstants.DefaultSelectedCategory)) }
+                Categories = from c in repo.AllCategories.OrderBy(c => c.Description) select new CheckBox(c.Id.ToString(), c.Description, c.Description.Equals(AppConstants.DefaultSelectedCategory))
             };
 
             return View(MVC.GraphicalStatistics.Views.GraphicalStatistics, viewModel);

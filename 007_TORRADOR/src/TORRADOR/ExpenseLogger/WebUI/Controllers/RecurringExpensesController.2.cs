@@ -8,14 +8,13 @@ using TORRADOR.ExpenseLogger.DomainModel.Abstract;
 using TORRADOR.ExpenseLogger.DomainModel.Concrete;
 using TORRADOR.ExpenseLogger.DomainModel.Concrete.RecurTypes;
 using TORRADOR.ExpenseLogger.DomainModel.Entities;
-using TORRADOR.ExpenseLogger.WebUI.Models.ExpenseCategories;
+using TORRADOR.ExpenseLogger.WebUI.Helpers;
 using TORRADOR.ExpenseLogger.WebUI.Models.Expenses;
 using TORRADOR.ExpenseLogger.WebUI.Models.RecurringExpenses;
 using TORRADOR.ExpenseLogger.WebUI.Models.Shared;
 using TORRADOR.Library.Test.Attributes;
 using WebExtras.JQDataTables;
 using WebExtras.Mvc.Bootstrap;
-using WebExtras.Mvc.Core;
 
 namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 {
@@ -34,7 +33,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             if (!AppConstants.DbConfigured)
             {
                 m_log.Debug("TORRADOR.ExpenseLogger.WebUI.Controllers.RecurringExpensesController.Index: Expenses repository database is not yet configured");
-                return RedirectToAction(MVC.Setup.Home());
+                return RedirectToAction(MVC.Setup.SetupDatabase());
             } 
             return RedirectToAction(Actions.Home());
         }

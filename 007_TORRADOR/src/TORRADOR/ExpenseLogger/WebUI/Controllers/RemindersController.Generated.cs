@@ -4,7 +4,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
     [System.CodeDom.Compiler.GeneratedCode("T4MVC", "2.0")]
     public class T4MVC_RemindersController: TORRADOR.ExpenseLogger.WebUI.Controllers.RemindersController
     {
-        public T4MVC_RemindersController() : base(TORRADOR.ExpenseLogger.WebUI.T4MVC.Dummy.Instance) { }
+        public T4MVC_RemindersController() : base(T4MVC.Dummy.Instance) { }
     
         public override System.Web.Mvc.ActionResult Index()
         {
@@ -95,3 +95,69 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 }
 
 #pragma warning restore 1591
+
+namespace TORRADOR.ExpenseLogger.WebUI.Controllers
+{
+    public partial class RemindersController
+    {
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
+        protected RemindersController(T4MVC.Dummy d) { }
+
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
+        protected System.Web.Mvc.RedirectToRouteResult RedirectToAction(System.Web.Mvc.ActionResult result) {
+            var callInfo = System.Web.Mvc.T4Extensions.GetT4MVCResult(result);
+            return RedirectToRoute(callInfo.RouteValueDictionary);
+        }
+
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
+        public RemindersController Actions { get { return MVC.Reminders; } }
+
+        [System.Web.Mvc.NonActionAttribute]
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
+        public System.Web.Mvc.ActionResult Home() {
+            return new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Home, null);
+        }
+
+        static readonly ActionNamesClass s_actions = new ActionNamesClass();
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
+        public ActionNamesClass ActionNames { get { return s_actions; } }
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
+        public class ActionNamesClass
+        {
+            public readonly string Index = "Index";
+            public readonly string Home = "Home";
+            public readonly string Add = "Add";
+            public readonly string ConfirmDelete = "ConfirmDelete";
+            public readonly string Delete = "Delete";
+            public readonly string Edit = "Edit";
+            public readonly string SendReminderEmail = "SendReminderEmail";
+            public readonly string Search = "Search";
+            public readonly string GetSearchResults = "GetSearchResults";
+        }
+
+        static readonly ViewsClass s_views = new ViewsClass();
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
+        public ViewsClass Views { get { return s_views; } }
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
+        public class ViewsClass
+        {
+            public readonly string _ConfirmDelete = "~/Views/Reminders/_ConfirmDelete.cshtml";
+            public readonly string Add = "~/Views/Reminders/Add.cshtml";
+            public readonly string Edit = "~/Views/Reminders/Edit.cshtml";
+            public readonly string Home = "~/Views/Reminders/Home.cshtml";
+            public readonly string Search = "~/Views/Reminders/Search.cshtml";
+        }
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
+        public readonly string Area = "";
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
+        public readonly string Name = "Reminders";
+    }
+}

@@ -7,14 +7,13 @@ using log4net;
 using TORRADOR.ExpenseLogger.DomainModel.Abstract;
 using TORRADOR.ExpenseLogger.DomainModel.Concrete;
 using TORRADOR.ExpenseLogger.DomainModel.Entities;
-using TORRADOR.ExpenseLogger.WebUI.Models.Authorisation;
+using TORRADOR.ExpenseLogger.WebUI.Helpers;
 using TORRADOR.ExpenseLogger.WebUI.Models.Reminders;
 using TORRADOR.ExpenseLogger.WebUI.Models.Shared;
 using TORRADOR.Library.Email;
 using TORRADOR.Library.Test.Attributes;
 using WebExtras.JQDataTables;
 using WebExtras.Mvc.Bootstrap;
-using WebExtras.Mvc.Core;
 
 namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 {
@@ -39,7 +38,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             if (AppConstants.DbConfigured == false)
             {
                 Log.Debug("TORRADOR.ExpenseLogger.WebUI.Controllers.RemindersController.Index: Expenses repository database is not yet configured");
-                return RedirectToAction(MVC.Setup.Home());
+                return RedirectToAction(MVC.Setup.SetupDatabase());
             }
 
             return RedirectToAction(MVC.Reminders.Home(DateTime.Now.Ticks, (int)RemindersDisplayMode.Daily));

@@ -4,7 +4,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
     [System.CodeDom.Compiler.GeneratedCode("T4MVC", "2.0")]
     public class T4MVC_StatisticsController: TORRADOR.ExpenseLogger.WebUI.Controllers.StatisticsController
     {
-        public T4MVC_StatisticsController() : base(TORRADOR.ExpenseLogger.WebUI.T4MVC.Dummy.Instance) { }
+        public T4MVC_StatisticsController() : base(T4MVC.Dummy.Instance) { }
     
         public override System.Web.Mvc.ActionResult Index()
         {

@@ -11,7 +11,7 @@ using TORRADOR.ExpenseLogger.DomainModel.Concrete;
 using TORRADOR.ExpenseLogger.WebUI.Models.Shared;
 using TORRADOR.ExpenseLogger.WebUI.Models.Statistics;
 using TORRADOR.Library.Test.Attributes;
-using WebExtras.Mvc.Html;
+using TORRADOR.ExpenseLogger.WebUI.Helpers.Entities;
 using WebExtras.JQFlot;
 using WebExtras.JQFlot.Graphs;
 using WebExtras.JQFlot.SubOptions;
@@ -37,10 +37,51 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
       {
         m_log.Debug(
           "TORRADOR.ExpenseLogger.WebUI.Controllers.StatisticsController.Index: Expenses repository database is not yet configured");
-        return RedirectToAction(MVC.Setup.Home());
+        return RedirectToAction(MVC.Setup.SetupDatabase());
       }
 
       return RedirectToAction(Actions.Home(DateTime.Now.Year));
+    }
+
+    [HttpGet]
+    public virtual ViewResult Home(int? year)
+    {
+      year = year ?? DateTime.Now.Year;
+      int monthsOfYear = year == DateTime.Now.Year ? DateTime.Now.Month : 12;
+      int yearsUsed = m_repo.GetUserExpenses().Select(e => e.ExpenseDate.Year).Distinct().Count();
+      int monthsOverall = (Math.Max(yearsUsed, 1) - 1) * 12 + DateTime.Now.Month;
+
+      var vm = new HomeViewModel
+      {
+        Year = year.Value,
+        AvailableYears = from y in Enumerable.Range(year.Value - 2, 5) select y,
+        AvgStatsCurrentYear = new AverageStatisticsViewModel
+        {
+          AvgDaily = m_repo.GetAvgDailySpendByYear(year.Value),
+          AvgMonthly = m_repo.GetAvgMonthlySpendByYear(year.Value),
+          AvgMonthlyTopCategories = TopCategories(m_repo.GetExpenseTotals(null, year), monthsOfYear)
+        },
+        AvgStatsOverall = new AverageStatisticsViewModel
+        {
+          AvgDaily = m_repo.GetAvgDailySpendOverall(),
+          AvgMonthly = m_repo.GetAvgMonthlySpendOverall(),
+          AvgMonthlyTopCategories = TopCategories(m_repo.GetExpenseTotals(), monthsOverall)
+        }
+      };
+      return View(Views.Home, vm);
+    }
+
+    /// <summary>
+    /// The five categories with the highest monthly average over the given number of months.
+    /// </summary>
+    private static IDictionary<string, double> TopCategories(IEnumerable<DomainModel.Entities.GetCategoryTotalsResult> totals, int months)
+    {
+      return (from t in totals
+              group t by t.CategoryDescription into g
+              let average = g.Sum(t => t.Amount ?? 0) / months
+              where average > 0
+              orderby average descending
+              select new {g.Key, average}).Take(5).ToDictionary(a => a.Key, a => a.average);
     }
 
     [HttpGet]

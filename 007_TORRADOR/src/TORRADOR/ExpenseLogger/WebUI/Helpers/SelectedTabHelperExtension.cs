@@ -16,7 +16,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Helpers
         /// Helper method to return the current selectedTab tab css
         /// </summary>
         public static string SelectedTab(this HtmlHelper helper, ControllerNames activeController) {
-            return helper.SelectedTab(activeController.ToString(), null, DefaultCssClass);
+            return helper.SelectedTab(activeController.ToString(), (string[])null, DefaultCssClass);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using TORRADOR.ExpenseLogger.DomainModel.Entities;
 using TORRADOR.ExpenseLogger.WebUI.Helpers.Entities;
+using TORRADOR.ExpenseLogger.WebUI.Models.Statistics;
 
 namespace TORRADOR.ExpenseLogger.WebUI.Models.NumericalStatistics
 {

@@ -1,5 +1,3 @@
-using WebExtras.Core;
-
 namespace TORRADOR.ExpenseLogger.WebUI.Models.Shared
 {
     public enum SpendListType

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using WebExtras.Mvc.Html;
+using TORRADOR.ExpenseLogger.WebUI.Helpers.Entities;
 
 namespace TORRADOR.ExpenseLogger.WebUI.Models.Statistics
 {

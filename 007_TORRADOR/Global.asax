@@ -1,0 +1,1 @@
+<%@ Application Inherits="TORRADOR.ExpenseLogger.WebUI.MvcApplication" Language="C#" %>

@@ -1,0 +1,45 @@
+using System.IO;
+using System.Web.Mvc;
+using WebExtras.Mvc.Bootstrap;
+
+namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
+    /// <summary>
+    /// Results that carry a message for the next page to show (the layout shows it in an alert
+    /// of its kind), and partial views rendered to HTML.
+    /// </summary>
+    public static class ControllerExtensions {
+        public const string MessageKey = "ActionMessage";
+        public const string MessageTypeKey = "ActionMessageType";
+
+        public static RedirectToRouteResult RedirectToAction(this Controller controller, ActionResult result, string message, params object[] args) {
+            return controller.RedirectToAction(result, string.Format(message, args), ActionMessageType.Success);
+        }
+
+        public static RedirectToRouteResult RedirectToAction(this Controller controller, ActionResult result, string message, ActionMessageType messageType) {
+            SetMessage(controller, message, messageType);
+            return new RedirectToRouteResult(result.GetRouteValueDictionary());
+        }
+
+        public static ViewResult View(this Controller controller, string viewName, object model, string message, ActionMessageType messageType = ActionMessageType.Success) {
+            SetMessage(controller, message, messageType);
+            controller.ViewData.Model = model;
+            return new ViewResult { ViewName = viewName, ViewData = controller.ViewData, TempData = controller.TempData };
+        }
+
+        public static MvcHtmlString GetRenderedPartialView(this Controller controller, string viewName, object model) {
+            controller.ViewData.Model = model;
+            using (var writer = new StringWriter()) {
+                ViewEngineResult found = ViewEngines.Engines.FindPartialView(controller.ControllerContext, viewName);
+                var context = new ViewContext(controller.ControllerContext, found.View, controller.ViewData, controller.TempData, writer);
+                found.View.Render(context, writer);
+                found.ViewEngine.ReleaseView(controller.ControllerContext, found.View);
+                return MvcHtmlString.Create(writer.ToString());
+            }
+        }
+
+        private static void SetMessage(Controller controller, string message, ActionMessageType messageType) {
+            controller.TempData[MessageKey] = message;
+            controller.TempData[MessageTypeKey] = messageType;
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+
+namespace TORRADOR.Tests
+{
+    /// <summary>
+    /// A browser session on the web app that ./web.sh started on 127.0.0.1:8080: keeps its
+    /// cookies and follows redirects.
+    /// </summary>
+    public class WebSession
+    {
+        public const string BaseUrl = "http://127.0.0.1:8080";
+
+        private readonly CookieContainer m_cookies = new CookieContainer();
+
+        public string Url { get; private set; }
+
+        public int Get(string path, out string body)
+        {
+            return Send("GET", path, null, out body);
+        }
+
+        public int Post(string path, IDictionary<string, string> form, out string body)
+        {
+            string data = string.Join("&", form.Select(f => WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value)));
+            return Send("POST", path, data, out body);
+        }
+
+        private int Send(string method, string path, string data, out string body)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(BaseUrl + path);
+            request.Method = method;
+            request.CookieContainer = m_cookies;
+            request.Timeout = 60000;
+            if (data != null)
+            {
+                byte[] bytes = Encoding.UTF8.GetBytes(data);
+                request.ContentType = "application/x-www-form-urlencoded";
+                using (var stream = request.GetRequestStream())
+                    stream.Write(bytes, 0, bytes.Length);
+            }
+            HttpWebResponse response;
+            try
+            {
+                response = (HttpWebResponse)request.GetResponse();
+            }
+            catch (WebException e) when (e.Response != null)
+            {
+                response = (HttpWebResponse)e.Response;
+            }
+            using (response)
+            using (var reader = new StreamReader(response.GetResponseStream()))
+            {
+                Url = response.ResponseUri.PathAndQuery;
+                body = WebUtility.HtmlDecode(reader.ReadToEnd());
+                return (int)response.StatusCode;
+            }
+        }
+    }
+}
