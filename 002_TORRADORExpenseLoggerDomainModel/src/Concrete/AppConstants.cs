@@ -1,6 +1,7 @@
+using System;
 using System.Configuration;
-using System.Web.Configuration;
-using System.Web.Hosting;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
    /// <summary>
@@ -17,12 +18,23 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
          }
          set {
             if (value == ConnectionString) { return; }
-            Configuration config = HostingEnvironment.IsHosted
-               ? WebConfigurationManager.OpenWebConfiguration("~")
-               : ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            config.ConnectionStrings.ConnectionStrings.Remove(ConnectionStringName);
-            config.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings(ConnectionStringName, value, "System.Data.SqlClient"));
-            config.Save(ConfigurationSaveMode.Modified);
+            // The configuration file of this program: Web.config in the web app, the .exe.config
+            // of a console program.
+            string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+            XDocument config = XDocument.Load(file);
+            XElement strings = config.Root.Element("connectionStrings");
+            if (strings == null) {
+               strings = new XElement("connectionStrings");
+               XElement sections = config.Root.Element("configSections");
+               if (sections != null) { sections.AddAfterSelf(strings); } else { config.Root.AddFirst(strings); }
+            }
+            XElement entry = strings.Elements("add").FirstOrDefault(e => (string)e.Attribute("name") == ConnectionStringName);
+            if (entry == null) {
+               entry = new XElement("add", new XAttribute("name", ConnectionStringName), new XAttribute("providerName", "System.Data.SqlClient"));
+               strings.Add(entry);
+            }
+            entry.SetAttributeValue("connectionString", value);
+            config.Save(file);
             ConfigurationManager.RefreshSection("connectionStrings");
          }
       }

@@ -103,10 +103,10 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 dbConnection.Open();
 
                 string script;
-                string scriptDirectory = Path.GetFullPath(Server.MapPath("~/etc/sqldb/"))
+                string scriptDirectory = Path.GetFullPath(Server.MapPath("~/Etc/SqlDB/"))
                     .TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 string filePath = Path.GetFullPath(Server.MapPath(
-                    String.Format("~/etc/sqldb/{0}.sql", scriptName)
+                    String.Format("~/Etc/SqlDB/{0}.sql", scriptName)
                 ));
                 if (!filePath.StartsWith(scriptDirectory, StringComparison.OrdinalIgnoreCase))
                 {
