@@ -23,6 +23,16 @@ namespace TORRADOR.Tests
             return Send("GET", path, null, out body);
         }
 
+        /// <summary>
+        /// A JSON answer, read as dictionaries and arrays.
+        /// </summary>
+        public dynamic Json(string method, string path)
+        {
+            string body;
+            Send(method, path, method == "POST" ? "" : null, out body);
+            return new System.Web.Script.Serialization.JavaScriptSerializer().DeserializeObject(body);
+        }
+
         public int Post(string path, IDictionary<string, string> form, out string body)
         {
             string data = string.Join("&", form.Select(f => WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value)));

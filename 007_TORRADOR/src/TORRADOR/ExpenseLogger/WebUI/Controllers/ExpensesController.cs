@@ -39,10 +39,12 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         [HttpGet]
         public virtual ActionResult NewExpense()
         {
+            Category defaultCategory = AppConstants.DefaultSelectedCategory == null ? null : m_repo.GetCategory(AppConstants.DefaultSelectedCategory);
+            short categoryId = defaultCategory == null ? (short)0 : defaultCategory.Id;
             EditExpenseViewModel viewModel = new EditExpenseViewModel
             {
-                ExpenseModel = new Expense { ExpenseDate = DateTime.Now },
-                CategoryDropDown = GetDisplayCategories(0)
+                ExpenseModel = new Expense { ExpenseDate = DateTime.Now, CategoryID = categoryId },
+                CategoryDropDown = GetDisplayCategories(categoryId)
             };
 
             return NewExpenseView(viewModel);
@@ -199,7 +201,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         }
 
         /// <summary>
-        /// The category dropdown; with no category given, the default category is selected.
+        /// The category dropdown, "Select One" (0) first.
         /// </summary>
         [NonAction]
         public IEnumerable<SelectListItem> GetDisplayCategories(short selectedId)
@@ -210,7 +212,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                                 {
                                     Text = c.Description,
                                     Value = c.Id.ToString(),
-                                    Selected = selectedId == 0 ? c.Description == AppConstants.DefaultSelectedCategory : c.Id == selectedId
+                                    Selected = c.Id == selectedId
                                 });
             return selectList;
         }

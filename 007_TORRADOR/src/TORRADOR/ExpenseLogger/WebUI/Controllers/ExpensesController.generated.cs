@@ -21,6 +21,13 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
         public ExpensesController Actions { get { return MVC.Expenses; } }
 
+        [NonAction]
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
+        public System.Web.Mvc.ActionResult Edit() {
+            return new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Edit, null);
+        }
+
         static readonly ActionNamesClass s_actions = new ActionNamesClass();
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
