@@ -278,7 +278,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
                 ModelState.AddRuleViolations(nvc);
 
                 // We're redisplaying a form, so we need to populate the categories again
-                model = new ProfileViewModel(model.User, repo.AllCategories);
+                model = new ProfileViewModel(dbUser, repo.AllCategories) { DefaultCategory = model.DefaultCategory };
 
                 return View(Views.UpdateProfile, model);
             }
