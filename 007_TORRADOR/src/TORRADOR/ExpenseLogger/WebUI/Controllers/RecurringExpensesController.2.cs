@@ -111,6 +111,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             {
                 if (string.IsNullOrEmpty(viewModel.SearchModelId))
                     return this.RedirectToAction(Actions.Home(), "Recurring expense edited successfully");
+                search.TableRecords = ((SearchEntityViewModel)Search().Model).TableRecords;
                 return this.View(MVC.RecurringExpenses.Views.Search, search, "Recurring expense edited successfully");
             }
 
