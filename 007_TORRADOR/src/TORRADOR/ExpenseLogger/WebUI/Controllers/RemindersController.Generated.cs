@@ -122,6 +122,13 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             return new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Home, null);
         }
 
+        [System.Web.Mvc.NonActionAttribute]
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
+        public System.Web.Mvc.ActionResult Edit() {
+            return new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Edit, null);
+        }
+
         static readonly ActionNamesClass s_actions = new ActionNamesClass();
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
@@ -149,6 +156,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
         public class ViewsClass
         {
+            public readonly string _AddEdit = "~/Views/Reminders/_AddEdit.cshtml";
             public readonly string _ConfirmDelete = "~/Views/Reminders/_ConfirmDelete.cshtml";
             public readonly string Add = "~/Views/Reminders/Add.cshtml";
             public readonly string Edit = "~/Views/Reminders/Edit.cshtml";
