@@ -20,6 +20,7 @@ namespace T4MVC {
             public readonly string _CommonCSS = "~/Views/Shared/_CommonCSS.cshtml";
             public readonly string _CommonScripts = "~/Views/Shared/_CommonScripts.cshtml";
             public readonly string _ConfirmDeleteScript = "~/Views/Shared/_ConfirmDeleteScript.cshtml";
+            public readonly string _FlotScripts = "~/Views/Shared/_FlotScripts.cshtml";
             public readonly string _Layout = "~/Views/Shared/_Layout.cshtml";
             public readonly string _SearchTable = "~/Views/Shared/_SearchTable.cshtml";
             public readonly string Error = "~/Views/Shared/Error.cshtml";

@@ -91,7 +91,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 
       var result = m_repo.GetExpenseTotals(null, year);
 
-      var descs = from c in m_repo.AllCategories select c.Description;
+      var descs = (from c in m_repo.AllCategories select c.Description).ToList();
       var catmonthlytotals = from desc in descs
                              select new {desc, subResult =
                                from gc in result where gc.CategoryDescription == desc
