@@ -7,14 +7,6 @@ namespace TORRADOR.Tests
     [Collection("Expenses database")]
     public class AccountTests
     {
-        private static Dictionary<string, string> Form(params string[] pairs)
-        {
-            var form = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2)
-                form[pairs[i]] = pairs[i + 1];
-            return form;
-        }
-
         [Fact]
         public void SetupCreatesTheDatabaseAndGoesPastSetup()
         {
@@ -44,24 +36,24 @@ namespace TORRADOR.Tests
 
             web.Post("/Account/Register", WebApp.Registration(name, email), out body);
             Assert.Equal("/Account/RegistrationSuccess", web.Url);
-            web.Post("/Account/Logon", Form("Username", name, "Password", "secret1"), out body);
+            web.Post("/Account/Logon", WebSession.Form("Username", name, "Password", "secret1"), out body);
             Assert.Contains("This account has not been verified yet", body);
 
             string code = WebApp.FromLastMail(email, @"href=""http://127.0.0.1:8080/Account/Verify\?code=([0-9a-f\-]+)""");
             web.Get("/Account/Verify?code=" + code, out body);
             Assert.Contains("Verify your account", body);
-            web.Post("/Account/Verify", Form("VerificationCode", code, "Password", "wrong"), out body);
+            web.Post("/Account/Verify", WebSession.Form("VerificationCode", code, "Password", "wrong"), out body);
             Assert.Contains("Unable to verify your account", body);
-            web.Post("/Account/Verify", Form("VerificationCode", code, "Password", "secret1"), out body);
+            web.Post("/Account/Verify", WebSession.Form("VerificationCode", code, "Password", "secret1"), out body);
             Assert.Contains("Welcome, Full " + name, body);
             web.Get("/Account/Verify?code=" + code, out body);
             Assert.Contains("This account is already verified", body);
 
-            web.Post("/Account/Logon", Form("Username", name, "Password", "wrong"), out body);
+            web.Post("/Account/Logon", WebSession.Form("Username", name, "Password", "wrong"), out body);
             Assert.Contains("The password is incorrect", body);
-            web.Post("/Account/Logon", Form("Username", "nobody" + name, "Password", "secret1"), out body);
+            web.Post("/Account/Logon", WebSession.Form("Username", "nobody" + name, "Password", "secret1"), out body);
             Assert.Contains("No user with that username exists", body);
-            web.Post("/Account/Logon", Form("Username", name, "Password", "secret1"), out body);
+            web.Post("/Account/Logon", WebSession.Form("Username", name, "Password", "secret1"), out body);
             Assert.Equal("/Expenses/NewExpense", web.Url);
             web.Get("/About", out body);
             Assert.Contains(name + " | ", body);
@@ -111,14 +103,14 @@ namespace TORRADOR.Tests
 
             web.Get("/Account/RetrieveSecretQuestion?username=" + name, out body);
             Assert.Equal("Pet?", body);
-            web.Post("/Account/RetrievePassword", Form("Username", name, "SecretAnswer", "Cat"), out body);
+            web.Post("/Account/RetrievePassword", WebSession.Form("Username", name, "SecretAnswer", "Cat"), out body);
             Assert.Contains("That is not the answer to your secret question", body);
-            web.Post("/Account/RetrievePassword", Form("Username", name, "SecretAnswer", "Rex"), out body);
+            web.Post("/Account/RetrievePassword", WebSession.Form("Username", name, "SecretAnswer", "Rex"), out body);
             Assert.Contains("A new password is on its way", body);
 
             string password = WebApp.FromLastMail(name + "@localhost", @"new password is: <b>(\w+)</b>");
             Assert.Equal(8, password.Length);
-            web.Post("/Account/Logon", Form("Username", name, "Password", password), out body);
+            web.Post("/Account/Logon", WebSession.Form("Username", name, "Password", password), out body);
             Assert.Equal("/Expenses/NewExpense", web.Url);
         }
     }

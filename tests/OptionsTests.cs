@@ -7,14 +7,6 @@ namespace TORRADOR.Tests
     [Collection("Expenses database")]
     public class OptionsTests
     {
-        private static Dictionary<string, string> Form(params string[] pairs)
-        {
-            var form = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2)
-                form[pairs[i]] = pairs[i + 1];
-            return form;
-        }
-
         private static string CategoryId(string body, string description)
         {
             return Regex.Match(body, @"<td>" + description + @"</td>\s*<td>\s*<a href=""/Options/EditCategory\?categoryId=(\d+)""").Groups[1].Value;
@@ -27,32 +19,32 @@ namespace TORRADOR.Tests
             var web = WebApp.LoggedOnUser(out name);
             string body;
 
-            web.Post("/Options/AddCategory", Form("Category.Description", ""), out body);
+            web.Post("/Options/AddCategory", WebSession.Form("Category.Description", ""), out body);
             Assert.Contains("Category name cannot be empty", body);
-            web.Post("/Options/AddCategory", Form("Category.Description", "Books " + name), out body);
+            web.Post("/Options/AddCategory", WebSession.Form("Category.Description", "Books " + name), out body);
             Assert.Equal("/Options/SiteOptions", web.Url);
             string books = CategoryId(body, "Books " + name);
 
             web.Get("/Options/EditCategory?categoryId=" + books, out body);
             Assert.Contains("name=\"EditingCategory\" type=\"text\" value=\"Books " + name + "\"", body);
-            web.Post("/Options/EditCategory", Form("EditingCategoryId", books, "EditingCategory", "Novels " + name), out body);
+            web.Post("/Options/EditCategory", WebSession.Form("EditingCategoryId", books, "EditingCategory", "Novels " + name), out body);
             Assert.Contains("Category 'Books " + name + "' successfully renamed to 'Novels " + name + "'", body);
 
-            web.Post("/Options/AddCategory", Form("Category.Description", "Used " + name), out body);
+            web.Post("/Options/AddCategory", WebSession.Form("Category.Description", "Used " + name), out body);
             string used = CategoryId(body, "Used " + name);
-            web.Post("/Expenses/NewExpense", Form("ExpenseModel.Id", "0", "ExpenseModel.ExpenseDate", "2024-01-02", "ExpenseModel.CategoryID", used,
+            web.Post("/Expenses/NewExpense", WebSession.Form("ExpenseModel.Id", "0", "ExpenseModel.ExpenseDate", "2024-01-02", "ExpenseModel.CategoryID", used,
                 "ExpenseModel.Amount", "3", "ExpenseModel.Description", "Pen"), out body);
             web.Get("/Options/DeleteCategory?categoryId=" + used, out body);
             Assert.Contains("Delete 'Used " + name + "'?", body);
-            web.Post("/Options/DeleteCategory", Form("DeleteCategoryId", used), out body);
+            web.Post("/Options/DeleteCategory", WebSession.Form("DeleteCategoryId", used), out body);
             Assert.Contains("Unable to delete category 'Used " + name + "' since it has expenses linked to it", body);
-            web.Post("/Options/DeleteCategory", Form("DeleteCategoryId", books), out body);
+            web.Post("/Options/DeleteCategory", WebSession.Form("DeleteCategoryId", books), out body);
             Assert.Contains("Category 'Novels " + name + "' deleted successfully", body);
             Assert.DoesNotContain("<td>Novels " + name + "</td>", body);
 
-            web.Post("/Options/EditCategory", Form("EditingCategoryId", "1", "EditingCategory", "Mine"), out body);
+            web.Post("/Options/EditCategory", WebSession.Form("EditingCategoryId", "1", "EditingCategory", "Mine"), out body);
             Assert.Contains("You are not authorized to edit this category", body);
-            web.Post("/Options/DeleteCategory", Form("DeleteCategoryId", "1"), out body);
+            web.Post("/Options/DeleteCategory", WebSession.Form("DeleteCategoryId", "1"), out body);
             Assert.Contains("You are not authorized to delete this category", body);
         }
 
@@ -80,16 +72,16 @@ namespace TORRADOR.Tests
             web.Get("/Options/UpdateProfile", out body);
             Assert.Contains("value=\"Full " + name + "\"", body);
 
-            web.Post("/Options/UpdateProfile", Form("User.Name", " ", "User.Password", "abc", "User.SecretQuestion", "", "User.SecretAnswer", "", "DefaultCategory", "2"), out body);
+            web.Post("/Options/UpdateProfile", WebSession.Form("User.Name", " ", "User.Password", "abc", "User.SecretQuestion", "", "User.SecretAnswer", "", "DefaultCategory", "2"), out body);
             Assert.Contains("Password must be atleast 6 characters", body);
             Assert.Contains("Surely you must have a full name", body);
             Assert.Contains("Secret Question cannot be empty", body);
             Assert.Contains("The whole point of the secret question is that it have an answer", body);
 
-            web.Post("/Options/UpdateProfile", Form("User.Name", "Renamed", "User.Password", "newsecret", "User.SecretQuestion", "Car?", "User.SecretAnswer", "Red", "DefaultCategory", "2"), out body);
+            web.Post("/Options/UpdateProfile", WebSession.Form("User.Name", "Renamed", "User.Password", "newsecret", "User.SecretQuestion", "Car?", "User.SecretAnswer", "Red", "DefaultCategory", "2"), out body);
             Assert.Contains("Your profile is updated", body);
             web.Get("/Account/LogOff", out body);
-            web.Post("/Account/Logon", Form("Username", name, "Password", "newsecret"), out body);
+            web.Post("/Account/Logon", WebSession.Form("Username", name, "Password", "newsecret"), out body);
             Assert.Equal("/Expenses/NewExpense", web.Url);
             Assert.Contains("<option selected=\"selected\" value=\"2\">Food</option>", body);
             web.Get("/Account/RetrieveSecretQuestion?username=" + name, out body);

@@ -20,6 +20,16 @@ namespace TORRADOR.Tests
             };
         }
 
+        /// <summary>
+        /// The user id the Add page puts into its form.
+        /// </summary>
+        private static string UserId(WebSession web)
+        {
+            string body;
+            web.Get("/Reminders/Add", out body);
+            return Regex.Match(body, @"name=""Reminder.UserId"" type=""hidden"" value=""(\d+)""").Groups[1].Value;
+        }
+
         private static int Rows(string body)
         {
             return Regex.Matches(body, "javascript:confirmDelete").Count;
@@ -31,8 +41,7 @@ namespace TORRADOR.Tests
             string name;
             var web = WebApp.LoggedOnUser(out name);
             string body;
-            web.Get("/Reminders/Add", out body);
-            string userId = Regex.Match(body, @"name=""Reminder.UserId"" type=""hidden"" value=""(\d+)""").Groups[1].Value;
+            string userId = UserId(web);
 
             web.Post("/Reminders/Add", Reminder(userId, DateTime.Today.AddDays(-1), ""), out body);
             Assert.Contains("Reminder date can not be in the past", body);
@@ -59,8 +68,7 @@ namespace TORRADOR.Tests
             string name;
             var web = WebApp.LoggedOnUser(out name);
             string body;
-            web.Get("/Reminders/Add", out body);
-            string userId = Regex.Match(body, @"name=""Reminder.UserId"" type=""hidden"" value=""(\d+)""").Groups[1].Value;
+            string userId = UserId(web);
             web.Post("/Reminders/Add", Reminder(userId, Sunday, "Renew passport"), out body);
             web.Get("/Reminders/Home?mode=0&ticks=" + Sunday.Ticks, out body);
             string id = Regex.Match(body, @"/Reminders/SendReminderEmail/(\d+)").Groups[1].Value;
@@ -85,8 +93,7 @@ namespace TORRADOR.Tests
             string name;
             var web = WebApp.LoggedOnUser(out name);
             string body;
-            web.Get("/Reminders/Add", out body);
-            string userId = Regex.Match(body, @"name=""Reminder.UserId"" type=""hidden"" value=""(\d+)""").Groups[1].Value;
+            string userId = UserId(web);
             web.Post("/Reminders/Add", Reminder(userId, Sunday, "Dentist"), out body);
             web.Post("/Reminders/Add", Reminder(userId, Sunday.AddDays(2), "Car service"), out body);
 

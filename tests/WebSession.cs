@@ -18,6 +18,17 @@ namespace TORRADOR.Tests
 
         public string Url { get; private set; }
 
+        /// <summary>
+        /// Form fields from name, value, name, value...
+        /// </summary>
+        public static Dictionary<string, string> Form(params string[] pairs)
+        {
+            var form = new Dictionary<string, string>();
+            for (int i = 0; i < pairs.Length; i += 2)
+                form[pairs[i]] = pairs[i + 1];
+            return form;
+        }
+
         public int Get(string path, out string body)
         {
             return Send("GET", path, null, out body);

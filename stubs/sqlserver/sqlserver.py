@@ -286,25 +286,38 @@ def strip_comments(sql):
     return ''.join(out)
 
 
+def scan(s, start=0):
+    """Yields (index, character, parenthesis depth before it) for each character of s from start
+    that stands outside a string or a [name]."""
+    depth, quote = 0, None
+    for i in range(start, len(s)):
+        c = s[i]
+        if quote:
+            if c == quote:
+                quote = None
+            continue
+        if c in "'[":
+            quote = ']' if c == '[' else c
+            continue
+        yield i, c, depth
+        if c == '(':
+            depth += 1
+        elif c == ')':
+            depth -= 1
+
+
 def split_statements(sql):
     """Splits on semicolons outside quotes and on blank lines; a batch that creates a procedure
     is one statement, as in SQL Server."""
     sql = strip_comments(sql).strip()
     if re.match(r'(?is)^(CREATE|ALTER)\s+PROC(EDURE)?\b', sql):
         return [sql]
-    parts, cur, quote = [], [], None
-    for c in sql:
-        if quote:
-            if c == quote:
-                quote = None
-        elif c in "'[":
-            quote = ']' if c == '[' else c
-        elif c == ';':
-            parts.append(''.join(cur))
-            cur = []
-            continue
-        cur.append(c)
-    parts.append(''.join(cur))
+    parts, begin = [], 0
+    for i, c, _ in scan(sql):
+        if c == ';':
+            parts.append(sql[begin:i])
+            begin = i + 1
+    parts.append(sql[begin:])
     out = []
     for p in parts:
         out += [x.strip() for x in re.split(r'\r?\n[ \t]*\r?\n', p) if x.strip()]
@@ -324,41 +337,19 @@ SQLITE_TYPES = {'int': 'INTEGER', 'bigint': 'INTEGER', 'smallint': 'INTEGER', 't
 
 def find_close(s, start):
     """Index of the parenthesis closing the one at start."""
-    depth, quote = 0, None
-    for i in range(start, len(s)):
-        c = s[i]
-        if quote:
-            if c == quote:
-                quote = None
-        elif c in "'[":
-            quote = ']' if c == '[' else c
-        elif c == '(':
-            depth += 1
-        elif c == ')':
-            depth -= 1
-            if depth == 0:
-                return i
+    for i, c, depth in scan(s, start):
+        if c == ')' and depth == 1:
+            return i
     raise SqlError('Incorrect syntax: unbalanced parentheses')
 
 
 def split_args(s):
-    args, depth, cur, quote = [], 0, [], None
-    for c in s:
-        if quote:
-            if c == quote:
-                quote = None
-        elif c in "'[":
-            quote = ']' if c == '[' else c
-        elif c == '(':
-            depth += 1
-        elif c == ')':
-            depth -= 1
-        elif c == ',' and depth == 0:
-            args.append(''.join(cur).strip())
-            cur = []
-            continue
-        cur.append(c)
-    args.append(''.join(cur).strip())
+    args, begin = [], 0
+    for i, c, depth in scan(s):
+        if c == ',' and depth == 0:
+            args.append(s[begin:i].strip())
+            begin = i + 1
+    args.append(s[begin:].strip())
     return args
 
 
@@ -437,21 +428,7 @@ def rewrite_top(s):
         if not m:
             return s
         # the statement or subquery ends at the parenthesis that closes around it
-        depth, end, quote = 0, len(s), None
-        for i in range(m.end(), len(s)):
-            c = s[i]
-            if quote:
-                if c == quote:
-                    quote = None
-            elif c in "'[":
-                quote = ']' if c == '[' else c
-            elif c == '(':
-                depth += 1
-            elif c == ')':
-                if depth == 0:
-                    end = i
-                    break
-                depth -= 1
+        end = next((i for i, c, depth in scan(s, m.end()) if c == ')' and depth == 0), len(s))
         s = s[:m.start()] + 'SELECT ' + (m.group(1) or '') + s[m.end():end].rstrip() + ' LIMIT ' + m.group(2) + s[end:]
 
 
@@ -639,22 +616,8 @@ class Session(object):
     def if_statement(self, st, args):
         """IF <condition> <statement>: the condition ends where a statement starts outside
         parentheses."""
-        depth, quote, i = 0, None, 2
         starters = re.compile(r'(?i)\s(CREATE|DROP|INSERT|UPDATE|DELETE|ALTER|EXEC|EXECUTE|PRINT|SELECT|USE|SET)\b')
-        while i < len(st):
-            c = st[i]
-            if quote:
-                if c == quote:
-                    quote = None
-            elif c in "'[":
-                quote = ']' if c == '[' else c
-            elif c == '(':
-                depth += 1
-            elif c == ')':
-                depth -= 1
-            elif depth == 0 and starters.match(st, i):
-                break
-            i += 1
+        i = next((i for i, c, depth in scan(st, 2) if depth == 0 and starters.match(st, i)), len(st))
         condition, body = st[2:i], st[i:].strip()
         condition = re.sub(r"(?i)\bDB_ID\s*\(\s*N?'([^']*)'\s*\)",
                            lambda m: '1' if m.group(1).lower() == 'master' or os.path.exists(database_path(m.group(1))) else 'NULL', condition)
