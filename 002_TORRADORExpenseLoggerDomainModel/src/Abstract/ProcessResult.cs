@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace TORRADOR.ExpenseLogger.DomainModel.Abstract {
    /// <summary>
-   /// Outcome of a repository operation: a code, a message, and the details of an exception when
-   /// one caused the failure.
+   /// Outcome of a repository operation: a code, a message, and the details (such as the
+   /// exception's text) of a failure.
    /// </summary>
    public class ProcessResult {
       public enum ECode {
@@ -22,7 +22,6 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Abstract {
       public ECode Code { get; private set; }
       public string Message { get; private set; }
       public string Details { get; private set; }
-      public Exception Exception { get; private set; }
 
       public ProcessResult(ECode code, string message, string details) {
          Code = code;
@@ -32,7 +31,6 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Abstract {
 
       public ProcessResult(ECode code, Exception exception)
          : this(code, exception.Message, exception.ToString()) {
-         Exception = exception;
       }
    }
 }

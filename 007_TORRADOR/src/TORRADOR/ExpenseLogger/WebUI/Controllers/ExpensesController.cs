@@ -233,7 +233,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 GrandTotal = m_repo.GetUserExpenses().Sum(e => e.Amount)
             };
             bool overSpent = totals.ActualSpendThisMonth > totals.ProjectedSpendThisMonth;
-            totals.StatusImage = Url.Content(overSpent ? "~/Content/Images/status_over.png" : "~/Content/Images/status_ok.png");
+            totals.StatusImage = overSpent ? Links.Content.Images.status_over_png : Links.Content.Images.status_ok_png;
             totals.StatusImageTip = overSpent ? "This month's spend is over its projection" : "This month's spend is within its projection";
             ViewData["TotalStatistics"] = totals;
 
