@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using TORRADOR.ExpenseLogger.DomainModel.Abstract;
 using TORRADOR.ExpenseLogger.DomainModel.Concrete;
@@ -242,6 +243,8 @@ namespace TORRADOR.Tests
             using (var repo = Database.NewRepository())
             {
                 Assert.Contains("Fatal error occured. Quiting.", run().Value);
+                // The first run after a build starts from the pristine .exe.config.
+                File.Copy(Path.Combine(Repo.Root, "003_TORRADORExpenseLoggerRandomExpen/App.config"), Path.Combine(Repo.Root, "003_TORRADORExpenseLoggerRandomExpen/bin/Debug/TORRADOR.ExpenseLogger.RandomExpenseInserter.exe.config"), true);
 
                 var test = Database.NewUser(repo, "t");
                 test.Username = "test";

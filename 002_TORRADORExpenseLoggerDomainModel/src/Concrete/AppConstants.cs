@@ -11,13 +11,18 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
    public static class AppConstants {
       public const string ConnectionStringName = "Expenses";
 
+      // The value last set: the configuration may not re-read a section this process added.
+      private static string m_connectionString;
+
       public static string ConnectionString {
          get {
+            if (m_connectionString != null) { return m_connectionString; }
             ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[ConnectionStringName];
             return settings == null ? null : settings.ConnectionString;
          }
          set {
             if (value == ConnectionString) { return; }
+            m_connectionString = value;
             // The configuration file of this program: Web.config in the web app, the .exe.config
             // of a console program.
             string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
