@@ -35,7 +35,9 @@ start)
         echo $! >"$run/smtp.pid"
     fi
     cd "$web"
-    MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$web"/ /socket=tcp:127.0.0.1:9000 >"$run/fastcgi.log" 2>&1 &
+    # No file watching: Mono would restart the app when setup writes Web.config, dropping the
+    # answer of the request that wrote it.
+    MONO_IOMAP=all MONO_MANAGED_WATCHER=disabled fastcgi-mono-server4 /applications=/:"$web"/ /socket=tcp:127.0.0.1:9000 >"$run/fastcgi.log" 2>&1 &
     echo $! >"$run/fastcgi.pid"
     cd "$root"
     cat >"$run/nginx.conf" <<CONF
