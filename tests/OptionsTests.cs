@@ -38,6 +38,14 @@ namespace TORRADOR.Tests
             Assert.Contains("Delete 'Used " + name + "'?", body);
             web.Post("/Options/DeleteCategory", WebSession.Form("DeleteCategoryId", used), out body);
             Assert.Contains("Unable to delete category 'Used " + name + "' since it has expenses linked to it", body);
+            // The database refuses to delete a user's default category, and logging on still finds it.
+            Assert.Equal(true, web.Json("POST", "/Options/SaveDefaultCategoryPreference?category=Novels " + name));
+            web.Post("/Options/DeleteCategory", WebSession.Form("DeleteCategoryId", books), out body);
+            Assert.Contains("Unable to delete category. Error occurred", body);
+            web.Get("/Account/LogOff", out body);
+            web.Post("/Account/Logon", WebSession.Form("Username", name, "Password", "secret1"), out body);
+            Assert.Contains("<option selected=\"selected\" value=\"" + books + "\">Novels " + name + "</option>", body);
+            Assert.Equal(true, web.Json("POST", "/Options/SaveDefaultCategoryPreference?category=Travel"));
             web.Post("/Options/DeleteCategory", WebSession.Form("DeleteCategoryId", books), out body);
             Assert.Contains("Category 'Novels " + name + "' deleted successfully", body);
             Assert.DoesNotContain("<td>Novels " + name + "</td>", body);

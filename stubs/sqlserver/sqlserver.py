@@ -501,6 +501,9 @@ class Session(object):
     def statement(self, st, args):
         up = st.upper()
         first = up.split(None, 1)[0]
+        m = FOREIGN_KEY.match(st)
+        if m:
+            return [self.add_foreign_key(*[unquote(g) for g in m.groups()])]
         if first in ('SET', 'PRINT', 'GO') or up.startswith('ALTER TABLE') and 'CONSTRAINT' in up and 'FOREIGN' in up:
             return [Result()]
         m = re.match(r'(?is)^USE\s+(\[[^\]]+\]|\w+)\s*(.*)$', st)
@@ -537,6 +540,8 @@ class Session(object):
         try:
             cursor = self.db.execute(sql, args)
         except sqlite3.IntegrityError as e:
+            if ' conflicted with the ' in str(e):
+                raise SqlError(str(e), 547)
             raise SqlError('Violation of constraint: %s. The statement has been terminated.' % e, 2627)
         except sqlite3.Error as e:
             raise SqlError('%s (in: %s)' % (e, sql[:300]))
@@ -613,6 +618,21 @@ class Session(object):
             self.db.execute('INSERT INTO __identity (tbl, col, type) VALUES (?, ?, ?)', (table, identity[0], identity[1]))
         return Result()
 
+    def add_foreign_key(self, table, name, column, parent, key):
+        """SQLite can't add a foreign key to a table, so triggers refuse what would break it, with
+        SQL Server's message."""
+        def refuse(verb, when, condition, kind, on, col):
+            message = ('The %s statement conflicted with the %s constraint "%s". The conflict occurred in database "%s", table "dbo.%s", column \'%s\'.'
+                       % (verb, kind, name, self.database, on, col)).replace("'", "''")
+            self.run('CREATE TRIGGER [%s_%s] BEFORE %s WHEN %s BEGIN SELECT RAISE(ABORT, \'%s\'); END'
+                     % (name, verb.lower(), when, condition, message), {})
+        missing = 'NEW.[%s] IS NOT NULL AND NOT EXISTS (SELECT 1 FROM [%s] WHERE [%s] = NEW.[%s])' % (column, parent, key, column)
+        refuse('INSERT', 'INSERT ON [%s]' % table, missing, 'FOREIGN KEY', parent, key)
+        refuse('UPDATE', 'UPDATE OF [%s] ON [%s]' % (column, table), missing, 'FOREIGN KEY', parent, key)
+        referenced = 'EXISTS (SELECT 1 FROM [%s] WHERE [%s] = OLD.[%s])' % (table, column, key)
+        refuse('DELETE', 'DELETE ON [%s]' % parent, referenced, 'REFERENCE', table, column)
+        return Result()
+
     def if_statement(self, st, args):
         """IF <condition> <statement>: the condition ends where a statement starts outside
         parentheses."""
@@ -687,6 +707,9 @@ class Session(object):
 
 
 DECLARED_LOWER = set(k.lower() for k in DECLARED)
+NAME = r'(?:\[?dbo\]?\.)?(\[[^\]]+\]|\w+)'
+FOREIGN_KEY = re.compile(r'(?is)^ALTER\s+TABLE\s+%s\s+(?:WITH\s+CHECK\s+)?ADD\s+CONSTRAINT\s+%s\s+FOREIGN\s+KEY\s*\(\s*%s\s*\)\s*REFERENCES\s+%s\s*\(\s*%s\s*\)\s*$'
+                         % (NAME, NAME, NAME, NAME, NAME))
 
 
 # ------------------------------------------------------------------------------------------------
