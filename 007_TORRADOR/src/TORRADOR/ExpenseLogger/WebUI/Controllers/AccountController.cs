@@ -9,6 +9,7 @@ using TORRADOR.ExpenseLogger.WebUI.Helpers;
 using TORRADOR.ExpenseLogger.WebUI.Models.Account;
 using TORRADOR.Library.Email;
 using TORRADOR.Library.Test.Attributes;
+using WebExtras.Mvc.Core;
 using ECode = TORRADOR.ExpenseLogger.DomainModel.Abstract.Error.ECode;
 
 namespace TORRADOR.ExpenseLogger.WebUI.Controllers

@@ -11,6 +11,7 @@ using TORRADOR.ExpenseLogger.WebUI.Helpers;
 using TORRADOR.ExpenseLogger.WebUI.Models.Options;
 using log4net;
 using TORRADOR.Library.Test.Attributes;
+using WebExtras.Mvc.Core;
 
 namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
     [ElmahErrorHandler]

@@ -15,6 +15,7 @@ using TORRADOR.ExpenseLogger.WebUI.Models.Shared;
 using TORRADOR.Library.Test.Attributes;
 using WebExtras.JQDataTables;
 using WebExtras.Mvc.Bootstrap;
+using WebExtras.Mvc.Core;
 
 namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 {

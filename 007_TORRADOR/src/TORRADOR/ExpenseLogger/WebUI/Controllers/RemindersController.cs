@@ -14,6 +14,7 @@ using TORRADOR.Library.Email;
 using TORRADOR.Library.Test.Attributes;
 using WebExtras.JQDataTables;
 using WebExtras.Mvc.Bootstrap;
+using WebExtras.Mvc.Core;
 
 namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 {

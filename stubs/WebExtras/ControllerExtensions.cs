@@ -1,8 +1,11 @@
+// Stand-in for the WebExtras library's controller extensions (no registry here serves
+// WebExtras), as the web app's controllers call them.
 using System.IO;
 using System.Web.Mvc;
+using System.Web.Routing;
 using WebExtras.Mvc.Bootstrap;
 
-namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
+namespace WebExtras.Mvc.Core {
     /// <summary>
     /// Results that carry a message for the next page to show (the layout shows it in an alert
     /// of its kind), and partial views rendered to HTML.
@@ -17,7 +20,9 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
 
         public static RedirectToRouteResult RedirectToAction(this Controller controller, ActionResult result, string message, ActionMessageType messageType) {
             SetMessage(controller, message, messageType);
-            return new RedirectToRouteResult(result.GetRouteValueDictionary());
+            // result is the web app's T4MVC result, which carries the action's route values.
+            var routeValues = (RouteValueDictionary)result.GetType().GetProperty("RouteValueDictionary").GetValue(result, null);
+            return new RedirectToRouteResult(routeValues);
         }
 
         public static ViewResult View(this Controller controller, string viewName, object model, string message, ActionMessageType messageType = ActionMessageType.Success) {
