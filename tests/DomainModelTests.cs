@@ -88,7 +88,7 @@ namespace TORRADOR.Tests
                 Assert.Equal(Error.ECode.EmailExists, repo.CheckUserExists("nobody" + user.Id, user.Email));
                 Assert.Equal(Error.ECode.Success, repo.CheckUserExists("nobody" + user.Id, "nobody@localhost"));
                 var duplicate = new User { Name = "x", Username = user.Username, Password = "p", Email = "other@localhost", MemberSince = Now };
-                Assert.Equal(Error.ECode.Error, repo.SaveUser(duplicate));
+                Assert.Equal(Error.ECode.GENERIC, repo.SaveUser(duplicate));
             }
         }
 

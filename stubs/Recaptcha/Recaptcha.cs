@@ -36,7 +36,6 @@ namespace Recaptcha
     public class RecaptchaResponse
     {
         public bool IsValid { get; set; }
-        public string ErrorMessage { get; set; }
     }
 
     public class RecaptchaValidator
@@ -48,8 +47,7 @@ namespace Recaptcha
 
         public RecaptchaResponse Validate()
         {
-            bool valid = !string.IsNullOrWhiteSpace(Response);
-            return new RecaptchaResponse { IsValid = valid, ErrorMessage = valid ? null : "incorrect-captcha-sol" };
+            return new RecaptchaResponse { IsValid = !string.IsNullOrWhiteSpace(Response) };
         }
     }
 }

@@ -5,7 +5,6 @@ namespace WebExtras.Mvc.Bootstrap
     public enum ActionMessageType
     {
         Success,
-        Info,
         Warning,
         Error
     }

@@ -52,14 +52,12 @@ namespace WebExtras.JQDataTables
             this.iDisplayLength = iDisplayLength;
             this.aaSorting = aaSorting;
             this.sAjaxSource = sAjaxSource;
-            this.sScrollX = sScrollX;
             this.sScrollY = sScrollY;
         }
 
         public int iDisplayLength { get; private set; }
         public AASort aaSorting { get; private set; }
         public string sAjaxSource { get; private set; }
-        public string sScrollX { get; private set; }
         public string sScrollY { get; private set; }
         public string sDom { get; set; }
         public string sPaginationType { get; set; }

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace TORRADOR.ExpenseLogger.DomainModel.Abstract {
    /// <summary>
    /// Result codes of the user and authentication services. The repository names the codes
-   /// NONE, GENERIC, UNIQUE_ALIAS and UNIQUE_EMAIL; the web controllers name the same codes
-   /// Success, Error, UsernameExists and EmailExists.
+   /// NONE, UNIQUE_ALIAS and UNIQUE_EMAIL; the web controllers name the same codes Success,
+   /// UsernameExists and EmailExists.
    /// </summary>
    public static class Error {
       public enum ECode {
@@ -17,7 +17,6 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Abstract {
          NOT_VERIFIED = 6,
 
          Success = NONE,
-         Error = GENERIC,
          UsernameExists = UNIQUE_ALIAS,
          EmailExists = UNIQUE_EMAIL
       }
