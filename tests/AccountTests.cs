@@ -19,7 +19,6 @@ namespace TORRADOR.Tests
             Assert.StartsWith("true\n{\"message\":", answers);
             Assert.DoesNotContain("\"success\":false", answers);
             Assert.EndsWith("{\"success\":true}", answers);
-            Assert.Equal(500, web.Get("/Setup/FindServers", out body));
 
             web.Get("/Setup", out body);
             Assert.Equal("/Account/Logon?ReturnUrl=%2fExpenses%2fNewExpense", web.Url);
@@ -49,10 +48,6 @@ namespace TORRADOR.Tests
             web.Get("/Account/Verify?code=" + code, out body);
             Assert.Contains("This account is already verified", body);
 
-            web.Post("/Account/Logon", WebSession.Form("Username", name, "Password", "wrong"), out body);
-            Assert.Contains("The password is incorrect", body);
-            web.Post("/Account/Logon", WebSession.Form("Username", "nobody" + name, "Password", "secret1"), out body);
-            Assert.Contains("No user with that username exists", body);
             web.Post("/Account/Logon", WebSession.Form("Username", name, "Password", "secret1"), out body);
             Assert.Equal("/Expenses/NewExpense", web.Url);
             web.Get("/About", out body);

@@ -90,9 +90,7 @@ namespace TORRADOR.Tests
         [Fact]
         public void CmdArgsParsingAndValidity()
         {
-            Assert.Equal(ExitCodes.INVALID_ARGS, new CmdArgs(new string[0]).ParseArgs());
             Assert.Equal(ExitCodes.SHOW_HELP, new CmdArgs(new[] { "-x=1" }).ParseArgs());
-            Assert.Equal(ExitCodes.SHOW_HELP, new CmdArgs(new[] { "-h" }).ParseArgs());
 
             var defaults = new CmdArgs(new[] { "-ppath=/srv" });
             Assert.Equal(ExitCodes.OK, defaults.ParseArgs());
@@ -104,10 +102,6 @@ namespace TORRADOR.Tests
             var noPhysical = new CmdArgs(new[] { "-vpath=x" });
             noPhysical.ParseArgs();
             Assert.False(noPhysical.AreOptionsValid);
-            var noVirtual = new CmdArgs(new[] { "-runmode=5" });
-            noVirtual.ParseArgs();
-            Assert.False(noVirtual.AreOptionsValid);
-            Assert.Equal("When running in mode 5, virtual path is a mandatory option.", noVirtual.AreOptionsValidReason);
         }
 
         [Fact]

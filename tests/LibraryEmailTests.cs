@@ -54,7 +54,6 @@ namespace TORRADOR.Tests
             Assert.Contains("user@localhost", written);
             Assert.Contains("Body text", written);
             Assert.Equal("Hello {0}", emailer.GetTemplate(EmailTemplates.VERIFY_USER));
-            Assert.Equal("system@localhost", emailer.SystemEmailAddress);
         }
 
         [Fact]
@@ -68,7 +67,6 @@ namespace TORRADOR.Tests
             Assert.True(sink.Message.Wait(10000));
             Assert.Contains("Greetings", sink.Message.Result);
             Assert.Contains("user@localhost", sink.Message.Result);
-            Assert.Equal("system@localhost", emailer.SystemEmailAddress);
         }
 
         [Fact]

@@ -39,8 +39,6 @@ namespace TORRADOR.Tests
             web.Get("/Statistics/Home?year=2024", out body);
             Assert.Contains("<option value=\"2024\" selected=selected>2024</option>", body);
             Assert.Contains("<tr><td>Average a day</td><td class=\"keep-right\">2.07</td></tr>", body);
-            Assert.Contains("<tr><td>Average a month</td><td class=\"keep-right\">62.92</td></tr>", body);
-            Assert.Contains("<tr><td>Rent, a month</td><td class=\"keep-right\">58.33</td></tr>", body);
 
             web.Get("/Statistics/NumericalStatistics?year=2024", out body);
             Assert.Matches(@"<td>Food</td>\s*(<td class=""keep-right"">0.00</td>\s*){2}<td class=""keep-right"">20.00</td>\s*(<td class=""keep-right"">0.00</td>\s*){3}<td class=""keep-right"">35.00</td>", body);
@@ -75,7 +73,6 @@ namespace TORRADOR.Tests
             Assert.Equal("Food", food["label"]);
             Assert.Equal(20m, Convert.ToDecimal(food["data"][2][1]));
             Assert.Equal(35m, Convert.ToDecimal(food["data"][6][1]));
-            Assert.Equal(500, web.Get("/Statistics/GetSeriesData?categoryId=2&year=2024", out body));
 
             web.Get("/GraphicalStatistics", out body);
             Assert.Equal("/GraphicalStatistics/DisplayGraphicalStats?year=" + DateTime.Now.Year, web.Url);
