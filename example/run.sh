@@ -5,9 +5,12 @@ set -e
 cd "$(dirname "$0")/.."
 ./install.sh
 dotnet build example/TORRADOR.Example.csproj -nologo -v q -clp:ErrorsOnly
-python3 -W ignore -m smtpd -n -c DebuggingServer 127.0.0.1:2525 &
-sink=$!
-trap 'kill $sink' EXIT
-sleep 1
+# a sink already on 2525 (the web app's, from ./web.sh start) takes the mails instead
+if ! (echo >/dev/tcp/127.0.0.1/2525) 2>/dev/null; then
+    python3 -W ignore -m smtpd -n -c DebuggingServer 127.0.0.1:2525 &
+    sink=$!
+    trap 'kill $sink' EXIT
+    sleep 1
+fi
 cd example && MONO_IOMAP=all mono bin/Debug/TORRADOR.Example.exe
 sleep 1
