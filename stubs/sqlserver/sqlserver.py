@@ -499,12 +499,11 @@ class Session(object):
         return results
 
     def statement(self, st, args):
-        up = st.upper()
-        first = up.split(None, 1)[0]
+        first = st.upper().split(None, 1)[0]
         m = FOREIGN_KEY.match(st)
         if m:
             return [self.add_foreign_key(*[unquote(g) for g in m.groups()])]
-        if first in ('SET', 'PRINT', 'GO') or up.startswith('ALTER TABLE') and 'CONSTRAINT' in up and 'FOREIGN' in up:
+        if first in ('SET', 'PRINT', 'GO'):
             return [Result()]
         m = re.match(r'(?is)^USE\s+(\[[^\]]+\]|\w+)\s*(.*)$', st)
         if m:

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace TORRADOR.ExpenseLogger.DomainModel.Abstract {
    /// <summary>
    /// Result codes of the user and authentication services. The repository names the codes
-   /// NONE, UNIQUE_ALIAS and UNIQUE_EMAIL; the web controllers name the same codes Success,
-   /// UsernameExists and EmailExists.
+   /// NONE, GENERIC, UNIQUE_ALIAS and UNIQUE_EMAIL; the web controllers name three of them
+   /// Success, UsernameExists and EmailExists.
    /// </summary>
    public static class Error {
       public enum ECode {

@@ -40,7 +40,6 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
             }
             entry.SetAttributeValue("connectionString", value);
             config.Save(file);
-            ConfigurationManager.RefreshSection("connectionStrings");
          }
       }
 
