@@ -16,12 +16,13 @@ namespace TORRADOR.Tests
             ini["Server", "url"] = "a=b";
             ini.AddSection(new DataIniSection("Named", new[] { "id", "name" }, new[] { new[] { "1", "one" }, new[] { "2", "two" } }));
             ini.AddSection(new DataIniSection("Plain", new[] { new[] { "x", "y", "z" } }));
+            ini.AddSection(new IniSection("Empty"));
             var path = Path.Combine(Repo.TempDir(), "round.ini");
 
             IniWriter.Write(path, ini);
             var read = IniReader.Read(path);
 
-            Assert.Equal(new[] { "Server", "Named", "Plain" }, read.Sections.Keys);
+            Assert.Equal(new[] { "Server", "Named", "Plain", "Empty" }, read.Sections.Keys);
             Assert.Equal("localhost", read["Server", "host"]);
             Assert.Equal("a=b", read["Server", "url"]);
             Assert.Equal("two", read["Named", 1, "name"]);
@@ -43,6 +44,32 @@ namespace TORRADOR.Tests
             Assert.Contains("missing required section", Assert.Throws<Exception>(() => ini["Nope", "k"]).Message);
             Assert.Contains("Cannot query section", Assert.Throws<Exception>(() => ini["Classic", 0, "a"]).Message);
             Assert.Throws<Exception>(() => new DataIniSection("NoNames", null, 2));
+        }
+
+        private class OptionsWriter : TORRADOR.Library.IO.Writer
+        {
+            public object Options;
+
+            protected override void Write(Stream stream, object data, object options)
+            {
+                Options = options;
+            }
+
+            public void WriteFile(string filePath, object options)
+            {
+                Write(filePath, null, options);
+            }
+        }
+
+        [Fact]
+        public void WritingToAPathHandsOnTheOptions()
+        {
+            var writer = new OptionsWriter();
+            var options = new object();
+
+            writer.WriteFile(Path.Combine(Repo.TempDir(), "options.txt"), options);
+
+            Assert.Same(options, writer.Options);
         }
 
         [Fact]

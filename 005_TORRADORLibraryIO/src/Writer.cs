@@ -43,8 +43,7 @@ namespace TORRADOR.Library.IO {
 				f = new FileStream(filePath, FileMode.Create);
 
 			try {
-				// The options argument is not forwarded; subclasses always receive null.
-				Write(f, data, null);
+				Write(f, data, options);
 			} catch (Exception e) {
 				log.Error("TORRADOR.Library.IO.Writer.Write: Unable to write", e);
 				throw e;

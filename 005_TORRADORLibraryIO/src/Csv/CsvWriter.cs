@@ -33,14 +33,11 @@ namespace TORRADOR.Library.IO.Csv {
 		protected override void Write(Stream stream, object data, object options) {
 			string[][] values = (string[][])data;
 
-			// Store the column count
-			int columnCount = values[0].Length;
-
 			StreamWriter w = new StreamWriter(stream);
 
 			try {
 				for(int r=0; r<values.Length; r++) {
-					for (int c=0; c<columnCount; c++) {
+					for (int c=0; c<values[r].Length; c++) {
 
 						// Seperator here
 						if (c > 0)

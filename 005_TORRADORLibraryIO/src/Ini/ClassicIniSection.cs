@@ -43,9 +43,9 @@ namespace TORRADOR.Library.IO.Ini {
 		}
 
 		/// <summary>
-		/// Expects the first line to be "[name]" and every later line to contain '='; splitting on
-		/// the first '=' only keeps any further '=' in the value, e.g. "a=b=c" gives key "a" and
-		/// value "b=c".
+		/// Expects the first line to be "[name]" and reads a key from every later line that contains
+		/// '='; splitting on the first '=' only keeps any further '=' in the value, e.g. "a=b=c"
+		/// gives key "a" and value "b=c".
 		/// </summary>
 		public static ClassicIniSection Parse(string s) {
 			// Seperate out the raw section lines into lines
@@ -59,6 +59,9 @@ namespace TORRADOR.Library.IO.Ini {
 			// Add data from the lines of the raw input.
 			for(int i=1; i<lines.Length; i++) {
 				string[] fields = lines[i].Split(new char[] { '=' }, 2);
+				// A blank line or one without '=' holds no key.
+				if (fields.Length < 2)
+					continue;
 				// A repeated key overwrites the earlier value but keeps its first position.
 				cis[fields[0].Trim()] = fields[1].Trim();
 			}

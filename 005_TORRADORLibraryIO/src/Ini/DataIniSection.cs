@@ -155,7 +155,7 @@ namespace TORRADOR.Library.IO.Ini {
 			// Three opening brackets mark a header line of column names before the data rows.
 			if (lines[0].IndexOf("[[[") > -1) {
 				// The column names are on their own line
-				columnNames = lines[1].Split(',');
+				columnNames = Array.ConvertAll(lines[1].Split(','), n => n.Trim());
 				skipLines = 2;
 			}
 

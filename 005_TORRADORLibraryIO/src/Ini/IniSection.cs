@@ -25,7 +25,7 @@ namespace TORRADOR.Library.IO.Ini {
 		//
 		
 		public new virtual string ToString() {
-			return ToString();
+			return "[" + m_name + "]";
 		}
 
 	}

@@ -204,8 +204,10 @@ namespace TORRADOR.Library.IO.Ini {
 		public void Remove(object key) {
 			this.m_objectTable.Remove(key);
 			// The lookup runs after the table removal but scans only the list, so it still finds
-			// the entry.
-			this.m_objectList.RemoveAt(IndexOf(key));
+			// the entry; a key that is not there leaves the list as it is.
+			int idx = IndexOf(key);
+			if (idx > -1)
+				this.m_objectList.RemoveAt(idx);
 		}
 
 		/// <summary>
