@@ -54,19 +54,21 @@ namespace TORRADOR.Library.Test
       }
 
       string resourceOnDisk = path + "\\" + resourceName;
-      BinaryReader sourceReader = new BinaryReader(theResource);
+      using (BinaryReader sourceReader = new BinaryReader(theResource))
       // FileMode.Create overwrites any existing file of the same name.
-      BinaryWriter fileWriter = new BinaryWriter(new FileStream(resourceOnDisk, FileMode.Create));
-      byte[] buffer = sourceReader.ReadBytes(4096); // page size
-      // ReadBytes returns an empty array only at end of stream, which ends the copy.
-      while (buffer.Length > 0)
+      using (BinaryWriter fileWriter = new BinaryWriter(new FileStream(resourceOnDisk, FileMode.Create)))
       {
-        fileWriter.Write(buffer);
-        buffer = sourceReader.ReadBytes(4096);
+        byte[] buffer = sourceReader.ReadBytes(4096); // page size
+        // ReadBytes returns an empty array only at end of stream, which ends the copy.
+        while (buffer.Length > 0)
+        {
+          fileWriter.Write(buffer);
+          buffer = sourceReader.ReadBytes(4096);
+        }
+        // Closing the writer flushes the file; the reader close also closes the resource stream.
+        fileWriter.Close();
+        sourceReader.Close();
       }
-      // Closing the writer flushes the file; the reader close also closes the resource stream.
-      fileWriter.Close();
-      sourceReader.Close();
 
       return resourceOnDisk;
     }
@@ -112,20 +114,22 @@ namespace TORRADOR.Library.Test
       // Logs the current directory, not workingDir, which is what the process starts in.
       Console.WriteLine(string.Format("Working Directory: {0}", Directory.GetCurrentDirectory()));
 
-      Process proc = new Process();
-      proc.EnableRaisingEvents = false;
+      using (Process proc = new Process())
+      {
+        proc.EnableRaisingEvents = false;
 
-      proc.StartInfo.WorkingDirectory = workingDir;
-      proc.StartInfo.FileName = fileName;
-      proc.StartInfo.Arguments = args;
-      // With shell execute on, output is not redirected and the file may be a document or program
-      // on the PATH.
-      proc.StartInfo.UseShellExecute = true;
+        proc.StartInfo.WorkingDirectory = workingDir;
+        proc.StartInfo.FileName = fileName;
+        proc.StartInfo.Arguments = args;
+        // With shell execute on, output is not redirected and the file may be a document or program
+        // on the PATH.
+        proc.StartInfo.UseShellExecute = true;
 
-      proc.Start();
-      // Blocks until the command exits, with no timeout.
-      proc.WaitForExit();
-      return proc.ExitCode;
+        proc.Start();
+        // Blocks until the command exits, with no timeout.
+        proc.WaitForExit();
+        return proc.ExitCode;
+      }
     }
 
     public static object RunStaticMethod(Type t, string strMethod, object[] aobjParams)

@@ -46,23 +46,25 @@ namespace TORRADOR.Library.Test.Helpers
             // path is relative, such as "A\B\file.txt" for namespace "A.B".
             string strPath = path + "\\" + resourceName;
             // create file
-            var br = new BinaryReader(s);
+            using (var br = new BinaryReader(s))
             // FileMode.Create truncates an existing file, so a repeated extraction overwrites the
             // earlier copy.
-            var bw = new BinaryWriter(new FileStream(strPath, FileMode.Create));
-            // Copies in 4096-byte chunks; ReadBytes returns an empty array only at end of stream,
-            // which ends the loop.
-            var ab = br.ReadBytes(4096);
-            while (ab.Length > 0)
+            using (var bw = new BinaryWriter(new FileStream(strPath, FileMode.Create)))
             {
-                bw.Write(ab);
-                ab = br.ReadBytes(4096);
+                // Copies in 4096-byte chunks; ReadBytes returns an empty array only at end of stream,
+                // which ends the loop.
+                var ab = br.ReadBytes(4096);
+                while (ab.Length > 0)
+                {
+                    bw.Write(ab);
+                    ab = br.ReadBytes(4096);
+                }
+                // close file
+                bw.Close();
+                // Closing the reader also closes the resource stream; on an exception while copying
+                // the using blocks close both.
+                br.Close();
             }
-            // close file
-            bw.Close();
-            // Closing the reader also closes the resource stream. An exception while copying skips
-            // both Close calls.
-            br.Close();
 
             // this is the resource path in which the file now exists
             return strPath;
@@ -119,7 +121,7 @@ namespace TORRADOR.Library.Test.Helpers
             // This logs the test process's directory, not workingDir, which the child process
             // starts in.
             Console.Out.WriteLine("Working Directory: {0}", Directory.GetCurrentDirectory());
-            var p = new Process
+            using (var p = new Process
                 {
                     EnableRaisingEvents = false,
                     StartInfo =
@@ -129,13 +131,15 @@ namespace TORRADOR.Library.Test.Helpers
                             Arguments = args,
                             UseShellExecute = true
                         }
-                };
-            // With UseShellExecute true, fileName may be a document opened by its associated
-            // program, and no output is redirected.
-            p.Start();
-            // Blocks without a timeout until the launched program exits.
-            p.WaitForExit();
-            return p.ExitCode;
+                })
+            {
+                // With UseShellExecute true, fileName may be a document opened by its associated
+                // program, and no output is redirected.
+                p.Start();
+                // Blocks without a timeout until the launched program exits.
+                p.WaitForExit();
+                return p.ExitCode;
+            }
         }
 
         /// <summary>
