@@ -39,9 +39,18 @@ namespace TORRADOR.Library.IISAppSetup
         [Ticket(ID = 4, Summary = "Make IIS setup utility more versatile")]
         public static int Main(string[] args)
         {
-            // Throws when output is redirected or the buffer is smaller than 120x30; that happens
-            // outside the try block, so the process ends unhandled.
-            Console.SetWindowSize(120, 30);
+            // Throws when output is redirected or the buffer is smaller than 120x30; the run then
+            // goes on at the console's own size.
+            try
+            {
+                Console.SetWindowSize(120, 30);
+            }
+            catch (IOException)
+            {
+            }
+            catch (ArgumentOutOfRangeException)
+            {
+            }
             // The log4net settings are read from this file relative to the current directory, not
             // the folder of the executable.
             XmlConfigurator.Configure(new FileInfo("TORRADOR.Library.IISAppSetup.exe.config"));

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Security.AccessControl;
 using System.Threading;
@@ -199,8 +200,7 @@ namespace TORRADOR.Library.IISAppSetup
                 Console.Write("\nGiving local user IUSR write permissions to " + m_cmdArgs.PhysicalPath + "...");
                 log.Info("TORRADOR.Library.IISAppSetup.AppWorker.ConfigureApplication: Giving local user IUSR write permissions to " + m_cmdArgs.PhysicalPath + "...");
                 m_userHandler = new UsersHandler("IUSR", m_cmdArgs.PhysicalPath);
-                // Full control is granted, even though the message says write permission.
-                success = m_userHandler.SetPermissions(FileSystemRights.FullControl);
+                success = m_userHandler.SetPermissions(FileSystemRights.Write);
                 Thread.Sleep(m_sleepTimer);
                 Console.Write("Done");
             }
@@ -209,9 +209,9 @@ namespace TORRADOR.Library.IISAppSetup
             {
                 Console.Write("\nRe-registering ASP.NET " + m_cmdArgs.DotNetFramework + " with IIS just in case...");
                 log.Info("TORRADOR.Library.IISAppSetup.AppWorker.ConfigureApplication: Re-registering ASP.NET " + m_cmdArgs.DotNetFramework + " with IIS just in case...");
-                // "v4.0" becomes 4.0; Double.Parse uses the current culture, so a locale with a
-                // comma decimal separator may fail to parse it.
-                m_aspnetHandler = new AspNetHandler(Double.Parse(m_cmdArgs.DotNetFramework.Replace("v", "")));
+                // "v4.0" becomes 4.0, read with the invariant culture's decimal point whatever the
+                // machine's locale.
+                m_aspnetHandler = new AspNetHandler(Double.Parse(m_cmdArgs.DotNetFramework.Replace("v", ""), CultureInfo.InvariantCulture));
                 success = m_aspnetHandler.RegisterAspNet();
                 Thread.Sleep(m_sleepTimer);
                 Console.Write("Done");

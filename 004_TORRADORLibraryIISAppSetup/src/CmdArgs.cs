@@ -67,10 +67,9 @@ namespace TORRADOR.Library.IISAppSetup
             if (m_args.Length == 0) return ExitCodes.INVALID_ARGS;
             foreach (var arg in m_args)
             {
-                // A switch with no "=" gives a one-element array, so any known switch other than
-                // -h fails on tmp[1] with an IndexOutOfRangeException.
+                // A switch other than -h needs one "=" and its value.
                 var tmp = arg.Split('=');
-                if (tmp.Length > 2) return ExitCodes.INVALID_ARGS;
+                if (tmp.Length > 2 || (tmp.Length == 1 && tmp[0] != "-h")) return ExitCodes.INVALID_ARGS;
 
                 // Matching is case-sensitive, and any unknown switch shows the help text rather
                 // than failing.
