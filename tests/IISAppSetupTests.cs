@@ -141,13 +141,16 @@ namespace TORRADOR.Tests
             Assert.Throws<NotSupportedException>(() => new AspNetHandler(3.5));
             Assert.Equal(Path.Combine(machine["IIS_STANDIN_ROOT"], "Microsoft.NET/Framework/v4.0.30319"), new AspNetHandler(4.0).IsAspNetInstalled());
             Assert.Equal("", new AspNetHandler(2.0).IsAspNetInstalled());
+            Assert.True(new AspNetHandler(4.0).RegisterAspNet());
+            File.WriteAllText(Path.Combine(machine["IIS_STANDIN_ROOT"], "Microsoft.NET/Framework/v4.0.30319/aspnet_regiis.exe"), "#!/bin/sh\nexit 1\n");
+            Assert.False(new AspNetHandler(4.0).RegisterAspNet());
 
             var sql = new MSSqlHandler();
             Assert.Equal(MSSqlServerVersion.Version.v10_50, sql.GetMSSqlServerVersion());
             Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\MSSQLServer\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "9.00.1399.06");
             Assert.Equal(MSSqlServerVersion.Version.v9_00, sql.GetMSSqlServerVersion());
             Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\MSSQLServer\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "11.0.2100");
-            Assert.Equal((MSSqlServerVersion.Version)0, sql.GetMSSqlServerVersion());
+            Assert.Equal(MSSqlServerVersion.Version.UNKNOWN, sql.GetMSSqlServerVersion());
         }
     }
 }

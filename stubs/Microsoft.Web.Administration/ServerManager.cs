@@ -2,7 +2,8 @@
 // IISHandler uses. The application pools, sites, bindings and applications are kept in one XML
 // file, so what one run commits the next one sees: applicationHost.xml in the stand-in machine
 // folder ($IIS_STANDIN_ROOT, else /var/lib/iis-standin). A missing file starts a fresh IIS: a default web
-// site bound to port 80 with its root application, and the two default pools.
+// site bound to port 80 with its root application, and the two default pools. As in IIS, a
+// manager's configuration is read-only once committed: a further commit through it is refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +22,7 @@ namespace Microsoft.Web.Administration
     public class ServerManager
     {
         private readonly string m_file;
+        private bool m_committed;
 
         public ApplicationPoolCollection ApplicationPools { get; private set; }
 
@@ -66,6 +68,9 @@ namespace Microsoft.Web.Administration
 
         public void CommitChanges()
         {
+            if (m_committed)
+                throw new InvalidOperationException("This configuration was already committed and is read-only; a new ServerManager is needed to change it");
+            m_committed = true;
             var root = new XElement("iis",
                 ApplicationPools.Select(p => new XElement("applicationPool",
                     new XAttribute("name", p.Name),

@@ -49,11 +49,13 @@ namespace TORRADOR.Library.Management.AccessControl
 
             try
             {
-                ManagementObjectSearcher userSearcher = new ManagementObjectSearcher(usersQuery);
-
-                foreach (ManagementObject user in userSearcher.Get())
+                using (ManagementObjectSearcher userSearcher = new ManagementObjectSearcher(usersQuery))
+                using (ManagementObjectCollection userAccounts = userSearcher.Get())
                 {
-                    users.Add(user["Name"].ToString());
+                    foreach (ManagementObject user in userAccounts)
+                    {
+                        users.Add(user["Name"].ToString());
+                    }
                 }
             }
             catch (Exception ex)
@@ -78,7 +80,7 @@ namespace TORRADOR.Library.Management.AccessControl
                     DirectoryInfo directoryInfo = new DirectoryInfo(Path.GetFullPath(path));
                     DirectorySecurity directorySecurity = directoryInfo.GetAccessControl();
 
-                    string userUID = m_domain + "\\" + m_user;
+                    string userUID = (m_domain == "") ? m_user : m_domain + "\\" + m_user;
 
                     // The permissions for the directory itself
                     directorySecurity.AddAccessRule(new FileSystemAccessRule(userUID, accessPermissions,   // Permissions requested

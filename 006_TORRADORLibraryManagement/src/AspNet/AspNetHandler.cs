@@ -62,18 +62,21 @@ namespace TORRADOR.Library.Management.AspNet
         
             try
             {
-                RegistryKey rk = m_rkHKLM.OpenSubKey(@"SOFTWARE\Microsoft\ASP.NET");
-
-                string[] keyNames = rk.GetSubKeyNames();
-                foreach (string s in keyNames)
+                using (RegistryKey rk = m_rkHKLM.OpenSubKey(@"SOFTWARE\Microsoft\ASP.NET"))
                 {
-                    // Invariant culture keeps the prefix as "4.0" on locales that use a comma
-                    // decimal separator; this is a prefix match, so "4.0.30319.0" matches.
-                    if (s.StartsWith(m_version.ToString("0.0", CultureInfo.InvariantCulture)))
+                    string[] keyNames = rk.GetSubKeyNames();
+                    foreach (string s in keyNames)
                     {
-                        // When several subkeys match, the last one enumerated wins.
-                        rk = m_rkHKLM.OpenSubKey(@"SOFTWARE\Microsoft\ASP.NET\" + s);
-                        path = rk.GetValue("Path").ToString();
+                        // Invariant culture keeps the prefix as "4.0" on locales that use a comma
+                        // decimal separator; this is a prefix match, so "4.0.30319.0" matches.
+                        if (s.StartsWith(m_version.ToString("0.0", CultureInfo.InvariantCulture)))
+                        {
+                            // When several subkeys match, the last one enumerated wins.
+                            using (RegistryKey versionKey = m_rkHKLM.OpenSubKey(@"SOFTWARE\Microsoft\ASP.NET\" + s))
+                            {
+                                path = versionKey.GetValue("Path").ToString();
+                            }
+                        }
                     }
                 }
 
@@ -108,23 +111,24 @@ namespace TORRADOR.Library.Management.AspNet
             try
             {
                 /// Build the process with this path
-                Process regiisProcess = new Process();
-                // A missing or empty path gives "\aspnet_regiis.exe", which fails to start and
-                // lands in the catch.
-                regiisProcess.StartInfo = new ProcessStartInfo(regiisFilename, " -ir");
-                regiisProcess.StartInfo.CreateNoWindow = true;
-                // With shell execute on, CreateNoWindow is ignored; WindowStyle is the setting
-                // that hides the window.
-                regiisProcess.StartInfo.UseShellExecute = true;
-                regiisProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                using (Process regiisProcess = new Process())
+                {
+                    // A missing or empty path gives "\aspnet_regiis.exe", which fails to start and
+                    // lands in the catch.
+                    regiisProcess.StartInfo = new ProcessStartInfo(regiisFilename, " -ir");
+                    regiisProcess.StartInfo.CreateNoWindow = true;
+                    // With shell execute on, CreateNoWindow is ignored; WindowStyle is the setting
+                    // that hides the window.
+                    regiisProcess.StartInfo.UseShellExecute = true;
+                    regiisProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 
-                /// Start and wait for it to finish
-                regiisProcess.Start();
-                // The exit code is never read, so true only means the process ran to completion.
-                regiisProcess.WaitForExit();
+                    /// Start and wait for it to finish
+                    regiisProcess.Start();
+                    regiisProcess.WaitForExit();
 
-                /// Return success
-                return true;
+                    /// Success is the tool's exit code 0
+                    return regiisProcess.ExitCode == 0;
+                }
             }
             catch (Exception ex)
             {

@@ -29,6 +29,8 @@ namespace TORRADOR.Library.Management.Database
             try
             {
                 rk = m_rkHKLM.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+                if (rk != null)
+                    rk.Close();
             }
             catch (Exception ex)
             {
@@ -57,16 +59,18 @@ namespace TORRADOR.Library.Management.Database
                 {
                     // Reads a different key than IsMSSqlInstalled checks; if this key is absent,
                     // rk is null and the GetValue call throws, which is logged and rethrown.
-                    RegistryKey rk = m_rkHKLM.OpenSubKey(@"SOFTWARE\Microsoft\MSSQLServer\MSSQLServer\CurrentVersion");
-
-                    string version = rk.GetValue("CurrentVersion").ToString();
+                    string version;
+                    using (RegistryKey rk = m_rkHKLM.OpenSubKey(@"SOFTWARE\Microsoft\MSSQLServer\MSSQLServer\CurrentVersion"))
+                    {
+                        version = rk.GetValue("CurrentVersion").ToString();
+                    }
                     // A version like "10.50.1600.1" becomes "v10_50"; a string with no dot makes
                     // versionElements[1] throw.
                     string[] versionElements = version.Split('.');
 
-                    // The TryParse result is ignored; an unmatched major.minor such as "11.0"
-                    // leaves the default value, which is 0 and is not UNKNOWN.
-                    Enum.TryParse<MSSqlServerVersion.Version>(String.Format("v{0}_{1}", versionElements[0], versionElements[1]), out versions);
+                    // An unmatched major.minor such as "11.0" gives UNKNOWN.
+                    if (!Enum.TryParse<MSSqlServerVersion.Version>(String.Format("v{0}_{1}", versionElements[0], versionElements[1]), out versions))
+                        versions = MSSqlServerVersion.Version.UNKNOWN;
                 }
             }
             catch (Exception ex)

@@ -10,7 +10,7 @@ namespace TORRADOR.Library.Management.IIS
     using System.Linq;
 
     /// <summary>
-    /// Wraps one ServerManager per instance; changes from every method are committed through it.
+    /// Wraps a ServerManager; a committed one is read-only, so each commit is followed by a new one.
     /// </summary>
     public class IISHandler
     {
@@ -83,6 +83,7 @@ namespace TORRADOR.Library.Management.IIS
 
                 // Commit the changes to IIS
                 m_iisMgr.CommitChanges();
+                m_iisMgr = new ServerManager();
             }
             catch (Exception ex)
             {
@@ -139,6 +140,7 @@ namespace TORRADOR.Library.Management.IIS
             // Indexes by the normalised path so that it matches the entry just added.
             iisWebSite.Applications[actualVirtualPath].ApplicationPoolName = m_appPool.Name;
             m_iisMgr.CommitChanges();
+            m_iisMgr = new ServerManager();
 
             // return success
             return true;
@@ -189,6 +191,7 @@ namespace TORRADOR.Library.Management.IIS
             // Nothing is written to IIS until this commit; the removal above only changes the
             // in-memory collection.
             m_iisMgr.CommitChanges();
+            m_iisMgr = new ServerManager();
 
             // Return success
             return true;
@@ -249,11 +252,13 @@ namespace TORRADOR.Library.Management.IIS
             // A missing key or an unexpected format ends up in the catch block and returns -1.
             try
             {
-                RegistryKey rk = m_rkHKLM.OpenSubKey(@"SOFTWARE\Microsoft\InetStp");
-                string versionString = rk.GetValue("VersionString").ToString();
+                using (RegistryKey rk = m_rkHKLM.OpenSubKey(@"SOFTWARE\Microsoft\InetStp"))
+                {
+                    string versionString = rk.GetValue("VersionString").ToString();
 
-                // Expects a value like "Version 7.5", where the second token is parsed as 7.5.
-                return double.Parse(versionString.Split(' ')[1], CultureInfo.InvariantCulture);
+                    // Expects a value like "Version 7.5", where the second token is parsed as 7.5.
+                    return double.Parse(versionString.Split(' ')[1], CultureInfo.InvariantCulture);
+                }
             }
             catch (Exception ex)
             {
@@ -273,8 +278,11 @@ namespace TORRADOR.Library.Management.IIS
             {
                 // Reads the IIS feature flag, which is separate from the runtime registration that
                 // AspNetHandler checks.
-                RegistryKey rk = m_rkHKLM.OpenSubKey(@"SOFTWARE\Microsoft\InetStp\Components");
-                int isInstalled = int.Parse(rk.GetValue("ASPNET").ToString());
+                int isInstalled;
+                using (RegistryKey rk = m_rkHKLM.OpenSubKey(@"SOFTWARE\Microsoft\InetStp\Components"))
+                {
+                    isInstalled = int.Parse(rk.GetValue("ASPNET").ToString());
+                }
 
                 // Only the value 1 counts as installed; a missing key or value returns false
                 // through the catch block.

@@ -26,10 +26,11 @@ namespace TORRADOR.Library.Management.MVC
             try
             {
                 // Check for the existence of the registry key
-                RegistryKey rk = m_rkHKLM.OpenSubKey(String.Format(@"SOFTWARE\Microsoft\ASP.NET MVC {0}\Runtime", version));
-
-                // Return the install path
-                return rk.GetValue("InstallPath").ToString();
+                using (RegistryKey rk = m_rkHKLM.OpenSubKey(String.Format(@"SOFTWARE\Microsoft\ASP.NET MVC {0}\Runtime", version)))
+                {
+                    // Return the install path
+                    return rk.GetValue("InstallPath").ToString();
+                }
             }
             catch (Exception ex)
             {
