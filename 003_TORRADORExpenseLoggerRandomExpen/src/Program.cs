@@ -21,10 +21,11 @@ namespace TORRADOR.ExpenseLogger.RandomExpenseInserter
             string connectionString = Properties.Settings.Default.DbConnectionString;
             AppConstants.ConnectionString = connectionString;
 
+            ISqlRepository repo = null;
             try
             {                
                 Console.WriteLine("Initializing repository");
-                ISqlRepository repo = new SqlRepository();
+                repo = new SqlRepository();
 
                 Console.WriteLine("Preparing random expense to be entered");
 
@@ -40,7 +41,7 @@ namespace TORRADOR.ExpenseLogger.RandomExpenseInserter
                 double amount = 0;
 
                 while (amount < .05)
-                    amount = 1000.00 / entryPointExecutionDate.Millisecond * random.Next(10);
+                    amount = 1000.00 / (entryPointExecutionDate.Millisecond + 1) * random.Next(10);
 
                 User user = repo.GetUser("test");
 
@@ -68,6 +69,11 @@ namespace TORRADOR.ExpenseLogger.RandomExpenseInserter
             catch (Exception ex)
             {
                 log.Fatal("Fatal error occured. Quiting.", ex);
+            }
+            finally
+            {
+                if (repo != null)
+                    repo.Dispose();
             }
         }
 

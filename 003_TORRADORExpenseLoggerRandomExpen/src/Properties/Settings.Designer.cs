@@ -14,8 +14,7 @@ namespace TORRADOR.ExpenseLogger.RandomExpenseInserter.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Data Source=localhost;Initial Catalog=Expenses;Persist Security Info=True;UID=sa;" +
-            "Password=")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Data Source=localhost;Initial Catalog=Expenses;Integrated Security=True")]
         public string DbConnectionString {
             get {
                 return ((string)(this["DbConnectionString"]));
