@@ -110,15 +110,24 @@ namespace TORRADOR.Tests
                 Assert.Equal(165.0 / (365 + Now.DayOfYear), repo.GetAvgDailySpendOverall(), 9);
                 Assert.Equal(12.5, repo.GetAvgMonthlySpendByYear(LastYear), 9);
                 Assert.Equal(165.0 / (12 + Now.Month), repo.GetAvgMonthlySpendOverall(), 9);
-                Assert.Equal(165 / (1 + Now.Month * 0.1), repo.GetAvgYearlySpend(), 9);
+                Assert.Equal(165 / (1 + Now.Month / 12.0), repo.GetAvgYearlySpend(), 9);
+                Assert.Equal(150, repo.GetAvgYearlySpend(false), 9);
 
-                double pastYears = 150 / (Now.Month * 0.1);
-                Assert.Equal(pastYears * 0.3 + 15.0 / Now.DayOfYear * 365 * 0.7, repo.GetProjectedYearlySpend(), 9);
-                if (Now.Month > 1)
-                {
-                    // This month's history is (100 + 15) / 2; the earlier months of this year are empty.
-                    Assert.Equal(57.5 * 0.4, repo.GetProjectedMonthlySpend(), 9);
-                }
+                Assert.Equal(150 * 0.3 + 15.0 / Now.DayOfYear * 365 * 0.7, repo.GetProjectedYearlySpend(), 9);
+                // This month's history is (100 + 15) / 2; the earlier months of this year are empty.
+                Assert.Equal(57.5, repo.GetProjectedMonthlySpend(), 9);
+            }
+        }
+
+        [Fact]
+        public void ProjectionsWithThisYearOnly()
+        {
+            using (var repo = Database.NewRepository())
+            {
+                AddExpense(repo, "Food", Now, "Lunch", 20);
+
+                Assert.Equal(20.0 / Now.DayOfYear * 365, repo.GetProjectedYearlySpend(), 9);
+                Assert.Equal(20, repo.GetProjectedMonthlySpend(), 9);
             }
         }
 

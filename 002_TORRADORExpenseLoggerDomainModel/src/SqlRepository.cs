@@ -93,8 +93,7 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
       public void SaveCategory(Category category) {
          try {
             // An Id of 0 marks a new row. Any other Id is treated as an existing row, and its
-            // current values are kept over the database's. Failures are logged and swallowed, so
-            // the caller gets no signal.
+            // current values are kept over the database's. Failures are logged and raised again.
             if (category.Id == 0) {
                categoriesTable.InsertOnSubmit(category);
             } else {
@@ -105,6 +104,7 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
             categoriesTable.Context.SubmitChanges();
          } catch (Exception ex) {
             log.Error("TORRADOR.ExpenseLogger.DomainModel.Concrete.SqlRepository.SaveCategory: Unable to save category.", ex);
+            throw;
          }
       }
 
@@ -145,6 +145,7 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
             expensesTable.Context.SubmitChanges();
          } catch (Exception ex) {
             log.Error("TORRADOR.ExpenseLogger.DomainModel.Concrete.SqlRepository.SaveExpense: Unable to save expense.", ex);
+            throw;
          }
       }
 
@@ -340,15 +341,14 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
       public double GetAvgMonthlySpendByYear(int year, bool includeCurrentMonth = true) {
          double result = 0;
          double ttlAmt = 0;
-         // In January with includeCurrentMonth false this is 0. For the current year, the loop
-         // then adds nothing and 0 / 0 gives NaN.
+         // In January with includeCurrentMonth false this is 0, and the current year's average is 0.
          int monthsSoFar = includeCurrentMonth ? DateTime.Now.Month : DateTime.Now.Month - 1;
 
          if (year == DateTime.Now.Year) {
             for (int i = 1; i <= monthsSoFar; i++) {
                ttlAmt = ttlAmt + GetMonthlySpend(i, year);
             }
-            result = ttlAmt / monthsSoFar;
+            result = (monthsSoFar > 0) ? ttlAmt / monthsSoFar : 0;
          } else {
             for (int i = 1; i <= 12; i++) {
                ttlAmt = ttlAmt + GetMonthlySpend(i, year);
@@ -400,8 +400,8 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
          // If there are no current year's monthly expenses for another
          // part of the equation, use 100% historic spend otherwise if there
          // are no historic expenses use 100% current spend
-         double orig_percent = (avgCurrentMonthlySpend == 0) ? 0 : 0.4;
-         double new_percent = (avgMonthlySpendsThisyear == 0) ? 0 : 0.6;
+         double orig_percent = (avgCurrentMonthlySpend == 0) ? 0 : (avgMonthlySpendsThisyear == 0) ? 1 : 0.4;
+         double new_percent = (avgMonthlySpendsThisyear == 0) ? 0 : (avgCurrentMonthlySpend == 0) ? 1 : 0.6;
 
          // Factor to use if there are no user expenses yet
          if (orig_percent == 0 && new_percent == 0) {
@@ -420,7 +420,7 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
             double avgCurrentDailySpend = (years_used > 0) ? ttlCurrentMonthAmt / years_used : 0;
             result = avgCurrentDailySpend * DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month);
          } else {
-            // Each weight is 0 when its average is 0, and the other weight stays as it is.
+            // Each weight is 0 when its average is 0, and the other weight is then 1.
             // Example: historic 500 and this year 300 give 500 * 0.4 + 300 * 0.6 = 380.
             result = (avgCurrentMonthlySpend * orig_percent) + (avgMonthlySpendsThisyear * new_percent);
          }
@@ -441,10 +441,11 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
 
          // Calculate average betwen the past and current year's spends
          double pastYrsPct = (pastYrsAvgSpend == 0) ? 0 : 0.3;
-         double thisYrsPct = 0.7;
+         double thisYrsPct = (pastYrsAvgSpend == 0) ? 1 : 0.7;
 
          // Example: 3650 spent by day 100 gives 36.5 a day, and 36.5 * 365 * 0.7 = 9325.75, plus
-         // 30% of the past yearly average when that average is not 0.
+         // 30% of the past yearly average when that average is not 0 (with no past average,
+         // 36.5 * 365 = 13322.5).
          result = (pastYrsAvgSpend * pastYrsPct) + (ttlThisYearAmt * 365 * thisYrsPct);
          return result;
       }
@@ -469,12 +470,14 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
             }
          }
 
-         yrCount--;
-         // Example: three earlier years with spending, called in June: yrCount is 3 - 1 = 2, and
-         // the divisor is 2 + 6 * 0.1 = 2.6.
-         double yrs2Incr = yrCount + (DateTime.Now.Month * 0.1);
+         // The current year counts as the part of it gone by. Example: two earlier years with
+         // spending and the current year, called in June: yrCount is 3 - 1 = 2, and the divisor is
+         // 2 + 6 / 12 = 2.5.
+         bool hasCurrentYear = years.Contains(DateTime.Now.Year);
+         if (hasCurrentYear) { yrCount--; }
+         double yrs2Incr = yrCount + (hasCurrentYear ? DateTime.Now.Month / 12.0 : 0);
 
-         return ttlAmt / yrs2Incr;
+         return (yrs2Incr > 0) ? ttlAmt / yrs2Incr : 0;
       }
 
       /// <summary>
@@ -504,9 +507,10 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
          foreach (Expense expense in expenses) {
             double existing;
             // For a new description TryGetValue leaves existing at 0, so repeated descriptions add
-            // up into one entry. A null description makes the dictionary throw.
-            rentStats.TryGetValue(expense.Description, out existing);
-            rentStats[expense.Description] = existing + expense.Amount;
+            // up into one entry. Expenses with no description share the entry "".
+            string description = expense.Description ?? "";
+            rentStats.TryGetValue(description, out existing);
+            rentStats[description] = existing + expense.Amount;
          }
          return rentStats;
       }
