@@ -31,7 +31,7 @@ start)
         echo $! >"$run/sqlserver.pid"
     fi
     if ! open 2525; then
-        python3 -u -W ignore -m smtpd -n -c DebuggingServer 127.0.0.1:2525 >"$run/smtp.log" 2>&1 &
+        /usr/bin/python3 stubs/smtp-sink.py >"$run/smtp.log" 2>&1 &
         echo $! >"$run/smtp.pid"
     fi
     cd "$web"

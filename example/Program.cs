@@ -8,7 +8,7 @@ namespace TORRADOR.Example
 {
     /// <summary>
     /// Short example of the libraries: writes and reads back an INI and a CSV file, then sends a
-    /// mail through FileEmailer, through Emailer to the SMTP server on 127.0.0.1:2525, and through
+    /// mail through FileEmailer, through Emailer to the SMTP server on localhost:2525, and through
     /// a HubEmailer that forwards to both.
     /// </summary>
     public class Program
@@ -41,11 +41,11 @@ namespace TORRADOR.Example
                 TemplatesLocation = folder,
                 Webmaster = "Expense Logger",
                 SystemEmail = "system@localhost",
-                SmtpHost = "127.0.0.1",
+                SmtpHost = "localhost",
                 SmtpPort = 2525
             });
             Console.WriteLine("\nFileEmailer sent: {0}", fileEmailer.SendMail("user@localhost", "By file", "Written to the mail log only"));
-            Console.WriteLine("Emailer sent: {0}", smtpEmailer.SendMail("user@localhost", "By SMTP", "Sent to 127.0.0.1:2525"));
+            Console.WriteLine("Emailer sent: {0}", smtpEmailer.SendMail("user@localhost", "By SMTP", "Sent to localhost:2525"));
             var hub = new HubEmailer(new IEmailer[] { fileEmailer, smtpEmailer });
             Console.WriteLine("HubEmailer sent: {0}", hub.SendMail("user@localhost", "By hub", "Forwarded to both emailers"));
             Console.WriteLine("Mail log: {0}", string.Join(", ", Directory.GetFiles(Path.Combine(folder, "mail-log"))));

@@ -7,7 +7,7 @@ cd "$(dirname "$0")/.."
 dotnet build example/TORRADOR.Example.csproj -nologo -v q -clp:ErrorsOnly
 # a sink already on 2525 (the web app's, from ./web.sh start) takes the mails instead
 if ! (echo >/dev/tcp/127.0.0.1/2525) 2>/dev/null; then
-    python3 -W ignore -m smtpd -n -c DebuggingServer 127.0.0.1:2525 &
+    /usr/bin/python3 stubs/smtp-sink.py &
     sink=$!
     trap 'kill $sink' EXIT
     sleep 1

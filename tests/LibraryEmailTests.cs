@@ -15,6 +15,7 @@ namespace TORRADOR.Tests
         {
             public readonly List<string> Sent = new List<string>();
             public bool Fail { get; set; }
+            public bool Refuse { get; set; }
             public string EmailTemplatesLocation { get { return null; } }
             public string SystemEmailAddress { get { return null; } }
             public string GetTemplate(EmailTemplates emailType) { return null; }
@@ -23,7 +24,7 @@ namespace TORRADOR.Tests
             {
                 if (Fail) throw new InvalidOperationException("down");
                 Sent.Add(toAddress + ":" + subject);
-                return true;
+                return !Refuse;
             }
         }
 
@@ -35,7 +36,7 @@ namespace TORRADOR.Tests
                 TemplatesLocation = logDir,
                 Webmaster = "Webmaster",
                 SystemEmail = "system@localhost",
-                SmtpHost = "127.0.0.1",
+                SmtpHost = "localhost",
                 SmtpPort = port
             };
         }
@@ -57,16 +58,15 @@ namespace TORRADOR.Tests
         }
 
         [Fact]
-        public void EmailerSendsThroughSmtp()
+        public void EmailerSendsThroughSmtpOverTls()
         {
-            var sink = new SmtpSink();
-            var emailer = new Emailer(Settings(Repo.TempDir(), sink.Port));
+            // the web app's SMTP sink, which takes mail only after STARTTLS
+            var address = Guid.NewGuid().ToString("N") + "@localhost";
+            var emailer = new Emailer(Settings(Repo.TempDir(), 2525));
 
-            Assert.True(emailer.SendMail("user@localhost", "Greetings", "<b>Hi</b>"));
+            Assert.True(emailer.SendMail(address, "Greetings", "<b>Hi</b>"));
 
-            Assert.True(sink.Message.Wait(10000));
-            Assert.Contains("Greetings", sink.Message.Result);
-            Assert.Contains("user@localhost", sink.Message.Result);
+            Assert.Equal("Greetings", WebApp.FromLastMail(address, @"Subject: (\w+)"));
         }
 
         [Fact]
@@ -92,6 +92,10 @@ namespace TORRADOR.Tests
             Assert.True(hub.SendMail("a@localhost", "s", "m"));
             Assert.Single(first.Sent);
             Assert.Single(second.Sent);
+
+            second.Refuse = true;
+            Assert.False(hub.SendMail("a@localhost", "s", "m"));
+            Assert.Equal(2, second.Sent.Count);
 
             second.Fail = true;
             Assert.False(hub.SendMail("a@localhost", "s", "m"));

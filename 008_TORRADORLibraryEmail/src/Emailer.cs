@@ -48,9 +48,8 @@ namespace TORRADOR.Library.Email
 
             WriteMessageToLog(m);
 
-            // SSL is turned off for this send; TrySendEmail turns it on unless told otherwise, and
-            // the flag stays on the shared client.
-            if (!TrySendEmail(m, false))
+            // TrySendEmail secures the connection with SSL before the credentials and the message go.
+            if (!TrySendEmail(m))
             {
                 log.Error("TORRADOR.Library.Email.Emailer.SendMail: Unable to send email to " + toAddress);
                 m.Dispose();

@@ -44,26 +44,24 @@ namespace TORRADOR.Library.Email
             {
                 NetworkCredential basicCredential = new NetworkCredential(Username, Password);
 
-                MailMessage msg = new MailMessage();
-                msg.From = new MailAddress(m_sysEmail);
-                msg.To.Add(new MailAddress(toAddress));
-                msg.Subject = subject;
-                msg.Body = message;
-                // Bodies are always treated as HTML, so templates may contain markup.
-                msg.IsBodyHtml = true;
+                using (MailMessage msg = new MailMessage())
+                using (SmtpClient client = new SmtpClient("smtp.gmail.com", 587)) //smtp.gmail.com, 587
+                {
+                    msg.From = new MailAddress(m_sysEmail);
+                    msg.To.Add(new MailAddress(toAddress));
+                    msg.Subject = subject;
+                    msg.Body = message;
+                    // Bodies are always treated as HTML, so templates may contain markup.
+                    msg.IsBodyHtml = true;
 
-                SmtpClient client = new SmtpClient("smtp.gmail.com", 587); //smtp.gmail.com, 587
+                    client.EnableSsl = true;
+                    client.Credentials = basicCredential;
 
-                client.EnableSsl = true;
-                client.Credentials = basicCredential;
+                    client.Send(msg);
 
-                client.Send(msg);
-                client.Dispose();
-
-                // The log copy is written only after Send succeeds; a failed send skips it.
-                base.WriteMessageToLog(msg);
-
-                msg.Dispose();
+                    // The log copy is written only after Send succeeds; a failed send skips it.
+                    base.WriteMessageToLog(msg);
+                }
             }
             catch(Exception e)
             {

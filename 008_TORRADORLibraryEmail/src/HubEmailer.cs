@@ -34,15 +34,16 @@ namespace TORRADOR.Library.Email
 
         public bool SendMail(string toAddress, string subject, string message)
         {
+            bool sent = true;
             try
             {
                 logger.Info("TORRADOR.Library.Email.HubEmailer.SendMail: Sending email");
                 // Emailers are called in order. An exception stops the loop, so later emailers get
-                // nothing. The inner return values are ignored, so an emailer returning false
-                // still counts as success.
+                // nothing. An emailer returning false makes the whole send false, and the later
+                // emailers are still called.
                 foreach(var emailer in m_emailers)
                 {
-                    emailer.SendMail(toAddress, subject, message);
+                    sent = emailer.SendMail(toAddress, subject, message) && sent;
                 }
             }
             catch(Exception e)
@@ -51,7 +52,7 @@ namespace TORRADOR.Library.Email
                 return false;
             }
 
-            return true;
+            return sent;
         }
 
         public string GetTemplate(EmailTemplates emailType)
