@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Xunit;
 
 namespace TORRADOR.Tests
@@ -16,9 +17,17 @@ namespace TORRADOR.Tests
             Assert.Contains("'1dbDrop','2dbMaster','aCreate'", body);
 
             string answers = WebApp.EnsureSetUp();
-            Assert.StartsWith("true\n{\"message\":", answers);
+            Assert.StartsWith("true\nfalse\n{\"message\":", answers);
             Assert.DoesNotContain("\"success\":false", answers);
             Assert.EndsWith("{\"success\":true}", answers);
+
+            // once set up, setup's actions change nothing
+            web.Get("/Setup/CheckConnectivity?" + WebApp.Setup, out body);
+            web.Get("/Setup/RunScript?scriptName=1dbDrop", out body);
+            Assert.Contains("\"success\":false", body);
+            web.Get("/Setup/SetupComplete?server=elsewhere&username=sa&password=test", out body);
+            Assert.Equal("{\"success\":false}", body);
+            Assert.Contains("Data Source=127.0.0.1;", File.ReadAllText(Path.Combine(Repo.Root, "007_TORRADOR/Web.config")));
 
             web.Get("/Setup", out body);
             Assert.Equal("/Account/Logon?ReturnUrl=%2fExpenses%2fNewExpense", web.Url);

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
+using TORRADOR.ExpenseLogger.DomainModel.Concrete;
+using TORRADOR.ExpenseLogger.DomainModel.Concrete.RecurTypes;
 using Xunit;
 
 namespace TORRADOR.Tests
@@ -63,6 +66,17 @@ namespace TORRADOR.Tests
             string query = string.Format("/RecurringExpenses/GetSearchResults?sEcho=1&iDisplayStart=0&iDisplayLength=10&iSortCol_0=0&sSortDir_0=asc&fromDate={0:yyyy-MM-dd}&toDate={1:yyyy-MM-dd}&description=",
                 start, start.AddDays(10));
             Assert.Equal(2, web.Json("GET", query)["iTotalRecords"]);
+            Assert.Equal("Phone", web.Json("GET", query.Replace("iDisplayLength=10&iSortCol_0=0&sSortDir_0=asc", "iDisplayLength=1&iSortCol_0=1&sSortDir_0=desc"))["aaData"][0][1]);
+            using (var repo = new SqlRepository())
+            {
+                repo.SetRepositoryUser(name);
+                var gym = repo.GetRecurringExpenses(start, start, null, ERecurType.Never).Single();
+                gym.Description = "<b>Gym</b>";
+                repo.SaveRecurringExpense(gym);
+            }
+            // the cell holds the text "&lt;b&gt;...", which the session decodes; a raw tag would come as "\u003cb\u003e..."
+            web.Get(query + "Gym", out body);
+            Assert.Contains("\"<b>Gym</b>\"", body);
             var phone = web.Json("GET", query + "Phone")["aaData"][0];
             Assert.Equal("$20.00", phone[2]);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using TORRADOR.ExpenseLogger.DomainModel.Concrete;
 using Xunit;
@@ -58,8 +59,12 @@ namespace TORRADOR.Tests
             web.Get("/Reminders/Home?mode=2&ticks=" + Sunday.AddDays(3).Ticks, out body);
             Assert.Equal(4, Rows(body));
 
+            // another user's choice of mode leaves this user's month as it is
+            string other;
+            WebApp.LoggedOnUser(out other).Get("/Reminders/Home?mode=0", out body);
             web.Post("/Reminders/Home", new Dictionary<string, string> { { "RemindersDate", Sunday.AddDays(7).ToString("yyyy-MM-dd") } }, out body);
             Assert.Contains("ticks=" + Sunday.AddDays(7).Ticks, web.Url);
+            Assert.Contains("mode=2", web.Url);
         }
 
         [Fact]
@@ -101,6 +106,17 @@ namespace TORRADOR.Tests
             string query = string.Format("/Reminders/GetSearchResults?sEcho=1&iDisplayStart=0&iDisplayLength=10&iSortCol_0=0&sSortDir_0=asc&fromDate={0:yyyy-MM-dd}&toDate={1:yyyy-MM-dd}&description=",
                 Sunday, Sunday.AddDays(6));
             Assert.Equal(2, web.Json("GET", query)["iTotalRecords"]);
+            Assert.Equal("Car service", web.Json("GET", query.Replace("iDisplayLength=10&iSortCol_0=0", "iDisplayLength=1&iSortCol_0=1"))["aaData"][0][1]);
+            using (var repo = new SqlRepository())
+            {
+                repo.SetRepositoryUser(name);
+                var dentist = repo.GetReminders(Sunday).Single();
+                dentist.Description = "<b>Dentist</b>";
+                repo.SaveReminder(dentist);
+            }
+            // the cell holds the text "&lt;b&gt;...", which the session decodes; a raw tag would come as "\u003cb\u003e..."
+            web.Get(query + "Dentist", out body);
+            Assert.Contains("\"<b>Dentist</b>\"", body);
             var car = web.Json("GET", query + "Car")["aaData"][0];
             string link = Regex.Match((string)car[2], "href='(/Reminders/Edit/[^']+)'").Groups[1].Value;
             string id = Regex.Match(link, @"Edit/(\d+)").Groups[1].Value;
@@ -112,6 +128,9 @@ namespace TORRADOR.Tests
             Assert.Contains("Reminder edited successfully", body);
             Assert.Contains("<h2>Search reminders</h2>", body);
             Assert.Equal("Car service booked", web.Json("GET", query + "Car")["aaData"][0][1]);
+            form["SearchModelId"] = Guid.NewGuid().ToString();
+            web.Post("/Reminders/Edit", form, out body);
+            Assert.Contains("Reminder edited successfully", body);
 
             web.Get("/Reminders/ConfirmDelete/" + id, out body);
             Assert.Contains("Delete the reminder 'Car service booked'", body);

@@ -22,6 +22,9 @@ namespace TORRADOR.Tests
             string body;
             web.Get("/Setup/CheckConnectivity?" + Setup, out body);
             log.Add(body);
+            // another visitor's failed check answers false and leaves this setup's server as it is
+            new WebSession().Get("/Setup/CheckConnectivity?server=127.0.0.1,1&username=sa&password=test", out body);
+            log.Add(body);
             web.Get("/Setup/FindDatabases?" + Setup, out body);
             log.Add(body);
             foreach (var script in Directory.GetFiles(Path.Combine(Repo.Root, "007_TORRADOR/Etc/SqlDB"), "*.sql").OrderBy(f => f, StringComparer.Ordinal))

@@ -252,7 +252,12 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 
             string randomPassword = m_auth.GetRandomPassword(8);
             user.Password = randomPassword;
-            m_repo.SaveUser(user);
+            ECode ec = m_repo.SaveUser(user);
+            if (ec != ECode.Success)
+            {
+                ModelState.AddModelError("", Error.ECodeLookup[ec]);
+                return View(Views.ResetPassword, model);
+            }
 
             string strEmailBody = m_emailer.GetTemplate(EmailTemplates.RESET_PASSWORD);
 

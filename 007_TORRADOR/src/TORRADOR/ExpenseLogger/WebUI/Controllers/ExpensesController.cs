@@ -166,7 +166,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 .OrderBy(e => e.ExpenseDate)
                 .Select(e => new[]
                             {
-                                e.ExpenseDate.ToString("dd TORRADOR yy"), e.Category.Description, AppConstants.Currency + e.Amount.ToString("F02"), e.Description,
+                                e.ExpenseDate.ToString("dd TORRADOR yy"), Server.HtmlEncode(e.Category.Description), AppConstants.Currency + e.Amount.ToString("F02"), Server.HtmlEncode(e.Description),
                                 MvcHtmlString.Create(string.Format(linksTemplate, Url.Action(MVC.Expenses.Edit(e.Id, g.ToString())), e.Id)).ToHtmlString()
                             })
                 .ToList();
@@ -176,9 +176,9 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 sEcho = filters.sEcho,
                 iTotalDisplayRecords = records.Count,
                 iTotalRecords = records.Count,
-                aaData = records.Skip(filters.iDisplayStart)
+                aaData = records.Sort(filters.iSortCol_0, filters.SortDirection)
+                    .Skip(filters.iDisplayStart)
                     .Take(filters.iDisplayLength)
-                    .Sort(filters.iSortCol_0, filters.SortDirection)
             };
         }
 

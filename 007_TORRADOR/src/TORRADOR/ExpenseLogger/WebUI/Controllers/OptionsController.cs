@@ -124,7 +124,8 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
 			if (pageModel.EditCategories.CurrentUserId != dbCat.UserID) {
 				ModelState.AddModelError("", "You are not authorized to edit this category");
 			} else {
-				successMessage = string.Format("Category '{0}' successfully renamed to", dbCat.Description);
+				// Braces in the old name are doubled: the message is a format string for the new name.
+				successMessage = string.Format("Category '{0}' successfully renamed to", dbCat.Description.Replace("{", "{{").Replace("}", "}}"));
 
 				dbCat.Description = editedCategoryName;
                 repo.SaveCategory(dbCat);

@@ -62,6 +62,8 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         public virtual ActionResult Edit(int id, string sModelId = "")
         {
             var entity = ((IRecurringExpenseRepository)m_repo).GetRecurringExpense(id);
+            if (entity == null)
+                return HttpNotFound();
             var model = new RecurringExpenseViewModel
                             {
                                 RecurringExpense = entity, 
@@ -254,7 +256,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                          select new[]
                                    {
                                        r.ExpenseDate.ToString("dd TORRADOR yy"),
-                                       r.Description,
+                                       Server.HtmlEncode(r.Description),
                                        AppConstants.Currency + r.Amount.ToString("F02"),
                                        r.Enabled ? "Yes" : "No",
                                        MvcHtmlString.Create(String.Format(linksTemplate, Url.Action(Actions.Edit(r.Id, guid.ToString())), r.Id.ToString())).ToHtmlString()
@@ -265,7 +267,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                                   sEcho = filters.sEcho,
                                   iTotalDisplayRecords = search.Count(),
                                   iTotalRecords = search.Count(),
-                                  aaData = search.Skip(filters.iDisplayStart).Take(filters.iDisplayLength).Sort(filters.iSortCol_0, filters.SortDirection)
+                                  aaData = search.Sort(filters.iSortCol_0, filters.SortDirection).Skip(filters.iDisplayStart).Take(filters.iDisplayLength)
                               };
             return records;
         }

@@ -45,7 +45,12 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             return RedirectToAction(MVC.Reminders.Home(DateTime.Now.Ticks, (int)RemindersDisplayMode.Daily));
         }
 
-        static int m_displayMode;
+        // The display mode last chosen in this user's session; day by default.
+        int m_displayMode
+        {
+            get { return Session["RemindersDisplayMode"] as int? ?? (int)RemindersDisplayMode.Daily; }
+            set { Session["RemindersDisplayMode"] = value; }
+        }
 
         [Ticket(Id = 17, Summary = "Add ability to show weekly and monthly reminders via one click")]
         [HttpGet]
@@ -192,7 +197,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 
             if (result.Code == ProcessResult.ECode.Success)
             {
-                if (string.IsNullOrEmpty(viewModel.SearchModelId))
+                if (string.IsNullOrEmpty(viewModel.SearchModelId) || searchEntityViewModel == null)
                     return this.RedirectToAction(MVC.Reminders.Home(), "Reminder edited successfully");
 
                 DatatableFilters filters = new DatatableFilters { iDisplayLength = SEARCHTABLEDISPLAYLENGTH };
@@ -234,6 +239,8 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             }
 
             long reminderTicks = reminder != null ? reminder.Date.Ticks : DateTime.Now.Ticks;
+            if (reminder == null)
+                return this.RedirectToAction(MVC.Reminders.Home(reminderTicks, m_displayMode), "No such reminder: no email was sent", ActionMessageType.Error);
             return this.RedirectToAction(MVC.Reminders.Home(reminderTicks, m_displayMode), "Email sent successfully");
         }
 
@@ -275,7 +282,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             var records = reminders.Where(r => string.IsNullOrEmpty(description) || r.Description.Contains(description))
                 .Select(r => new[]
                             {
-                                r.Date.ToString("dd TORRADOR yy"), r.Description,
+                                r.Date.ToString("dd TORRADOR yy"), Server.HtmlEncode(r.Description),
                                 MvcHtmlString.Create(string.Format(linksTemplate, Url.Action(MVC.Reminders.SendReminderEmail(r.Id)), Url.Action(MVC.Reminders.Edit(r.Id, g.ToString())), r.Id)).ToHtmlString()
                             });
 
@@ -284,9 +291,9 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 sEcho = filters.sEcho,
                 iTotalDisplayRecords = records.Count(),
                 iTotalRecords = records.Count(),
-                aaData = records.Skip(filters.iDisplayStart)
+                aaData = records.Sort(filters.iSortCol_0, filters.SortDirection)
+                    .Skip(filters.iDisplayStart)
                     .Take(filters.iDisplayLength)
-                    .Sort(filters.iSortCol_0, filters.SortDirection)
             };
 
             return datatable;

@@ -76,12 +76,15 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 ModelState.AddModelError("FromDate", "From date cannot be greater than To date");
             }
 
-            // This stays null on the re-display path, so after a validation error every category
-            // checkbox comes back unchecked.
+            // The selected categories come back checked when the form is shown again.
             int[] categoryIds = null;
             if (String.IsNullOrEmpty(form["Categories"]))
             {
                 ModelState.AddModelError("Categories", "You must select atleast one category");
+            }
+            else
+            {
+                categoryIds = Array.ConvertAll(form["Categories"].Split(','), id => int.Parse(id));
             }
 
             if (!ModelState.IsValid)
@@ -129,7 +132,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                     FromDate = form["FromDate"],
                     ToDate = form["ToDate"],
                     Categories = categoriesRepo,
-                    ReportType = "Tabular",
+                    ReportType = "Graphical",
                     ClubbedResult = clubbedResult == 1,
                     Description = description,
                     CategoryCheckBoxes = categoriesRepo.Select(c => new CheckBox(c.Id.ToString(), c.Description, true)).ToList()
@@ -164,9 +167,9 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 displayResult = expenses.Where(f => f.ExpenseDate.Date >= fDate && f.ExpenseDate.Date <= tDate
                     && categoryIds.Contains(f.CategoryID) && f.Description.ToLower().Contains(description)).
                     Select(x => new string[] {x.ExpenseDate.ToString("dd TORRADOR yyyy"), 
-                     x.Category.Description,
+                     Server.HtmlEncode(x.Category.Description),
                      String.Format("${0:0.00}",x.Amount),
-                     x.Description
+                     Server.HtmlEncode(x.Description)
                        }).ToArray<string[]>();
             }
             else
@@ -178,7 +181,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 displayResult = expenses.Where(f => f.ExpenseDate.Date >= fDate && f.ExpenseDate.Date <= tDate && f.CategoryID == categoryIds[0] && f.Description.ToLower().Contains(description)).
                      Select(x => new string[] { x.ExpenseDate.ToString("dd TORRADOR yyyy"), 
                      String.Format("${0:0.00}",x.Amount),
-                     x.Description
+                     Server.HtmlEncode(x.Description)
                        }).ToArray<string[]>();
             }
 

@@ -27,8 +27,12 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 
         private const string DATABASE = "Expenses";
 
-        // Variables used by AJAX functions
-        private static string setupConnString = "";
+        // Variables used by AJAX functions, kept in the session of the user running the setup
+        private string setupConnString
+        {
+            get { return Session["SetupConnString"] as string ?? ""; }
+            set { Session["SetupConnString"] = value; }
+        }
 
         [Ticket(ID = 2,
             Summary = "Add comprehensive logging for all TORRADOR.* assemblies")]
@@ -81,8 +85,11 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                     this.GetType().Name,
                     MethodBase.GetCurrentMethod().Name,
                     String.Format("data source={0};uid={1}", server, username));
-                log.Error(errMsg);
-                throw new Exception(errMsg, ex);
+                log.Error(errMsg, ex);
+            }
+            finally
+            {
+                dbConnection.Dispose();
             }
 
             return Json(validConnStr, JsonRequestBehavior.AllowGet);
@@ -100,6 +107,11 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             string errorMsg = "";
             try
             {
+                // Once set up, the scripts no longer run: they would drop the database.
+                if (AppConstants.DbConfigured)
+                {
+                    throw new InvalidOperationException("The database is already set up");
+                }
                 dbConnection.Open();
 
                 string script;
@@ -113,7 +125,10 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                     throw new ArgumentException("Unknown setup script: " + scriptName, "scriptName");
                 }
                 FileInfo file = new FileInfo(filePath);
-                script = file.OpenText().ReadToEnd();
+                using (StreamReader reader = file.OpenText())
+                {
+                    script = reader.ReadToEnd();
+                }
                 
                 ServerConnection serverConnection = new ServerConnection(dbConnection);
                 serverConnection.ExecuteNonQuery(script);
@@ -127,6 +142,10 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 errorMsg = exc.Message + "<br />";
                 errorMsg += exc.InnerException != null ? exc.InnerException.Message : "";
                 log.Error(errorMsg);
+            }
+            finally
+            {
+                dbConnection.Dispose();
             }
 
             var results = new { success = successfulScript, error = errorMsg };
@@ -177,11 +196,13 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             string serverValidationMsg = "";
 
             server = server.Replace("$", "\\");
+            SqlConnection dbConnection = null;
+            SqlDataReader datareader = null;
             try
             {
                 string connString = String.Format("data source={0};uid={1};pwd={2}",
                     server, username, password);
-                SqlConnection dbConnection = new SqlConnection(connString);
+                dbConnection = new SqlConnection(connString);
                 dbConnection.Open();
 
                 SqlCommand cmd = new SqlCommand();
@@ -189,7 +210,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 cmd.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd.CommandText = "sp_databases";
 
-                SqlDataReader datareader = cmd.ExecuteReader();
+                datareader = cmd.ExecuteReader();
                 while (datareader.Read())
                 {
 
@@ -246,6 +267,13 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 );
                 throw new Exception(serverValidationMsg, exc);
             }
+            finally
+            {
+                if (datareader != null)
+                    datareader.Dispose();
+                if (dbConnection != null)
+                    dbConnection.Dispose();
+            }
 
             if (String.IsNullOrEmpty(serverValidationMsg))
             {
@@ -258,6 +286,12 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         
         public virtual JsonResult SetupComplete(string server, string username, string password)
         {
+            // Once set up, the connection string stays: no request may point the app elsewhere.
+            if (AppConstants.DbConfigured)
+            {
+                return Json(new { success = false }, JsonRequestBehavior.AllowGet);
+            }
+            server = server.Replace("$", "\\");
             setupConnString = String.Format(
                 "Data Source={0};UID={1};Password={2};Initial Catalog={3};"
                 + "Persist Security Info=True",

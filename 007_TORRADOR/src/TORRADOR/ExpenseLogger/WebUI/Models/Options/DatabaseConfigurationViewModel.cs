@@ -32,17 +32,20 @@ namespace TORRADOR.ExpenseLogger.WebUI.Models.Options
 
             try
             {
-                SqlConnection dbConn = new SqlConnection(AppConstants.ConnectionString);
-                dbConn.Open();
-                this.ServerVersion = dbConn.ServerVersion;
-                servVersion = dbConn.ServerVersion.Split(new char[] { '.' });
+                using (SqlConnection dbConn = new SqlConnection(AppConstants.ConnectionString))
+                {
+                    dbConn.Open();
+                    this.ServerVersion = dbConn.ServerVersion;
+                    servVersion = dbConn.ServerVersion.Split(new char[] { '.' });
 
-                MSSqlServerVersion.Version sqlServVer;
-                Enum.TryParse<MSSqlServerVersion.Version>(
-                    String.Format("v{0}_{1}", servVersion[0], servVersion[1]),
-                    out sqlServVer);
-                this.Type = MSSqlServerVersion.VersionLookup[sqlServVer];
-                dbConn.Close();
+                    MSSqlServerVersion.Version sqlServVer;
+                    if (!Enum.TryParse<MSSqlServerVersion.Version>(
+                        String.Format("v{0}_{1}", servVersion[0], servVersion[1]),
+                        out sqlServVer))
+                        sqlServVer = MSSqlServerVersion.Version.UNKNOWN;
+                    this.Type = MSSqlServerVersion.VersionLookup[sqlServVer];
+                    dbConn.Close();
+                }
             }
             catch (Exception)
             {
