@@ -59,7 +59,6 @@ namespace TORRADOR.ExpenseLogger.RandomExpenseInserter
                 string message = string.Format("Added a random expense of ${0:0.00} for category '{1}' for user test", expense.Amount, catForMessage.Description);                               
 
                 repo.SaveExpense(expense);
-                repo.Dispose();
 
                 // Logged only after SaveExpense returns, so a failed save is never reported as
                 // added.

@@ -71,8 +71,8 @@ namespace TORRADOR.Library.IISAppSetup
                 var tmp = arg.Split('=');
                 if (tmp.Length > 2 || (tmp.Length == 1 && tmp[0] != "-h")) return ExitCodes.INVALID_ARGS;
 
-                // Matching is case-sensitive, and any unknown switch shows the help text rather
-                // than failing.
+                // Matching is case-sensitive, and any unknown switch with a value shows the help
+                // text rather than failing.
                 switch (tmp[0])
                 {
                     case "-net":

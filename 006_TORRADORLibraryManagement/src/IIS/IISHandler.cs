@@ -10,7 +10,7 @@ namespace TORRADOR.Library.Management.IIS
     using System.Linq;
 
     /// <summary>
-    /// Wraps a ServerManager; a committed one is read-only, so each commit is followed by a new one.
+    /// Wraps a ServerManager; a committed one is read-only, so each commit takes a new one.
     /// </summary>
     public class IISHandler
     {
@@ -82,8 +82,7 @@ namespace TORRADOR.Library.Management.IIS
                 m_appPool.ProcessModel.LoadUserProfile = true;
 
                 // Commit the changes to IIS
-                m_iisMgr.CommitChanges();
-                m_iisMgr = new ServerManager();
+                CommitChanges();
             }
             catch (Exception ex)
             {
@@ -139,8 +138,7 @@ namespace TORRADOR.Library.Management.IIS
             iisWebSite.Applications.Add(actualVirtualPath, physicalPath);
             // Indexes by the normalised path so that it matches the entry just added.
             iisWebSite.Applications[actualVirtualPath].ApplicationPoolName = m_appPool.Name;
-            m_iisMgr.CommitChanges();
-            m_iisMgr = new ServerManager();
+            CommitChanges();
 
             // return success
             return true;
@@ -190,11 +188,20 @@ namespace TORRADOR.Library.Management.IIS
 
             // Nothing is written to IIS until this commit; the removal above only changes the
             // in-memory collection.
-            m_iisMgr.CommitChanges();
-            m_iisMgr = new ServerManager();
+            CommitChanges();
 
             // Return success
             return true;
+        }
+
+        /// <summary>
+        /// Commits the changes to IIS. A committed ServerManager is read-only, so the next change
+        /// goes through a new one.
+        /// </summary>
+        private void CommitChanges()
+        {
+            m_iisMgr.CommitChanges();
+            m_iisMgr = new ServerManager();
         }
 
         /// <summary>

@@ -84,7 +84,10 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             }
             else
             {
-                categoryIds = Array.ConvertAll(form["Categories"].Split(','), id => int.Parse(id));
+                // The checkbox group posts selected ids as one comma-joined value, e.g. "3,7", which
+                // becomes {3, 7}.
+                string[] splittedIds = form["Categories"].Split(',');
+                categoryIds = Array.ConvertAll(splittedIds, id => int.Parse(id));
             }
 
             if (!ModelState.IsValid)
@@ -104,10 +107,6 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 return View(MVC.Reporting.Views.GenerateReport, model);
             }
 
-            // The checkbox group posts selected ids as one comma-joined value, e.g. "3,7", which
-            // becomes {3, 7}.
-            string[] splittedIds = form["Categories"].Split(',');
-            categoryIds = Array.ConvertAll(splittedIds, id => int.Parse(id));
             // This is deferred: the views enumerate it against the repository each time it is
             // used.
             IEnumerable<Category> categoriesRepo = repo.AllCategories.Where(f => categoryIds.Contains(f.Id));

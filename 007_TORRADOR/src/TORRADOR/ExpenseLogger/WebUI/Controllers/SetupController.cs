@@ -72,7 +72,6 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             {
                 dbConnection.Open();
                 dbConnection.Close();
-                dbConnection.Dispose();
                 validConnStr = true;
             }
             catch (Exception ex)
@@ -134,7 +133,6 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 serverConnection.ExecuteNonQuery(script);
 
                 dbConnection.Close();
-                dbConnection.Dispose();
             }
             catch (Exception exc)
             {
@@ -248,9 +246,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 }
 
                 datareader.Close();
-                datareader.Dispose();
                 dbConnection.Close();
-                dbConnection.Dispose();
             }
             catch (Exception exc)
             {
