@@ -406,18 +406,18 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
          // Factor to use if there are no user expenses yet
          if (orig_percent == 0 && new_percent == 0) {
             double ttlCurrentMonthAmt = 0;
-            years_used = 0;
+            int daysUsed = 0;
             // This covers day 1 up to yesterday, and only days with spending are counted. Example:
             // 100 spent over 4 such days in a 30-day month gives 25 * 30 = 750.
             for (int i = 1; i < DateTime.Now.Day; i++) {
                double ttlCurrentMonthTodaySpend = GetDailySpend(new DateTime(DateTime.Now.Year, DateTime.Now.Month, i));
                if (ttlCurrentMonthTodaySpend > 0) {
                   ttlCurrentMonthAmt = ttlCurrentMonthAmt + ttlCurrentMonthTodaySpend;
-                  years_used++;
+                  daysUsed++;
                }
             }
 
-            double avgCurrentDailySpend = (years_used > 0) ? ttlCurrentMonthAmt / years_used : 0;
+            double avgCurrentDailySpend = (daysUsed > 0) ? ttlCurrentMonthAmt / daysUsed : 0;
             result = avgCurrentDailySpend * DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month);
          } else {
             // Each weight is 0 when its average is 0, and the other weight is then 1.
@@ -431,8 +431,6 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
       [TicketAttribute(ID = 10, Summary = "Implement a better projected spends logic")]
       public double GetProjectedYearlySpend() {
          double result = 0;
-
-         IEnumerable<Expense> ttlPastAmt = GetUserExpenses();
 
          double pastYrsAvgSpend = GetAvgYearlySpend(false);
 
@@ -475,16 +473,16 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
          // 2 + 6 / 12 = 2.5.
          bool hasCurrentYear = years.Contains(DateTime.Now.Year);
          if (hasCurrentYear) { yrCount--; }
-         double yrs2Incr = yrCount + (hasCurrentYear ? DateTime.Now.Month / 12.0 : 0);
+         double yearsCounted = yrCount + (hasCurrentYear ? DateTime.Now.Month / 12.0 : 0);
 
-         return (yrs2Incr > 0) ? ttlAmt / yrs2Incr : 0;
+         return (yearsCounted > 0) ? ttlAmt / yearsCounted : 0;
       }
 
       /// <summary>
       /// This is a chart based method that returns the spent amounts for each day of the given month
       /// </summary>
       public Dictionary<string, double> GetMonthlySpendList(int month, int year, bool ignoreRent) {
-         Dictionary<string, double> rentStats = new Dictionary<string, double>();
+         Dictionary<string, double> spendList = new Dictionary<string, double>();
          // Every day of the month gets an entry, including days with no spending, which show 0.
          for (int i = 1; i <= DateTime.DaysInMonth(year, month); i++) {
             DateTime date = new DateTime(year, month, i);
@@ -492,16 +490,16 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
                ? GetUserExpenses().Where(p => p.ExpenseDate.Date.Equals(date.Date)).Select(p => p.Amount).Sum()
                : GetUserExpenses().Where(p => p.ExpenseDate.Date.Equals(date.Date) && !String.IsNullOrEmpty(p.Description) && !p.Description.ToLower().Contains("rent")).Select(p => p.Amount).Sum();
 
-            rentStats.Add(date.ToString("dd TORRADOR yy"), amt);
+            spendList.Add(date.ToString("dd TORRADOR yy"), amt);
          }
-         return rentStats;
+         return spendList;
       }
 
       /// <summary>
       /// This is a chart based method that returns the spent amounts for each expense of the given day
       /// </summary>
       public Dictionary<string, double> GetDailySpendList(DateTime date) {
-         Dictionary<string, double> rentStats = new Dictionary<string, double>();
+         Dictionary<string, double> spendList = new Dictionary<string, double>();
 
          IEnumerable<Expense> expenses = GetUserExpenses().Where(e => e.ExpenseDate.Date.Equals(date.Date));
          foreach (Expense expense in expenses) {
@@ -509,23 +507,23 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Concrete {
             // For a new description TryGetValue leaves existing at 0, so repeated descriptions add
             // up into one entry. Expenses with no description share the entry "".
             string description = expense.Description ?? "";
-            rentStats.TryGetValue(description, out existing);
-            rentStats[description] = existing + expense.Amount;
+            spendList.TryGetValue(description, out existing);
+            spendList[description] = existing + expense.Amount;
          }
-         return rentStats;
+         return spendList;
       }
 
       /// <summary>
       /// This is a chart based method that returns the spent amounts for each month of the given year
       /// </summary>
       public Dictionary<string, double> GetYearlySpendList(int year) {
-         Dictionary<string, double> rentStats = new Dictionary<string, double>();
+         Dictionary<string, double> spendList = new Dictionary<string, double>();
          // All twelve months get an entry, and months with no spending show 0.
          for (int i = 1; i <= 12; i++) {
             DateTime date = new DateTime(year, i, 1);
-            rentStats.Add(date.ToString("TORRADOR yy"), GetMonthlySpend(date.Month, date.Year));
+            spendList.Add(date.ToString("TORRADOR yy"), GetMonthlySpend(date.Month, date.Year));
          }
-         return rentStats;
+         return spendList;
       }
 
       [TicketAttribute(ID = 9, Summary = "Implement the Options section's delete category functionality")]
