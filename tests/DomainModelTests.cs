@@ -84,9 +84,9 @@ namespace TORRADOR.Tests
             using (var repo = Database.NewRepository())
             {
                 var user = repo.GetRepositoryUser();
-                Assert.Equal(Error.ECode.UsernameExists, repo.CheckUserExists(user.Username, user.Email));
-                Assert.Equal(Error.ECode.EmailExists, repo.CheckUserExists("nobody" + user.Id, user.Email));
-                Assert.Equal(Error.ECode.Success, repo.CheckUserExists("nobody" + user.Id, "nobody@localhost"));
+                Assert.Equal(Error.ECode.UNIQUE_ALIAS, repo.CheckUserExists(user.Username, user.Email));
+                Assert.Equal(Error.ECode.UNIQUE_EMAIL, repo.CheckUserExists("nobody" + user.Id, user.Email));
+                Assert.Equal(Error.ECode.NONE, repo.CheckUserExists("nobody" + user.Id, "nobody@localhost"));
                 var duplicate = new User { Name = "x", Username = user.Username, Password = "p", Email = "other@localhost", MemberSince = Now };
                 Assert.Equal(Error.ECode.GENERIC, repo.SaveUser(duplicate));
             }
@@ -236,7 +236,7 @@ namespace TORRADOR.Tests
                 Assert.False(auth.VerifyUser(user.VerifyGuid, "wrong"));
                 Assert.True(auth.VerifyUser(user.VerifyGuid, "secret1"));
                 Assert.True(auth.SignIn(user.Username, "secret1", out code));
-                Assert.Equal(Error.ECode.Success, code);
+                Assert.Equal(Error.ECode.NONE, code);
 
                 var password = auth.GetRandomPassword(8);
                 Assert.Equal(8, password.Length);

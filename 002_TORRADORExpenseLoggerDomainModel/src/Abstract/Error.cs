@@ -2,9 +2,7 @@ using System.Collections.Generic;
 
 namespace TORRADOR.ExpenseLogger.DomainModel.Abstract {
    /// <summary>
-   /// Result codes of the user and authentication services. The repository names the codes
-   /// NONE, GENERIC, UNIQUE_ALIAS and UNIQUE_EMAIL; the web controllers name three of them
-   /// Success, UsernameExists and EmailExists.
+   /// Result codes of the user and authentication services.
    /// </summary>
    public static class Error {
       public enum ECode {
@@ -14,11 +12,7 @@ namespace TORRADOR.ExpenseLogger.DomainModel.Abstract {
          UNIQUE_EMAIL = 3,
          UNKNOWN_USER = 4,
          WRONG_PASSWORD = 5,
-         NOT_VERIFIED = 6,
-
-         Success = NONE,
-         UsernameExists = UNIQUE_ALIAS,
-         EmailExists = UNIQUE_EMAIL
+         NOT_VERIFIED = 6
       }
 
       public static readonly Dictionary<ECode, string> ECodeLookup = new Dictionary<ECode, string> {

@@ -89,7 +89,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 return Redirect(ReturnUrl);
             }
             
-            if (ec != ECode.Success)
+            if (ec != ECode.NONE)
             {
                 ModelState.AddModelError("", Error.ECodeLookup[ec]);    
                 log.Debug("TORRADOR.ExpenseLogger.WebUI.Controller.AccountsController.Logon: Unable to login. Error code generated: " + (int)ec + " - " + Error.ECodeLookup[ec]);
@@ -123,10 +123,10 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 
             switch (m_repo.CheckUserExists(model.Username, model.Email))
             {
-                case ECode.UsernameExists:
+                case ECode.UNIQUE_ALIAS:
                     nv.Add("Username", "Username already exists");
                     break;
-                case ECode.EmailExists:
+                case ECode.UNIQUE_EMAIL:
                     nv.Add("Email", "Email address already exists");
                     break;
             }
@@ -158,7 +158,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 
             ECode ec = m_repo.SaveUser(user);
 
-            if (ec != ECode.Success)
+            if (ec != ECode.NONE)
             {
                 ModelState.AddModelError("", Error.ECodeLookup[ec]);
                 log.Debug("TORRADOR.ExpenseLogger.WebUI.Controller.AccountsController.Register: Unable to register user. Error code generated: " + (int)ec + " - " + Error.ECodeLookup[ec]);
@@ -253,7 +253,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             string randomPassword = m_auth.GetRandomPassword(8);
             user.Password = randomPassword;
             ECode ec = m_repo.SaveUser(user);
-            if (ec != ECode.Success)
+            if (ec != ECode.NONE)
             {
                 ModelState.AddModelError("", Error.ECodeLookup[ec]);
                 return View(Views.ResetPassword, model);
