@@ -18,8 +18,7 @@ namespace TORRADOR.ExpenseLogger.RandomExpenseInserter
 
             DateTime entryPointExecutionDate = DateTime.Now;
 
-            string connectionString = Properties.Settings.Default.DbConnectionString;
-            AppConstants.ConnectionString = connectionString;
+            AppConstants.ConnectionString = Properties.Settings.Default.DbConnectionString;
 
             ISqlRepository repo = null;
             try
@@ -54,7 +53,7 @@ namespace TORRADOR.ExpenseLogger.RandomExpenseInserter
                 expense.Description = string.Format("Random {0} for {1}", todaysExpenseCount, DateTime.Now.ToString("dd-MM" + "M-yyyy"));
                 expense.CategoryID = validCategories[randomCategoryIndex];
                 expense.Amount = amount;
-                Category catForMessage = repo.GetCategory((int)expense.CategoryID);
+                Category catForMessage = repo.GetCategory(expense.CategoryID);
 
                 string message = string.Format("Added a random expense of ${0:0.00} for category '{1}' for user test", expense.Amount, catForMessage.Description);                               
 
