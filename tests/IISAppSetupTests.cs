@@ -95,7 +95,7 @@ namespace TORRADOR.Tests
             var defaults = new CmdArgs(new[] { "-ppath=/srv" });
             Assert.Equal(ExitCodes.OK, defaults.ParseArgs());
             Assert.Equal("v4.0", defaults.DotNetFramework);
-            Assert.Equal(4, defaults.MVCFramerwork);
+            Assert.Equal(4, defaults.MVCFramework);
             Assert.Equal(0, defaults.RunMode);
             Assert.True(defaults.AreOptionsValid);
 

@@ -70,8 +70,8 @@ namespace TORRADOR.Library.IISAppSetup
                 if (worker.ExitCode == ExitCodes.SHOW_HELP)
                 {
                     ShowUsage();
-                    // Showing help counts as success, not as SHOW_HELP (6).
-                    return 0;
+                    // Showing help counts as success, not as SHOW_HELP.
+                    return (int)ExitCodes.OK;
                 }
 
                 // A run mode outside 0 to 5 runs nothing and exits with OK.
@@ -104,15 +104,14 @@ namespace TORRADOR.Library.IISAppSetup
             {
                 log.Error("TORRADOR.Library.IISAppSetup.AppMain.Main: Error occured", ex);
                 Console.WriteLine("Invalid arguments. " + ex.Message + " See Usage (-h) for more details.");
-                // Argument errors and all other failures both return 1, which is the same value as
-                // ExitCodes.ERROR.
-                return 1;
+                // Argument errors and all other failures both return ERROR.
+                return (int)ExitCodes.ERROR;
             }
             catch (Exception ex)
             {
                 log.Error("TORRADOR.Library.IISAppSetup.AppMain.Main: Error occured.", ex);
                 Console.WriteLine("Error occurred: " + ex.Message);
-                return 1;
+                return (int)ExitCodes.ERROR;
             }
 
             log.Info("------------------------------------- X O X -------------------------------------\n");

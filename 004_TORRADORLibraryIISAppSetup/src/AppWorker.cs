@@ -94,7 +94,7 @@ namespace TORRADOR.Library.IISAppSetup
 
             msg = "Yes (Found IIS " + m_iisVersion + ")";
             Console.Write(msg);
-            log.Info("TORRADOR.Library.IISAppSetup.AppWorder.CheckIIS: " + msg);
+            log.Info("TORRADOR.Library.IISAppSetup.AppWorker.CheckIIS: " + msg);
 
             return true;
         }
@@ -127,11 +127,11 @@ namespace TORRADOR.Library.IISAppSetup
         [Ticket(ID = 4, Summary = "Make IIS setup utility more versatile")]
         public bool CheckASPNETMVC()
         {
-            var msg = string.Format("Checking if ASP.NET MVC {0} is installed...", m_cmdArgs.MVCFramerwork);
+            var msg = string.Format("Checking if ASP.NET MVC {0} is installed...", m_cmdArgs.MVCFramework);
             Console.Write("\n" + msg);
             log.Info("TORRADOR.Library.IISAppSetup.AppWorker.CheckASPNETMVC: " + msg);
 
-            m_mvcInstallPath = m_mvcHandler.IsMVCInstalled(m_cmdArgs.MVCFramerwork);
+            m_mvcInstallPath = m_mvcHandler.IsMVCInstalled(m_cmdArgs.MVCFramework);
             Thread.Sleep(m_sleepTimer);
 
             var mvcFound = !String.IsNullOrEmpty(m_mvcInstallPath);
@@ -145,7 +145,7 @@ namespace TORRADOR.Library.IISAppSetup
             {
                 m_exitCode = ExitCodes.ASPNETMVC_NOT_FOUND;
                 Console.Write("No");
-                log.Error("TORRADOR.Library.IISAppSetup.AppWorker.CheckASPNETMVC: ASP.NET MVC v" + m_cmdArgs.MVCFramerwork + " not installed");
+                log.Error("TORRADOR.Library.IISAppSetup.AppWorker.CheckASPNETMVC: ASP.NET MVC v" + m_cmdArgs.MVCFramework + " not installed");
             }
 
             return mvcFound;
@@ -251,7 +251,7 @@ namespace TORRADOR.Library.IISAppSetup
             }
             else
             {
-                m_exitCode = ExitCodes.MSSQLSERVER_NO_FOUND;
+                m_exitCode = ExitCodes.MSSQLSERVER_NOT_FOUND;
                 Console.Write("No");
                 log.Error("TORRADOR.Library.IISAppSetup.AppWorker.CheckSqlServer: No Microsoft SQL Server instance found on this machine");
                 return false;

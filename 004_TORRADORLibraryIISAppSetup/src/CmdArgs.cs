@@ -15,7 +15,7 @@ namespace TORRADOR.Library.IISAppSetup
         public string DotNetFramework { get; set; }
         public string VirtualPath { get; set; }
         public string PhysicalPath { get; set; }
-        public int MVCFramerwork { get; set; }
+        public int MVCFramework { get; set; }
         public int RunMode { get; set; }
 
         [Ticket(ID = 4, Summary = "Make IIS setup utility more versatile")]
@@ -55,7 +55,7 @@ namespace TORRADOR.Library.IISAppSetup
         public CmdArgs(string[] args)
         {
             m_args = args;
-            MVCFramerwork = 0;
+            MVCFramework = 0;
             RunMode = 0;
         }
 
@@ -68,29 +68,29 @@ namespace TORRADOR.Library.IISAppSetup
             foreach (var arg in m_args)
             {
                 // A switch other than -h needs one "=" and its value.
-                var tmp = arg.Split('=');
-                if (tmp.Length > 2 || (tmp.Length == 1 && tmp[0] != "-h")) return ExitCodes.INVALID_ARGS;
+                var option = arg.Split('=');
+                if (option.Length > 2 || (option.Length == 1 && option[0] != "-h")) return ExitCodes.INVALID_ARGS;
 
                 // Matching is case-sensitive, and any unknown switch with a value shows the help
                 // text rather than failing.
-                switch (tmp[0])
+                switch (option[0])
                 {
                     case "-net":
-                        DotNetFramework = tmp[1];
+                        DotNetFramework = option[1];
                         break;
                     case "-vpath":
-                        VirtualPath = tmp[1];
+                        VirtualPath = option[1];
                         break;
                     case "-ppath":
-                        PhysicalPath = tmp[1];
+                        PhysicalPath = option[1];
                         break;
                     case "-mvc":
                         // int.Parse throws on non-numeric text; Main catches that as a general
                         // error and returns 1.
-                        MVCFramerwork = int.Parse(tmp[1]);
+                        MVCFramework = int.Parse(option[1]);
                         break;
                     case "-runmode":
-                        RunMode = int.Parse(tmp[1]);
+                        RunMode = int.Parse(option[1]);
                         break;
                     case "-h":
                         return ExitCodes.SHOW_HELP;
@@ -100,7 +100,7 @@ namespace TORRADOR.Library.IISAppSetup
             }
             if (String.IsNullOrEmpty(DotNetFramework)) DotNetFramework = "v4.0";
             // Zero means "not given", so -mvc=0 also ends up as 4.
-            if (MVCFramerwork == 0) MVCFramerwork = 4;
+            if (MVCFramework == 0) MVCFramework = 4;
             return ExitCodes.OK;
         }
     }

@@ -12,6 +12,6 @@ namespace TORRADOR.Library.IISAppSetup
         ASPNETMVC_NOT_FOUND  = 4,
         INVALID_ARGS         = 5,
         SHOW_HELP            = 6,
-        MSSQLSERVER_NO_FOUND = 7
+        MSSQLSERVER_NOT_FOUND = 7
     }
 }
