@@ -1,6 +1,5 @@
 using System.Collections;
 using System.IO;
-using TORRADOR.Library.IO;
 using log4net;
 using System;
 using TORRADOR.Library.Test.Attributes;
