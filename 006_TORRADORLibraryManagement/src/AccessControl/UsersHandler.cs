@@ -104,7 +104,7 @@ namespace TORRADOR.Library.Management.AccessControl
             }
             catch (Exception ex)
             {
-                log.Error("TORRADOR.Library.Management.AccessControl.UsersHandlers.SetPermissions: Unable to set directory permissions", ex);
+                log.Error("TORRADOR.Library.Management.AccessControl.UsersHandler.SetPermissions: Unable to set directory permissions", ex);
                 throw ex;
             }
 

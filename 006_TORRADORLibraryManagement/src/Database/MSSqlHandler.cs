@@ -51,7 +51,7 @@ namespace TORRADOR.Library.Management.Database
         {
             // Stays UNKNOWN when SQL Server is absent or the version string matches no enum
             // member, because a failed TryParse sets it to the default.
-            MSSqlServerVersion.Version versions = MSSqlServerVersion.Version.UNKNOWN;
+            MSSqlServerVersion.Version serverVersion = MSSqlServerVersion.Version.UNKNOWN;
             
             try
             {
@@ -69,17 +69,17 @@ namespace TORRADOR.Library.Management.Database
                     string[] versionElements = version.Split('.');
 
                     // An unmatched major.minor such as "11.0" gives UNKNOWN.
-                    if (!Enum.TryParse<MSSqlServerVersion.Version>(String.Format("v{0}_{1}", versionElements[0], versionElements[1]), out versions))
-                        versions = MSSqlServerVersion.Version.UNKNOWN;
+                    if (!Enum.TryParse<MSSqlServerVersion.Version>(String.Format("v{0}_{1}", versionElements[0], versionElements[1]), out serverVersion))
+                        serverVersion = MSSqlServerVersion.Version.UNKNOWN;
                 }
             }
             catch (Exception ex)
             {
-                log.Error("TORRADOR.Library.Management.Database.MSSqlHandler.GetMSSqlServerVersions: Unable to check which Microsoft SQL Server versions are installed", ex);
-                throw new Exception("TORRADOR.Library.Management.Database.MSSqlHandler.GetMSSqlServerVersions: Unable to check which Microsoft SQL Server versions are installed", ex);
+                log.Error("TORRADOR.Library.Management.Database.MSSqlHandler.GetMSSqlServerVersion: Unable to check which Microsoft SQL Server versions are installed", ex);
+                throw new Exception("TORRADOR.Library.Management.Database.MSSqlHandler.GetMSSqlServerVersion: Unable to check which Microsoft SQL Server versions are installed", ex);
             }
 
-            return versions;
+            return serverVersion;
         }
     }
 }
