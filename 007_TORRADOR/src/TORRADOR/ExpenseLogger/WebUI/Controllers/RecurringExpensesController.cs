@@ -1,178 +1,298 @@
-#pragma warning disable 1591
-
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
 using System.Web.Mvc;
+using log4net;
+using TORRADOR.ExpenseLogger.DomainModel.Abstract;
+using TORRADOR.ExpenseLogger.DomainModel.Concrete;
+using TORRADOR.ExpenseLogger.DomainModel.Concrete.RecurTypes;
+using TORRADOR.ExpenseLogger.DomainModel.Entities;
+using TORRADOR.ExpenseLogger.WebUI.Helpers;
+using TORRADOR.ExpenseLogger.WebUI.Models.Expenses;
+using TORRADOR.ExpenseLogger.WebUI.Models.RecurringExpenses;
+using TORRADOR.ExpenseLogger.WebUI.Models.Shared;
+using TORRADOR.Library.Test.Attributes;
+using WebExtras.JQDataTables;
+using WebExtras.Mvc.Bootstrap;
+using WebExtras.Mvc.Core;
 
 namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 {
-    public partial class RecurringExpensesController : TORRADOR.ExpenseLogger.WebUI.Controllers.ControllerBase
+    [Authorize]
+    [HandleError]
+    [ElmahErrorHandler]
+    public partial class RecurringExpensesController : ControllerBase 
     {
-        #region Constructor (Controller)
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        protected RecurringExpensesController(T4MVC.Dummy d) { }
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        protected System.Web.Mvc.RedirectToRouteResult RedirectToAction(System.Web.Mvc.ActionResult result) {
-            var callInfo = result.GetT4MVCResult();
-            return RedirectToRoute(callInfo.RouteValueDictionary);
-        }
+        private static readonly ILog m_log = LogManager.GetLogger(typeof(RecurringExpensesController));
 
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        protected System.Web.Mvc.RedirectToRouteResult RedirectToActionPermanent(System.Web.Mvc.ActionResult result) {
-            var callInfo = result.GetT4MVCResult();
-            return RedirectToRoutePermanent(callInfo.RouteValueDictionary);
-        }
+        public RecurringExpensesController(ISqlRepository repository) : base(repository) { }
 
-        [System.Web.Mvc.NonActionAttribute]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public System.Web.Mvc.ActionResult Edit() {
-            return new T4MVC_System_Web_Mvc_ActionResult(Area, Name, ActionNames.Edit, null);
-        }
-        [System.Web.Mvc.NonActionAttribute]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public System.Web.Mvc.JsonResult GetSearchResults() {
-            return new T4MVC_System_Web_Mvc_JsonResult(Area, Name, ActionNames.GetSearchResults, null);
-        }
-        [System.Web.Mvc.NonActionAttribute]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public System.Web.Mvc.ContentResult ConfirmDelete() {
-            return new T4MVC_System_Web_Mvc_ContentResult(Area, Name, ActionNames.ConfirmDelete, null);
-        }
-        [System.Web.Mvc.NonActionAttribute]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public System.Web.Mvc.JsonResult Delete() {
-            return new T4MVC_System_Web_Mvc_JsonResult(Area, Name, ActionNames.Delete, null);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public RecurringExpensesController Actions { get { return MVC.RecurringExpenses; } }
-
-        static readonly ActionNamesClass s_actions = new ActionNamesClass();
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public ActionNamesClass ActionNames { get { return s_actions; } }
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public class ActionNamesClass
+        [HttpGet]
+        public virtual ActionResult Index()
         {
-            public readonly string Index = "Index";
-            public readonly string Home = "Home";
-            public readonly string Edit = "Edit";
-            public readonly string Add = "Add";
-            public readonly string Search = "Search";
-            public readonly string GetSearchResults = "GetSearchResults";
-            public readonly string ConfirmDelete = "ConfirmDelete";
-            public readonly string Delete = "Delete";
-        }
-
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public class ActionNameConstants
-        {
-            public const string Index = "Index";
-            public const string Home = "Home";
-            public const string Edit = "Edit";
-            public const string Add = "Add";
-            public const string Search = "Search";
-            public const string GetSearchResults = "GetSearchResults";
-            public const string ConfirmDelete = "ConfirmDelete";
-            public const string Delete = "Delete";
-        }
-
-
-        static readonly ActionParamsClass_Edit s_params_Edit = new ActionParamsClass_Edit();
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public ActionParamsClass_Edit EditParams { get { return s_params_Edit; } }
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public class ActionParamsClass_Edit
-        {
-            public readonly string id = "id";
-            public readonly string sModelId = "sModelId";
-            public readonly string viewModel = "viewModel";
-        }
-        static readonly ActionParamsClass_Add s_params_Add = new ActionParamsClass_Add();
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public ActionParamsClass_Add AddParams { get { return s_params_Add; } }
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public class ActionParamsClass_Add
-        {
-            public readonly string model = "model";
-        }
-        static readonly ActionParamsClass_GetSearchResults s_params_GetSearchResults = new ActionParamsClass_GetSearchResults();
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public ActionParamsClass_GetSearchResults GetSearchResultsParams { get { return s_params_GetSearchResults; } }
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public class ActionParamsClass_GetSearchResults
-        {
-            public readonly string filters = "filters";
-            public readonly string fromDate = "fromDate";
-            public readonly string toDate = "toDate";
-            public readonly string description = "description";
-        }
-        static readonly ActionParamsClass_ConfirmDelete s_params_ConfirmDelete = new ActionParamsClass_ConfirmDelete();
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public ActionParamsClass_ConfirmDelete ConfirmDeleteParams { get { return s_params_ConfirmDelete; } }
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public class ActionParamsClass_ConfirmDelete
-        {
-            public readonly string id = "id";
-        }
-        static readonly ActionParamsClass_Delete s_params_Delete = new ActionParamsClass_Delete();
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public ActionParamsClass_Delete DeleteParams { get { return s_params_Delete; } }
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public class ActionParamsClass_Delete
-        {
-            public readonly string id = "id";
-        }
-        static readonly ViewsClass s_views = new ViewsClass();
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public ViewsClass Views { get { return s_views; } }
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public class ViewsClass
-        {
-            static readonly _ViewNamesClass s_ViewNames = new _ViewNamesClass();
-            public _ViewNamesClass ViewNames { get { return s_ViewNames; } }
-            public class _ViewNamesClass
+            if (!AppConstants.DbConfigured)
             {
-                public readonly string _AddEdit = "_AddEdit";
-                public readonly string _ConfirmDelete = "_ConfirmDelete";
-                public readonly string Add = "Add";
-                public readonly string Edit = "Edit";
-                public readonly string Home = "Home";
-                public readonly string Search = "Search";
-            }
-            public readonly string _AddEdit = "~/Views/RecurringExpenses/_AddEdit.cshtml";
-            public readonly string _ConfirmDelete = "~/Views/RecurringExpenses/_ConfirmDelete.cshtml";
-            public readonly string Add = "~/Views/RecurringExpenses/Add.cshtml";
-            public readonly string Edit = "~/Views/RecurringExpenses/Edit.cshtml";
-            public readonly string Home = "~/Views/RecurringExpenses/Home.cshtml";
-            public readonly string Search = "~/Views/RecurringExpenses/Search.cshtml";
+                m_log.Debug("TORRADOR.ExpenseLogger.WebUI.Controllers.RecurringExpensesController.Index: Expenses repository database is not yet configured");
+                return RedirectToAction(MVC.Setup.SetupDatabase());
+            } 
+            return RedirectToAction(Actions.Home());
         }
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public readonly string Area = "";
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public readonly string Name = "RecurringExpenses";
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("T4MVC", "2.0")]
-        public const string NameConst = "RecurringExpenses";
+        
+        [HttpGet]
+        public virtual ViewResult Home()
+        {
+            var model = new HomeViewModel();
+            var data = ((IRecurringExpenseRepository)m_repo).GetRecurringExpenses(m_repo.GetRepositoryUser(), ERecurType.Weekly);
+            model.WeekDayLevel = (from dow in data.Select(f => f.ExpenseDate.DayOfWeek).Distinct()
+                                  select new KeyValuePair<DayOfWeek, IEnumerable<RecurringExpense>>(dow, data.Where(f => f.ExpenseDate.DayOfWeek == dow))).ToDictionary(f => f.Key, v => v.Value);
+
+            data = ((IRecurringExpenseRepository)m_repo).GetRecurringExpenses(m_repo.GetRepositoryUser(), ERecurType.Monthly);
+            model.MonthLevel = (from day in data.Select(f => f.ExpenseDate.Day).Distinct()
+                                select new KeyValuePair<int, IEnumerable<RecurringExpense>>(day, data.Where(f => f.ExpenseDate.Day == day))).ToDictionary(f => f.Key, v => v.Value);
+
+            data = ((IRecurringExpenseRepository)m_repo).GetRecurringExpenses(m_repo.GetRepositoryUser(), ERecurType.Yearly);
+            model.YearLevel = (from date in data.Select(f => f.ExpenseDate.Date).Distinct()
+                               select new KeyValuePair<string, IEnumerable<RecurringExpense>>(date.ToString("dd-TORRADOR"), data.Where(f => f.ExpenseDate.Date == date))).ToDictionary(f => f.Key, v => v.Value);
+          
+            return View(MVC.RecurringExpenses.Views.Home, model);
+        }
+        
+        [HttpGet]
+        public virtual ActionResult Edit(int id, string sModelId = "")
+        {
+            var entity = ((IRecurringExpenseRepository)m_repo).GetRecurringExpense(id);
+            if (entity == null)
+                return HttpNotFound();
+            var model = new RecurringExpenseViewModel
+                            {
+                                RecurringExpense = entity, 
+                                SearchModelId = sModelId, 
+                                CategoryDropDown = GetDisplayCategories(entity.CategoryId),
+                                RecurTypeDropDown = GetDisplayRecurTypes(entity.RecurType)
+                            };
+            return View(MVC.RecurringExpenses.Views.Edit, model);
+        }
+      
+        [HttpPost]
+        public virtual ActionResult Edit(RecurringExpenseViewModel viewModel)
+        {
+            var search = TempData[SEARCHMODELPREFIX + viewModel.SearchModelId] as SearchEntityViewModel;
+
+            ProcessResult result = new ProcessResult(ProcessResult.ECode.Success, "", "");
+
+            try
+            {
+                ModelState.AddRuleViolations(viewModel.Validate("RecurringExpense."));
+
+                if (ModelState.IsValid)
+                {
+                    var entity = ((IRecurringExpenseRepository)m_repo).GetRecurringExpense(viewModel.RecurringExpense.Id);
+                    entity.ExpenseDate = viewModel.RecurringExpense.ExpenseDate;
+                    entity.CategoryId = viewModel.RecurringExpense.CategoryId;
+                    entity.Description = viewModel.RecurringExpense.Description;
+                    entity.Amount = viewModel.RecurringExpense.Amount;
+                    entity.RecurType = viewModel.RecurringExpense.RecurType;
+                    entity.Enabled = viewModel.RecurringExpense.Enabled;
+                    
+                    result = ((IRecurringExpenseRepository)m_repo).SaveRecurringExpense(entity);
+                }
+                else
+                {
+                    TempData[SEARCHMODELPREFIX + viewModel.SearchModelId] = search;
+                    viewModel.CategoryDropDown = GetDisplayCategories(viewModel.RecurringExpense.CategoryId);
+                    viewModel.RecurTypeDropDown = GetDisplayRecurTypes(viewModel.RecurringExpense.RecurType);
+                    return View(MVC.RecurringExpenses.Views.Edit,viewModel);
+                }
+             }
+            catch (Exception e)
+            {
+                result = new ProcessResult(ProcessResult.ECode.Error, e);
+            }
+            
+            if (result.Code == ProcessResult.ECode.Success)
+            {
+                if (string.IsNullOrEmpty(viewModel.SearchModelId))
+                    return this.RedirectToAction(Actions.Home(), "Recurring expense edited successfully");
+                search.TableRecords = ((SearchEntityViewModel)Search().Model).TableRecords;
+                return this.View(MVC.RecurringExpenses.Views.Search, search, "Recurring expense edited successfully");
+            }
+
+            ModelState.AddModelError("", "Unable to edit Recurring expense. Error code: " + (int)result.Code + ", Description: " + ProcessResult.ECodeLookup[result.Code]);
+            TempData[SEARCHMODELPREFIX + viewModel.SearchModelId] = search;
+            return this.View(MVC.RecurringExpenses.Views.Edit, viewModel, "Recurring expense editing failed", ActionMessageType.Warning);
+        }
+        
+        [HttpGet]
+        public virtual ViewResult Add()
+        {
+            var model = new RecurringExpenseViewModel 
+            {
+                CategoryDropDown = GetDisplayCategories(),
+                RecurTypeDropDown = GetDisplayRecurTypes()
+            };
+            return View(MVC.RecurringExpenses.Views.Add, model);
+        }
+
+        [HttpPost]
+        public virtual ActionResult Add(RecurringExpenseViewModel model)
+        {
+            ModelState.AddRuleViolations(model.Validate("RecurringExpense."));
+            if (!ModelState.IsValid)
+            {
+                model.CategoryDropDown = GetDisplayCategories(model.RecurringExpense.CategoryId);
+                model.RecurTypeDropDown = GetDisplayRecurTypes(model.RecurringExpense.RecurType);
+                return View(MVC.RecurringExpenses.Views.Add, model);
+            }
+            model.RecurringExpense.UserId = m_repo.GetRepositoryUser().Id;
+            var result = ((IRecurringExpenseRepository)m_repo).SaveRecurringExpense(model.RecurringExpense);
+            if (result.Code == ProcessResult.ECode.Success) 
+                return this.RedirectToAction(Actions.Home(), "Recurring expense added successfully");
+            ModelState.AddModelError("", "Unable to save recurring expense. Error code: " + (int)result.Code + ", Description: " + ProcessResult.ECodeLookup[result.Code]);
+            return View(MVC.RecurringExpenses.Views.Add, model);
+        }
+      
+        [HttpGet]
+        public virtual ViewResult Search()
+        {
+            var columns = new List<DatatableColumn>
+                              {
+                                  new DatatableColumn("Expense Date", "keep-center", 15, true, false),
+                                  new DatatableColumn("Description"),
+                                  new DatatableColumn("Amount", "keep-right", 10),
+                                  new DatatableColumn("Enabled", "keep-center", 10, true, false),
+                                  new DatatableColumn("Options", "keep-center", 10, true, false)
+                              };
+
+            var settings = new DatatableSettings(10, new AASort(0, SortType.Asc), MVC.RecurringExpenses.ActionNames.GetSearchResults, "", "275px") { sDom = "t<'row-fluid'<'span6'i><'span6'p>>", sPaginationType = "bootstrap" };
+
+            var records = new DatatableRecords { iTotalDisplayRecords = 0, iTotalRecords = 0 };
+
+            var dataTable = new Datatable("recurringExpenseSearchResults", settings, columns, records);
+
+            var model = new SearchEntityViewModel { TableRecords = dataTable };
+
+            return View(MVC.RecurringExpenses.Views.Search, model);
+
+        }
+
+        [HttpGet]
+        public virtual JsonResult GetSearchResults(DatatableFilters filters, string fromDate, string toDate, string description)
+        {
+            DateTime from = DateTime.Parse(fromDate);
+            DateTime to = DateTime.Parse(toDate);
+            var records = GetSearchTable(filters, from, to, description);
+            return Json(records, JsonRequestBehavior.AllowGet);
+        }
+
+        [HttpGet]
+        public virtual ContentResult ConfirmDelete(int id)
+        {
+            RecurringExpense entity = ((IRecurringExpenseRepository) m_repo).GetRecurringExpense(id);
+
+            var model = new ConfirmDeleteViewModel() {RecurringExpense = entity};
+            var result =
+                this.GetRenderedPartialView(MVC.RecurringExpenses.Views._ConfirmDelete, model);
+
+            return Content(result.ToHtmlString());
+        }
+
+        [HttpPost]
+        public virtual JsonResult Delete(int id)
+        {
+            RecurringExpense entity = ((IRecurringExpenseRepository)m_repo).GetRecurringExpense(id);
+            ProcessResult result = new ProcessResult(ProcessResult.ECode.Success, "","");
+            try
+            {
+                if (entity != null)
+                    ((IRecurringExpenseRepository) m_repo).DeleteRecurringExpense(entity);
+                 }
+            catch (Exception e)
+            {
+                m_log.Error("Unable to delete recurring expense", e);
+                result = new ProcessResult(ProcessResult.ECode.Error, e);
+            }
+            JsonProcessResult jsonValidationResult = new JsonProcessResult(result, null);
+            return Json(jsonValidationResult, JsonRequestBehavior.AllowGet);
+        }
+
+        #region public helpers
+
+        /// <summary>
+        /// Returns a list of categories in a select list item format.
+        /// </summary>
+        [NonAction]
+        public IEnumerable<SelectListItem> GetDisplayCategories(int selectedId = 0)
+        {
+            var selectList = new List<SelectListItem>();
+            selectList.Add(new SelectListItem() { Text = "Select One", Value = "-1" });
+            selectList = selectList.Concat(from c in ((ICategoryRepository) m_repo).AllCategories.OrderBy(x => x.Description)
+                           select new SelectListItem
+                                      {
+                                          Text = c.Description,
+                                          Value = c.Id.ToString(),
+                                          Selected = c.Id == selectedId
+                                      }).ToList();
+            return selectList;
+        }
+
+        [NonAction]
+        public DatatableRecords GetSearchTable(DatatableFilters filters, DateTime fromDate, DateTime toDate, string description)
+        {
+
+            var guid = Guid.NewGuid();
+            var searchModel = new SearchEntityViewModel
+            {
+                FromDate = fromDate,
+                ToDate = toDate,
+                Description = description
+            };
+            TempData[SEARCHMODELPREFIX + guid.ToString()] = searchModel;
+       
+            var data = ((IRecurringExpenseRepository)m_repo).GetRecurringExpenses(fromDate, toDate, null, ERecurType.Never).OrderBy(f => f.ExpenseDate);
+            const string linksTemplate = "<a title='Edit this recurring expense' href='{0}'><i class='icon-edit'></i></a>  <a title='Delete this recurring expense' href='javascript:confirmDelete({1})'><i class='icon-remove-sign'></i></a>";
+            var search = from r in data
+                         where (string.IsNullOrEmpty(description) || r.Description.Contains(description))
+                         select new[]
+                                   {
+                                       r.ExpenseDate.ToString("dd TORRADOR yy"),
+                                       Server.HtmlEncode(r.Description),
+                                       AppConstants.Currency + r.Amount.ToString("F02"),
+                                       r.Enabled ? "Yes" : "No",
+                                       MvcHtmlString.Create(String.Format(linksTemplate, Url.Action(Actions.Edit(r.Id, guid.ToString())), r.Id.ToString())).ToHtmlString()
+
+                                   };
+            var records = new DatatableRecords
+                              {
+                                  sEcho = filters.sEcho,
+                                  iTotalDisplayRecords = search.Count(),
+                                  iTotalRecords = search.Count(),
+                                  aaData = search.Sort(filters.iSortCol_0, filters.SortDirection).Skip(filters.iDisplayStart).Take(filters.iDisplayLength)
+                              };
+            return records;
+        }
+
+        [NonAction]
+        public IEnumerable<SelectListItem> GetDisplayRecurTypes(byte selected = 4)
+        {
+            var selectList = new List<SelectListItem>();
+            SelectListItem li = null;
+            selectList.Add(new SelectListItem { Text = "Select One", Value = ((byte)4).ToString() });
+
+            foreach (var rt in Enum.GetValues(typeof(ERecurType)))
+            {
+                li = new SelectListItem
+                         {
+                             Text = RecurTypeDefinition.ERecurTypeLookup[(byte) (ERecurType) rt],
+                             Value = ((byte) (ERecurType) rt).ToString(),
+                             Selected = (((byte) (ERecurType) rt) == selected)
+                         };
+                selectList.Add(li);
+            }
+            selectList.Remove(li);
+            return selectList;
+        }
+        
         #endregion
     }
 }
