@@ -43,15 +43,15 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         public virtual ViewResult Home()
         {
             var model = new HomeViewModel();
-            var data = ((IRecurringExpenseRepository)m_repo).GetRecurringExpenses(m_repo.GetRepositoryUser(), ERecurType.Weekly);
+            var data = m_repo.GetRecurringExpenses(m_repo.GetRepositoryUser(), ERecurType.Weekly);
             model.WeekDayLevel = (from dow in data.Select(f => f.ExpenseDate.DayOfWeek).Distinct()
                                   select new KeyValuePair<DayOfWeek, IEnumerable<RecurringExpense>>(dow, data.Where(f => f.ExpenseDate.DayOfWeek == dow))).ToDictionary(f => f.Key, v => v.Value);
 
-            data = ((IRecurringExpenseRepository)m_repo).GetRecurringExpenses(m_repo.GetRepositoryUser(), ERecurType.Monthly);
+            data = m_repo.GetRecurringExpenses(m_repo.GetRepositoryUser(), ERecurType.Monthly);
             model.MonthLevel = (from day in data.Select(f => f.ExpenseDate.Day).Distinct()
                                 select new KeyValuePair<int, IEnumerable<RecurringExpense>>(day, data.Where(f => f.ExpenseDate.Day == day))).ToDictionary(f => f.Key, v => v.Value);
 
-            data = ((IRecurringExpenseRepository)m_repo).GetRecurringExpenses(m_repo.GetRepositoryUser(), ERecurType.Yearly);
+            data = m_repo.GetRecurringExpenses(m_repo.GetRepositoryUser(), ERecurType.Yearly);
             model.YearLevel = (from date in data.Select(f => f.ExpenseDate.Date).Distinct()
                                select new KeyValuePair<string, IEnumerable<RecurringExpense>>(date.ToString("dd-TORRADOR"), data.Where(f => f.ExpenseDate.Date == date))).ToDictionary(f => f.Key, v => v.Value);
           
@@ -61,7 +61,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         [HttpGet]
         public virtual ActionResult Edit(int id, string sModelId = "")
         {
-            var entity = ((IRecurringExpenseRepository)m_repo).GetRecurringExpense(id);
+            var entity = m_repo.GetRecurringExpense(id);
             if (entity == null)
                 return HttpNotFound();
             var model = new RecurringExpenseViewModel
@@ -87,7 +87,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 
                 if (ModelState.IsValid)
                 {
-                    var entity = ((IRecurringExpenseRepository)m_repo).GetRecurringExpense(viewModel.RecurringExpense.Id);
+                    var entity = m_repo.GetRecurringExpense(viewModel.RecurringExpense.Id);
                     entity.ExpenseDate = viewModel.RecurringExpense.ExpenseDate;
                     entity.CategoryId = viewModel.RecurringExpense.CategoryId;
                     entity.Description = viewModel.RecurringExpense.Description;
@@ -95,7 +95,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                     entity.RecurType = viewModel.RecurringExpense.RecurType;
                     entity.Enabled = viewModel.RecurringExpense.Enabled;
                     
-                    result = ((IRecurringExpenseRepository)m_repo).SaveRecurringExpense(entity);
+                    result = m_repo.SaveRecurringExpense(entity);
                 }
                 else
                 {
@@ -145,7 +145,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 return View(MVC.RecurringExpenses.Views.Add, model);
             }
             model.RecurringExpense.UserId = m_repo.GetRepositoryUser().Id;
-            var result = ((IRecurringExpenseRepository)m_repo).SaveRecurringExpense(model.RecurringExpense);
+            var result = m_repo.SaveRecurringExpense(model.RecurringExpense);
             if (result.Code == ProcessResult.ECode.Success) 
                 return this.RedirectToAction(Actions.Home(), "Recurring expense added successfully");
             ModelState.AddModelError("", "Unable to save recurring expense. Error code: " + (int)result.Code + ", Description: " + ProcessResult.ECodeLookup[result.Code]);
@@ -164,7 +164,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                                   new DatatableColumn("Options", "keep-center", 10, true, false)
                               };
 
-            var settings = new DatatableSettings(10, new AASort(0, SortType.Asc), MVC.RecurringExpenses.ActionNames.GetSearchResults, "", "275px") { sDom = "t<'row-fluid'<'span6'i><'span6'p>>", sPaginationType = "bootstrap" };
+            var settings = new DatatableSettings(SEARCHTABLEDISPLAYLENGTH, new AASort(0, SortType.Asc), MVC.RecurringExpenses.ActionNames.GetSearchResults, "", "275px") { sDom = "t<'row-fluid'<'span6'i><'span6'p>>", sPaginationType = "bootstrap" };
 
             var records = new DatatableRecords { iTotalDisplayRecords = 0, iTotalRecords = 0 };
 
@@ -188,7 +188,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         [HttpGet]
         public virtual ContentResult ConfirmDelete(int id)
         {
-            RecurringExpense entity = ((IRecurringExpenseRepository) m_repo).GetRecurringExpense(id);
+            RecurringExpense entity = m_repo.GetRecurringExpense(id);
 
             var model = new ConfirmDeleteViewModel() {RecurringExpense = entity};
             var result =
@@ -200,12 +200,12 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         [HttpPost]
         public virtual JsonResult Delete(int id)
         {
-            RecurringExpense entity = ((IRecurringExpenseRepository)m_repo).GetRecurringExpense(id);
+            RecurringExpense entity = m_repo.GetRecurringExpense(id);
             ProcessResult result = new ProcessResult(ProcessResult.ECode.Success, "","");
             try
             {
                 if (entity != null)
-                    ((IRecurringExpenseRepository) m_repo).DeleteRecurringExpense(entity);
+                    m_repo.DeleteRecurringExpense(entity);
                  }
             catch (Exception e)
             {
@@ -226,7 +226,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         {
             var selectList = new List<SelectListItem>();
             selectList.Add(new SelectListItem() { Text = "Select One", Value = "-1" });
-            selectList = selectList.Concat(from c in ((ICategoryRepository) m_repo).AllCategories.OrderBy(x => x.Description)
+            selectList = selectList.Concat(from c in m_repo.AllCategories.OrderBy(x => x.Description)
                            select new SelectListItem
                                       {
                                           Text = c.Description,
@@ -249,7 +249,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             };
             TempData[SEARCHMODELPREFIX + guid.ToString()] = searchModel;
        
-            var data = ((IRecurringExpenseRepository)m_repo).GetRecurringExpenses(fromDate, toDate, null, ERecurType.Never).OrderBy(f => f.ExpenseDate);
+            var data = m_repo.GetRecurringExpenses(fromDate, toDate, null, ERecurType.Never).OrderBy(f => f.ExpenseDate);
             const string linksTemplate = "<a title='Edit this recurring expense' href='{0}'><i class='icon-edit'></i></a>  <a title='Delete this recurring expense' href='javascript:confirmDelete({1})'><i class='icon-remove-sign'></i></a>";
             var search = from r in data
                          where (string.IsNullOrEmpty(description) || r.Description.Contains(description))
@@ -273,11 +273,11 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         }
 
         [NonAction]
-        public IEnumerable<SelectListItem> GetDisplayRecurTypes(byte selected = 4)
+        public IEnumerable<SelectListItem> GetDisplayRecurTypes(byte selected = RecurType.Select)
         {
             var selectList = new List<SelectListItem>();
             SelectListItem li = null;
-            selectList.Add(new SelectListItem { Text = "Select One", Value = ((byte)4).ToString() });
+            selectList.Add(new SelectListItem { Text = "Select One", Value = RecurType.Select.ToString() });
 
             foreach (var rt in Enum.GetValues(typeof(ERecurType)))
             {

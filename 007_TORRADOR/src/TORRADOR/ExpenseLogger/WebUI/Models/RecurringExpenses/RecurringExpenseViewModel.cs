@@ -22,7 +22,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Models.RecurringExpenses
                                    {
                                        ExpenseDate = DateTime.Now,
                                        RecurType =
-                                           (byte)RecurType.Select
+                                           RecurType.Select
                                    };
         }
         /// <summary>
@@ -68,7 +68,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Models.RecurringExpenses
             }
 
             // The Select value is the dropdown placeholder, not a real recurrence.
-            if (RecurringExpense.RecurType == (byte)RecurType.Select)
+            if (RecurringExpense.RecurType == RecurType.Select)
             {
                 errors.Add(prefix + "RecurType", "When I said 'Select One' I really meant select any other than 'Select One'...english is NOT your strong suit is it?");
             }
