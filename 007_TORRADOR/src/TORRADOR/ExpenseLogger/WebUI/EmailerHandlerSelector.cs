@@ -15,15 +15,15 @@ namespace TORRADOR.ExpenseLogger.WebUI
 
         public IHandler SelectHandler(string key, Type service, IHandler[] handlers)
         {
-            var gmailerHandlers = handlers.Where(h => h.ComponentModel.Implementation == typeof(HubEmailer));
+            var hubEmailerHandlers = handlers.Where(h => h.ComponentModel.Implementation == typeof(HubEmailer));
 
-            if (gmailerHandlers != null && gmailerHandlers.Count() > 0)
+            if (hubEmailerHandlers != null && hubEmailerHandlers.Count() > 0)
             {
-                return gmailerHandlers.First();
+                return hubEmailerHandlers.First();
             }
 
-            var normailerHandlers = handlers.Where(h => h.ComponentModel.Implementation != typeof(HubEmailer));
-            return normailerHandlers.First();
+            var otherEmailerHandlers = handlers.Where(h => h.ComponentModel.Implementation != typeof(HubEmailer));
+            return otherEmailerHandlers.First();
         }
     }
 }

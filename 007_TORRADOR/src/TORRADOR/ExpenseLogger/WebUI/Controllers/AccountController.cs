@@ -92,7 +92,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             if (ec != ECode.NONE)
             {
                 ModelState.AddModelError("", Error.ECodeLookup[ec]);    
-                log.Debug("TORRADOR.ExpenseLogger.WebUI.Controller.AccountsController.Logon: Unable to login. Error code generated: " + (int)ec + " - " + Error.ECodeLookup[ec]);
+                log.Debug("TORRADOR.ExpenseLogger.WebUI.Controllers.AccountController.Logon: Unable to login. Error code generated: " + (int)ec + " - " + Error.ECodeLookup[ec]);
             }
 
             model.IsSetupComplete = AppConstants.DbConfigured;
@@ -161,19 +161,19 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             if (ec != ECode.NONE)
             {
                 ModelState.AddModelError("", Error.ECodeLookup[ec]);
-                log.Debug("TORRADOR.ExpenseLogger.WebUI.Controller.AccountsController.Register: Unable to register user. Error code generated: " + (int)ec + " - " + Error.ECodeLookup[ec]);
+                log.Debug("TORRADOR.ExpenseLogger.WebUI.Controllers.AccountController.Register: Unable to register user. Error code generated: " + (int)ec + " - " + Error.ECodeLookup[ec]);
                 return View(Views.Register, model);
             }
             
             //save a default UsersCategory record for the new user
-            var uc = new UsersCategory(){UserID = user.Id, DefaultCategoryID = (short)1};
+            var uc = new UsersCategory(){UserID = user.Id, DefaultCategoryID = 1};
             m_repo.SaveUsersCategory(uc);
 
             bool emailOk = m_emailer.SendMail(model.Email, "ExpenseLogger Account Verification", string.Format(strEmailBody, model.FullName, url));
             
             if (!emailOk)
             {
-                log.Error("TORRADOR.ExpenseLogger.WebUI.Controller.AccountsController.Register: Unable to send account verification email to '" + model.FullName + "' on '" + model.Email + "'");
+                log.Error("TORRADOR.ExpenseLogger.WebUI.Controllers.AccountController.Register: Unable to send account verification email to '" + model.FullName + "' on '" + model.Email + "'");
             }
 
             return RedirectToAction(Actions.RegistrationSuccess());
@@ -220,7 +220,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             if (!verifyOk)
             {
                 ModelState.AddModelError("", "Unable to verify your account. Please check your password and try again");
-                log.Error("TORRADOR.ExpenseLogger.WebUI.Controllers.AccountsController.Verify: Unable to verify user. Verification code: " + model.VerificationCode);
+                log.Error("TORRADOR.ExpenseLogger.WebUI.Controllers.AccountController.Verify: Unable to verify user. Verification code: " + model.VerificationCode);
                 return View(Views.VerifyAccount, model);
             }
 

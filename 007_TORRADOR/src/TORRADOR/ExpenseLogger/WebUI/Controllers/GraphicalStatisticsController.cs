@@ -38,7 +38,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
 
             var viewModel = new GraphicalStatisticsViewModel {
                 YearToDisplay = (int)year,
-                AvailableYears = (from y in availableYears select y).ToList(),
+                AvailableYears = availableYears,
                 Categories = from c in repo.AllCategories.OrderBy(c => c.Description) select new CheckBox(c.Id.ToString(), c.Description, c.Description.Equals(AppConstants.DefaultSelectedCategory))
             };
 

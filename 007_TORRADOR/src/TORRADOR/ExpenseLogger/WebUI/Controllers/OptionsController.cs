@@ -229,9 +229,9 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
 
 		[NonAction]
 		public EditDefaultCategoryViewModel GetDefaultCategoryViewModel() {
-            var y = repo.AllCategories.OrderBy(f => f.Description);
+            var sortedCategories = repo.AllCategories.OrderBy(f => f.Description);
 
-            var categories = from x in y
+            var categories = from x in sortedCategories
                          select new System.Web.Mvc.SelectListItem() {
                              Text = x.Description,
                              Value = x.Description,

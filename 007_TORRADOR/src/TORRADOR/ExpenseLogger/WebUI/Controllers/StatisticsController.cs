@@ -95,9 +95,8 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
       var catmonthlytotals = from desc in descs
                              select new {desc, subResult =
                                from gc in result where gc.CategoryDescription == desc
-                               select new {gc, gc.Amount} into a
-                               where a.Amount.HasValue
-                               select a.Amount.Value};
+                               where gc.Amount.HasValue
+                               select gc.Amount.Value};
 
       var monthlytotals =
         from month in Enumerable.Range(1, 12)
@@ -106,9 +105,8 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
           month,
           amt = (from e in result
                  where e.Month == month
-                 select new {e, e.Amount} into a
-                 where a.Amount.HasValue
-                 select a.Amount.Value).Sum()
+                 where e.Amount.HasValue
+                 select e.Amount.Value).Sum()
         };
 
       var vm = new NumericalStatisticsViewModel

@@ -55,10 +55,10 @@ namespace TORRADOR.ExpenseLogger.WebUI.Models.Options
                     GetType().Namespace, GetType().Name, System.Reflection.MethodBase.GetCurrentMethod().Name));
             }
 
-            servVersion = AppConstants.ConnectionString.Split(new char[] { ';' });
-            foreach (string tmp in servVersion)
+            string[] settings = AppConstants.ConnectionString.Split(new char[] { ';' });
+            foreach (string setting in settings)
             {
-                string[] details = tmp.Split(new char[] { '=' });
+                string[] details = setting.Split(new char[] { '=' });
                 switch (details[0].ToLower())
                 {
                     case "data source":
