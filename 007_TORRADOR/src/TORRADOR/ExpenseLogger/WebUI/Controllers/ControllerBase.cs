@@ -3,7 +3,7 @@ using TORRADOR.ExpenseLogger.DomainModel.Abstract;
 
 namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
     public class ControllerBase : Controller {
-        protected ISqlRepository repo;
+        protected ISqlRepository m_repo;
 
         /// <summary>
         /// Prefix of the TempData keys under which a search page keeps its criteria.
@@ -12,17 +12,10 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
 
         protected const int SEARCHTABLEDISPLAYLENGTH = 10;
 
-        /// <summary>
-        /// The repository, as the newer controllers name it.
-        /// </summary>
-        protected ISqlRepository m_repo {
-            get { return repo; }
-        }
-
         public ControllerBase() {}
 
         public ControllerBase(ISqlRepository repository) {
-            repo = repository;
+            m_repo = repository;
         }
 
         /// <summary>
@@ -31,8 +24,8 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
         /// </summary>
         protected override void OnActionExecuting(ActionExecutingContext filterContext) {
             base.OnActionExecuting(filterContext);
-            if (repo.User == null) {
-                repo.User = HttpContext.User.Identity.Name;
+            if (m_repo.User == null) {
+                m_repo.User = HttpContext.User.Identity.Name;
             }
         }
     }

@@ -34,20 +34,20 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
                 year = DateTime.Now.Year;
             }
 
-            var availableYears = repo.AllExpenses.OrderBy(e => e.ExpenseDate.Year).Select(e => e.ExpenseDate.Year).Distinct().ToList();
+            var availableYears = m_repo.AllExpenses.OrderBy(e => e.ExpenseDate.Year).Select(e => e.ExpenseDate.Year).Distinct().ToList();
 
             var viewModel = new GraphicalStatisticsViewModel {
                 YearToDisplay = (int)year,
                 AvailableYears = availableYears,
-                Categories = from c in repo.AllCategories.OrderBy(c => c.Description) select new CheckBox(c.Id.ToString(), c.Description, c.Description.Equals(AppConstants.DefaultSelectedCategory))
+                Categories = from c in m_repo.AllCategories.OrderBy(c => c.Description) select new CheckBox(c.Id.ToString(), c.Description, c.Description.Equals(AppConstants.DefaultSelectedCategory))
             };
 
             return View(MVC.GraphicalStatistics.Views.GraphicalStatistics, viewModel);
         }
 
         public virtual JsonResult GetSeriesData(int categoryId, int year) {
-            var categoryDescription = repo.GetCategory(categoryId).Description;
-            var results = repo.GetExpenseTotals(categoryDescription, year);
+            var categoryDescription = m_repo.GetCategory(categoryId).Description;
+            var results = m_repo.GetExpenseTotals(categoryDescription, year);
             var points = (from x in results select new double[] { x.Month, x.Amount.Value }).ToArray<double[]>();
 
             var series = new FlotChartSeries {

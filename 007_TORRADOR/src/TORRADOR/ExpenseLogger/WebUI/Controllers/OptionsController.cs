@@ -53,8 +53,8 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
 		public virtual ActionResult SiteOptions() {
 			SiteOptionsViewModel model = new SiteOptionsViewModel() {
 				EditCategories = new EditDeleteCategoryViewModel() {
-					Categories = repo.AllCategories,
-					CurrentUserId = repo.GetUser(User.Identity.Name).Id
+					Categories = m_repo.AllCategories,
+					CurrentUserId = m_repo.GetUser(User.Identity.Name).Id
 				},
 				EditDefaultCategory = GetDefaultCategoryViewModel()
 			};
@@ -78,8 +78,8 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
                 return View(Views.AddCategory,model);
             }
 
-			model.Category.UserID = repo.GetUser(User.Identity.Name).Id;
-            repo.SaveCategory(model.Category);
+			model.Category.UserID = m_repo.GetUser(User.Identity.Name).Id;
+            m_repo.SaveCategory(model.Category);
 
             return RedirectToAction(Actions.SiteOptions());
         }
@@ -93,9 +93,9 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
 
 			SiteOptionsViewModel model = new SiteOptionsViewModel() {
 				EditCategories = new EditDeleteCategoryViewModel() {
-                    Categories = repo.AllCategories,
+                    Categories = m_repo.AllCategories,
 					EditCategoryId = categoryId.HasValue ? categoryId.Value : -1,
-					CurrentUserId = repo.GetUser(User.Identity.Name).Id
+					CurrentUserId = m_repo.GetUser(User.Identity.Name).Id
 				},
 				EditDefaultCategory = GetDefaultCategoryViewModel()
 			};
@@ -112,14 +112,14 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
 
 			SiteOptionsViewModel pageModel = new SiteOptionsViewModel() {
 				EditCategories = new EditDeleteCategoryViewModel() {
-					Categories = repo.AllCategories,
+					Categories = m_repo.AllCategories,
 					EditCategoryId = editedCategoryId,
-					CurrentUserId = repo.GetUser(User.Identity.Name).Id
+					CurrentUserId = m_repo.GetUser(User.Identity.Name).Id
 				},
 				EditDefaultCategory = GetDefaultCategoryViewModel()
 			};
 
-			Category dbCat = repo.GetCategory(editedCategoryId);
+			Category dbCat = m_repo.GetCategory(editedCategoryId);
 
 			if (pageModel.EditCategories.CurrentUserId != dbCat.UserID) {
 				ModelState.AddModelError("", "You are not authorized to edit this category");
@@ -128,7 +128,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
 				successMessage = string.Format("Category '{0}' successfully renamed to", dbCat.Description.Replace("{", "{{").Replace("}", "}}"));
 
 				dbCat.Description = editedCategoryName;
-                repo.SaveCategory(dbCat);
+                m_repo.SaveCategory(dbCat);
 			}
 
             if (!ModelState.IsValid) {
@@ -150,9 +150,9 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
             {
                 EditCategories = new EditDeleteCategoryViewModel()
                 {
-                    Categories = repo.AllCategories,
+                    Categories = m_repo.AllCategories,
                     DeleteCategoryId = categoryId,
-                    CurrentUserId = repo.GetUser(User.Identity.Name).Id
+                    CurrentUserId = m_repo.GetUser(User.Identity.Name).Id
                 },
                 EditDefaultCategory = GetDefaultCategoryViewModel()
             };
@@ -167,15 +167,15 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
 			int deleteCategoryId = int.Parse(form["DeleteCategoryId"]);
 			SiteOptionsViewModel pageModel = new SiteOptionsViewModel() {
 				EditCategories = new EditDeleteCategoryViewModel() {
-					Categories = repo.AllCategories,
+					Categories = m_repo.AllCategories,
 					DeleteCategoryId = deleteCategoryId,
-					CurrentUserId = repo.GetUser(User.Identity.Name).Id
+					CurrentUserId = m_repo.GetUser(User.Identity.Name).Id
 				},
 				EditDefaultCategory = GetDefaultCategoryViewModel()
 			};
 
-			Category dbCat = repo.GetCategory(deleteCategoryId);
-            bool catHasExpenses = repo.DoesCategoryHaveExpenses(dbCat);
+			Category dbCat = m_repo.GetCategory(deleteCategoryId);
+            bool catHasExpenses = m_repo.DoesCategoryHaveExpenses(dbCat);
 
 			if (pageModel.EditCategories.CurrentUserId != dbCat.UserID)
 			{
@@ -185,7 +185,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
 			{
                 if (!catHasExpenses)
                 {
-                    if (repo.DeleteCategory(dbCat) == false)
+                    if (m_repo.DeleteCategory(dbCat) == false)
                     {
                         ModelState.AddModelError("", "Unable to delete category. Error occurred");
                     }
@@ -214,14 +214,14 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
         {
             AppConstants.DefaultSelectedCategory = category;
 
-            User user = repo.GetUser(User.Identity.Name); 
-            UsersCategory usersCategory = repo.GetUsersCategory(user.Id);
-            Category cat = repo.GetCategory(category);
+            User user = m_repo.GetUser(User.Identity.Name); 
+            UsersCategory usersCategory = m_repo.GetUsersCategory(user.Id);
+            Category cat = m_repo.GetCategory(category);
 
             if (usersCategory.DefaultCategoryID != cat.Id)
             {
                 usersCategory.DefaultCategoryID = cat.Id;
-                repo.SaveUsersCategory(usersCategory);
+                m_repo.SaveUsersCategory(usersCategory);
             }
 
             return Json(true);
@@ -229,7 +229,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
 
 		[NonAction]
 		public EditDefaultCategoryViewModel GetDefaultCategoryViewModel() {
-            var sortedCategories = repo.AllCategories.OrderBy(f => f.Description);
+            var sortedCategories = m_repo.AllCategories.OrderBy(f => f.Description);
 
             var categories = from x in sortedCategories
                          select new System.Web.Mvc.SelectListItem() {
@@ -253,10 +253,10 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
         public virtual ActionResult UpdateProfile()
         {
 
-            User user = repo.GetUser(User.Identity.Name);
-            ProfileViewModel model = new ProfileViewModel(user, repo.AllCategories)
+            User user = m_repo.GetUser(User.Identity.Name);
+            ProfileViewModel model = new ProfileViewModel(user, m_repo.AllCategories)
                 {
-                    DefaultCategory = repo.GetUsersCategory(user.Id).DefaultCategoryID
+                    DefaultCategory = m_repo.GetUsersCategory(user.Id).DefaultCategoryID
                 };
 
             return View(Views.UpdateProfile, model);
@@ -265,7 +265,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
         [HttpPost]
         public virtual ActionResult UpdateProfile(ProfileViewModel model)
         {
-            User dbUser = repo.GetUser(User.Identity.Name); // we need the change-tracked User
+            User dbUser = m_repo.GetUser(User.Identity.Name); // we need the change-tracked User
 
             string password = string.IsNullOrEmpty(model.User.Password) ? dbUser.Password : model.User.Password;
 
@@ -280,20 +280,20 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers {
                 ModelState.AddRuleViolations(nvc);
 
                 // We're redisplaying a form, so we need to populate the categories again
-                model = new ProfileViewModel(dbUser, repo.AllCategories) { DefaultCategory = model.DefaultCategory };
+                model = new ProfileViewModel(dbUser, m_repo.AllCategories) { DefaultCategory = model.DefaultCategory };
 
                 return View(Views.UpdateProfile, model);
             }
 
             // else, no validation errors
             
-            repo.SaveUser(dbUser);
+            m_repo.SaveUser(dbUser);
 
-            UsersCategory dbUsersCategory = repo.GetUsersCategory(dbUser.Id);
+            UsersCategory dbUsersCategory = m_repo.GetUsersCategory(dbUser.Id);
             if (model.DefaultCategory != dbUsersCategory.DefaultCategoryID)
             {
                 dbUsersCategory.DefaultCategoryID = (short)model.DefaultCategory;
-                repo.SaveUsersCategory(dbUsersCategory);
+                m_repo.SaveUsersCategory(dbUsersCategory);
 
                 AppConstants.DefaultSelectedCategory = dbUsersCategory.Category.Description;
             }

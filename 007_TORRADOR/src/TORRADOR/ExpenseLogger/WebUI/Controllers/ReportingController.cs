@@ -44,7 +44,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             GenerateReportViewModel model = new GenerateReportViewModel();
             model.Categories = new List<CheckBox>();
             
-            foreach (var category in repo.AllCategories.OrderBy(f=>f.Description))
+            foreach (var category in m_repo.AllCategories.OrderBy(f=>f.Description))
                 model.Categories.Add(new CheckBox(category.Id.ToString(),category.Description, false));
 
             model.ReportTypes = new List<SelectListItem>();
@@ -97,7 +97,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                 model.ToDate = toDate;
 
                 model.Categories = new List<CheckBox>();
-                foreach (var category in repo.AllCategories.OrderBy(f => f.Description))
+                foreach (var category in m_repo.AllCategories.OrderBy(f => f.Description))
                     model.Categories.Add(categoryIds != null && categoryIds.Contains(category.Id) ? new CheckBox(category.Id.ToString(), category.Description, true) : new CheckBox(category.Id.ToString(), category.Description, false));
 
                 model.ReportTypes = new List<SelectListItem>();
@@ -109,7 +109,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 
             // This is deferred: the views enumerate it against the repository each time it is
             // used.
-            IEnumerable<Category> categoriesRepo = repo.AllCategories.Where(f => categoryIds.Contains(f.Id));
+            IEnumerable<Category> categoriesRepo = m_repo.AllCategories.Where(f => categoryIds.Contains(f.Id));
             if (report == 0)
             {
                 TabularReportViewModel model = new TabularReportViewModel()
@@ -157,7 +157,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 
             if (isClubbed)
             {
-                var expenses = repo.GetUserExpenses();
+                var expenses = m_repo.GetUserExpenses();
 
                 // Client-side filtering and paging: GetUserExpenses() is enumerated in full and
                 // only the requested page is sent back. Both date bounds compare on .Date, so From
@@ -173,7 +173,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             }
             else
             {
-                var expenses = repo.GetUserExpenses();
+                var expenses = m_repo.GetUserExpenses();
                 // The individual (non-clubbed) report uses only the first selected category id;
                 // any others in catID are ignored. Its rows have no category column, so there are
                 // three cells instead of four.
@@ -209,7 +209,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         [NonAction]
         public List<double> GetCategoryTotals(string category, DateTime fromDate, DateTime toDate)
         {
-            var result = repo.GetExpenseTotals(category);
+            var result = m_repo.GetExpenseTotals(category);
 
             // Amount is nullable here, and .Value throws if any total is null.
             var data = result.Select(f => f.Amount.Value);
@@ -220,8 +220,8 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
         public virtual JsonResult GetSeriesData(int categoryId, string fromDate, string toDate)
         {
             // GetCategory's result is dereferenced directly, so an unknown categoryId fails here.
-            string categoryDesc = repo.GetCategory(categoryId).Description;
-            var queryResult = repo.GetUserExpenses().Where(e => e.CategoryID == categoryId);
+            string categoryDesc = m_repo.GetCategory(categoryId).Description;
+            var queryResult = m_repo.GetUserExpenses().Where(e => e.CategoryID == categoryId);
 
             var data = new List<double[]>();
             DateTime fDate = DateTime.Parse(fromDate);
