@@ -18,7 +18,6 @@ public static class MVC {
     public static TORRADOR.ExpenseLogger.WebUI.Controllers.AccountController Account = new TORRADOR.ExpenseLogger.WebUI.Controllers.T4MVC_AccountController();
     public static TORRADOR.ExpenseLogger.WebUI.Controllers.ExpensesController Expenses = new TORRADOR.ExpenseLogger.WebUI.Controllers.T4MVC_ExpensesController();
     public static TORRADOR.ExpenseLogger.WebUI.Controllers.GraphicalStatisticsController GraphicalStatistics = new TORRADOR.ExpenseLogger.WebUI.Controllers.T4MVC_GraphicalStatisticsController();
-    public static TORRADOR.ExpenseLogger.WebUI.Controllers.StatisticsController NumericalStatistics = new TORRADOR.ExpenseLogger.WebUI.Controllers.T4MVC_StatisticsController();
     public static TORRADOR.ExpenseLogger.WebUI.Controllers.OptionsController Options = new TORRADOR.ExpenseLogger.WebUI.Controllers.T4MVC_OptionsController();
     public static TORRADOR.ExpenseLogger.WebUI.Controllers.RecurringExpensesController RecurringExpenses = new TORRADOR.ExpenseLogger.WebUI.Controllers.T4MVC_RecurringExpensesController();
     public static TORRADOR.ExpenseLogger.WebUI.Controllers.RemindersController Reminders = new TORRADOR.ExpenseLogger.WebUI.Controllers.T4MVC_RemindersController();
