@@ -36,9 +36,9 @@ namespace TORRADOR.Library.Email
 
         public string GetTemplate(EmailTemplates emailType)
         {
-            var tempFilePath = string.Format("{0}\\{1}.format", EmailTemplatesLocation, emailType.ToString().ToLower());
-            var format = System.IO.File.ReadAllText(tempFilePath);
-            return format;
+            var templatePath = string.Format("{0}\\{1}.format", EmailTemplatesLocation, emailType.ToString().ToLower());
+            var template = System.IO.File.ReadAllText(templatePath);
+            return template;
         }
 
     }

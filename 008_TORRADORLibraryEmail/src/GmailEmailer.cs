@@ -78,9 +78,9 @@ namespace TORRADOR.Library.Email
         {
             // The template file is the lowercased enum name plus ".format", e.g. RESET_PASSWORD
             // reads reset_password.format. Read errors reach the caller.
-            var tempFilePath = string.Format("{0}\\{1}.format", EmailTemplatesLocation, emailType.ToString().ToLower());
-            var format = System.IO.File.ReadAllText(tempFilePath);
-            return format;
+            var templatePath = string.Format("{0}\\{1}.format", EmailTemplatesLocation, emailType.ToString().ToLower());
+            var template = System.IO.File.ReadAllText(templatePath);
+            return template;
         }
 		
 		private static readonly ILog log = LogManager.GetLogger(typeof(GmailEmailer));

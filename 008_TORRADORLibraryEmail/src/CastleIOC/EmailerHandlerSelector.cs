@@ -20,9 +20,9 @@ namespace TORRADOR.Library.Email.CastleIOC
         /// </summary>
         public IHandler SelectHandler (string key, Type service, IHandler[] handlers)
         {
-            var intermediateResult = handlers.Where (h => h.ComponentModel.Implementation == typeof (HubEmailer)).ToList ();
+            var hubEmailerHandlers = handlers.Where (h => h.ComponentModel.Implementation == typeof (HubEmailer)).ToList ();
 
-            return intermediateResult.Any () ? intermediateResult.First () : handlers.First (h => h.ComponentModel.Implementation != typeof (HubEmailer));
+            return hubEmailerHandlers.Any () ? hubEmailerHandlers.First () : handlers.First (h => h.ComponentModel.Implementation != typeof (HubEmailer));
         }
     }
 }
