@@ -28,7 +28,7 @@ namespace TORRADOR.Library.Email
 
         public string SystemEmailAddress { get { return m_settings.SystemEmail; } }
 
-        [Ticket(Id = 2, Summary = "Add comprehensive logging for all TORRADOR.* assemblies")]
+        [Ticket(ID = 2, Summary = "Add comprehensive logging for all TORRADOR.* assemblies")]
         public bool SendMail(string toAddress, string subject, string message)
         {
             MailMessage m = new MailMessage

@@ -13,7 +13,6 @@ namespace TORRADOR.Library.Test.Attributes
     public class TicketAttribute : System.Attribute
     {
         public int ID { get; set; }
-        public int Id { get { return ID; } set { ID = value; } }
         public string Summary { get; set; }
     }
 }

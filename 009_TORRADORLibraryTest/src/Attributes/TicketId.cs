@@ -1,7 +1,7 @@
 namespace TORRADOR.Library.Test.Attributes
 {
     /// <summary>
-    /// Ticket numbers that TicketAttribute's Id names.
+    /// Ticket numbers that TicketAttribute's ID names.
     /// </summary>
     public static class TicketId
     {

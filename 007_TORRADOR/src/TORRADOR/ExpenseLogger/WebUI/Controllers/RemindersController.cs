@@ -18,7 +18,7 @@ using WebExtras.Mvc.Core;
 
 namespace TORRADOR.ExpenseLogger.WebUI.Controllers
 {
-    [Ticket(Id = 8, Summary = "Add reminder service")]
+    [Ticket(ID = 8, Summary = "Add reminder service")]
     [Authorize]
     [ElmahErrorHandler]
     [HandleError]
@@ -52,7 +52,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
             set { Session["RemindersDisplayMode"] = value; }
         }
 
-        [Ticket(Id = 17, Summary = "Add ability to show weekly and monthly reminders via one click")]
+        [Ticket(ID = 17, Summary = "Add ability to show weekly and monthly reminders via one click")]
         [HttpGet]
         public virtual ActionResult Home(long? ticks, int? mode)
         {

@@ -24,7 +24,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Models.Reminders
         /// Display mode detailing whether the user is viewing reminders for a selecr day, week, or month
         /// </summary>
         [Ticket(
-            Id = TicketId.ShowWeeklyAndMonthlyReminders,
+            ID = TicketId.ShowWeeklyAndMonthlyReminders,
             Summary = "Add ability to show weekly and monthly reminders via one click")]
         public int DisplayMode
         {

@@ -9,7 +9,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Models.Reminders
     /// View model for the reminder detail page
     /// </summary>
     [Ticket(
-        Id = TicketId.AddingReminderService, 
+        ID = TicketId.AddingReminderService, 
         Summary = "Add reminder service")]
     public class ReminderViewModel
     {
