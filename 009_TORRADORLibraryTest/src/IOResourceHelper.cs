@@ -42,7 +42,7 @@ namespace TORRADOR.Library.Test
       {
         var msgErr=
             string.Format(
-              "TORRADOR.Library.Test.Helpers.IOResourceHelper.CreateResourceAtPath: Unable to locate resource {0} in assembly {1}"
+              "TORRADOR.Library.Test.IOResourceHelper.CreateResourceAtPath: Unable to locate resource {0} in assembly {1}"
                 , fullName
                 , source.Location
               );

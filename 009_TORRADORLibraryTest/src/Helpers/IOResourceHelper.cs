@@ -53,11 +53,11 @@ namespace TORRADOR.Library.Test.Helpers
             {
                 // Copies in 4096-byte chunks; ReadBytes returns an empty array only at end of stream,
                 // which ends the loop.
-                var ab = br.ReadBytes(4096);
-                while (ab.Length > 0)
+                var buffer = br.ReadBytes(4096);
+                while (buffer.Length > 0)
                 {
-                    bw.Write(ab);
-                    ab = br.ReadBytes(4096);
+                    bw.Write(buffer);
+                    buffer = br.ReadBytes(4096);
                 }
                 // close file
                 bw.Close();

@@ -42,7 +42,7 @@ namespace TORRADOR.Library.Test.Helpers
         public static bool HasMembers(object o, string[] MemberNames, Boolean mustInOrder, out string reason)
         {
             reason = "";
-            Boolean el_falso = false;
+            Boolean found = false;
             Type t = ((o is Type) ? (o as Type) : o.GetType());
             // Members keep the order GetMembers() returns, which the order check relies on.
             MemberInfo[] members = (from m in t.GetMembers() where MemberNames.Contains(m.Name)
@@ -50,12 +50,12 @@ namespace TORRADOR.Library.Test.Helpers
 
             for (int i = 0; i < MemberNames.Length; i++)
             {
-                el_falso = false;
+                found = false;
                 for (int j = 0; j < members.Length; j++)
                 {
                     if (MemberNames[i].Equals(members[j].Name))
                     {
-                        el_falso = true;
+                        found = true;
                         // A name found at a lower index than its position in MemberNames fails;
                         // e.g. with names {A,B}, B found at index 0 fails against A.
                         if (j < i)
@@ -67,7 +67,7 @@ namespace TORRADOR.Library.Test.Helpers
                         break;
                     }
                 }
-                if (!el_falso)
+                if (!found)
                 {
                     reason = string.Format("Member \'{0}\' not found", MemberNames[i]);
                     return false;
