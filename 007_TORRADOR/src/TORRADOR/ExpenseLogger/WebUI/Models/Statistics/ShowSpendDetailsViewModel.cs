@@ -14,7 +14,7 @@ namespace TORRADOR.ExpenseLogger.WebUI.Models.Statistics
         public SpendListViewModel DailySpendList { get; set; }
 
         /// <summary>
-        /// What are the days that have no expenses entered in selected month
+        /// The days of the selected month that have expenses
         /// </summary>
         public IEnumerable<int> DayHasExpenses { get; set; }
     }
