@@ -44,11 +44,14 @@ namespace TORRADOR.Tests
             Assert.Contains("Recurring expense added successfully", body);
             web.Post("/RecurringExpenses/Add", Recurring(new DateTime(monday.Year + 1, 1, 5), "2", "3", "900", "Rent"), out body);
             web.Post("/RecurringExpenses/Add", Recurring(new DateTime(monday.Year + 1, 3, 9), "3", "1", "120", "Insurance"), out body);
+            web.Post("/RecurringExpenses/Add", Recurring(new DateTime(monday.Year + 1, 4, 9), "3", "1", "80", "TV licence"), out body);
 
             web.Get("/RecurringExpenses", out body);
             Assert.Matches(@"<td>Monday</td><td>\s*<div class="""">Groceries: 15.00", body);
             Assert.Matches(@"<td>Day 5</td><td>\s*<div class="""">Rent: 900.00", body);
-            Assert.Matches(@"<td>09-TORRADOR</td><td>\s*<div class="""">Insurance: 120.00", body);
+            string yearly = Regex.Match(body, "<td>09-TORRADOR</td><td>(.*?)</td>", RegexOptions.Singleline).Groups[1].Value;
+            Assert.Contains("Insurance: 120.00", yearly);
+            Assert.Contains("TV licence: 80.00", yearly);
         }
 
         [Fact]

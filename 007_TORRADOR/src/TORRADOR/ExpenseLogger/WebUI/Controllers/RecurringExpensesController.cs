@@ -52,8 +52,8 @@ namespace TORRADOR.ExpenseLogger.WebUI.Controllers
                                 select new KeyValuePair<int, IEnumerable<RecurringExpense>>(day, data.Where(f => f.ExpenseDate.Day == day))).ToDictionary(f => f.Key, v => v.Value);
 
             data = m_repo.GetRecurringExpenses(m_repo.GetRepositoryUser(), ERecurType.Yearly);
-            model.YearLevel = (from date in data.Select(f => f.ExpenseDate.Date).Distinct()
-                               select new KeyValuePair<string, IEnumerable<RecurringExpense>>(date.ToString("dd-TORRADOR"), data.Where(f => f.ExpenseDate.Date == date))).ToDictionary(f => f.Key, v => v.Value);
+            model.YearLevel = (from label in data.Select(f => f.ExpenseDate.Date.ToString("dd-TORRADOR")).Distinct()
+                               select new KeyValuePair<string, IEnumerable<RecurringExpense>>(label, data.Where(f => f.ExpenseDate.Date.ToString("dd-TORRADOR") == label))).ToDictionary(f => f.Key, v => v.Value);
           
             return View(MVC.RecurringExpenses.Views.Home, model);
         }
